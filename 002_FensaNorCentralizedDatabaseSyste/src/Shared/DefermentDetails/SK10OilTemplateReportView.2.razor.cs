@@ -1,0 +1,8 @@
+using Microsoft.AspNetCore.Components;
+
+namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
+{
+    public partial class SK10OilTemplateReportView : ComponentBase
+    {
+    }
+}

@@ -1,0 +1,15 @@
+global using System;
+global using System.Net.Http;
+global using System.Net.Http.Json;
+global using System.Threading.Tasks;
+global using System.Collections.Generic;
+global using Microsoft.AspNetCore.Components;
+global using Microsoft.AspNetCore.Authorization;
+global using Microsoft.AspNetCore.Components.Forms;
+global using Microsoft.AspNetCore.Components.Web;
+global using Microsoft.AspNetCore.Components.Routing;
+global using Microsoft.AspNetCore.Components.WebAssembly.Http;
+global using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
+global using Microsoft.AspNetCore.Components.Web.Virtualization;
+global using Microsoft.JSInterop;
+global using AntDesign;
