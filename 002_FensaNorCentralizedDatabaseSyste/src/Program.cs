@@ -1,0 +1,69 @@
+using System.Globalization;
+using BlazorPro.BlazorSize;
+using FensaNor.CentralizedDatabaseSystem.Configurations;
+using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
+using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Handlers;
+using FensaNor.CentralizedDatabaseSystem.Notifications;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
+using Radzen;
+
+namespace FensaNor.CentralizedDatabaseSystem;
+
+/// <summary>
+/// The start: builds the WebAssembly host, adds the root components, joins every service through
+/// AddServices (which the tests call too) and runs.
+/// </summary>
+public class Program
+{
+    public static async Task Main(string[] args)
+    {
+        var builder = WebAssemblyHostBuilder.CreateDefault(args);
+        builder.RootComponents.Add<App>("#app");
+        builder.RootComponents.Add<HeadOutlet>("head::after");
+        AddServices(builder.Services, builder.Configuration);
+
+        var host = builder.Build();
+        var culture = new CultureInfo(host.Services.GetRequiredService<IOptions<CultureConfigurations>>().Value.DefaultCulture);
+        CultureInfo.DefaultThreadCurrentCulture = culture;
+        CultureInfo.DefaultThreadCurrentUICulture = culture;
+        await host.RunAsync();
+    }
+
+    public static void AddServices(IServiceCollection services, IConfiguration configuration)
+    {
+        services.Configure<GatewayConfigurations>(configuration.GetSection("Gateway"));
+        services.Configure<CultureConfigurations>(configuration.GetSection("Culture"));
+        services.Configure<FeatureConfigurations>(configuration.GetSection("Feature"));
+        services.Configure<AzureAdConfigurations>(configuration.GetSection("AzureAd"));
+
+        services.AddRadzenComponents();
+        services.AddAntDesign();
+        services.AddResizeListener();
+        services.AddLocalization();
+
+        services.AddMediatR(options => options.RegisterServicesFromAssembly(typeof(IScopedMediator).Assembly));
+        services.AddScoped<IScopedMediator, ScopedMediator>();
+        services.AddScoped<IGlobalDataSource, GlobalDataSource>();
+        services.AddScoped<BrinotroNotificationService>();
+
+        services.AddTransient<FixedUrlHandler>();
+        services.AddTransient<CreateActivityHandler>();
+        services.AddTransient<ODataEnumHandler>();
+        services.AddTransient<Handlers.AuthorizationMessageHandler>();
+
+        services.AddMsalAuthentication(options =>
+        {
+            configuration.Bind("AzureAd", options.ProviderOptions.Authentication);
+            foreach (var scope in configuration.GetSection("AzureAd:Scopes").Get<string[]>() ?? [])
+            {
+                options.ProviderOptions.DefaultAccessTokenScopes.Add(scope);
+            }
+        });
+        services.AddAuthorizationCore();
+    }
+}

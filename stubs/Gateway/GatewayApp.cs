@@ -1,0 +1,38 @@
+// Stand-in for the backend gateway: builds the whole program so it can be run or started in-process by tests.
+using Microsoft.AspNetCore.Authentication;
+
+namespace Gateway;
+
+public static class GatewayApp
+{
+    /// <summary>Builds and configures the gateway (not yet running). <paramref name="configure"/> lets tests
+    /// adjust the builder first, e.g. <c>b =&gt; b.WebHost.UseTestServer()</c>.</summary>
+    public static WebApplication Create(string[] args, Action<WebApplicationBuilder> configure = null)
+    {
+        var assembly = typeof(GatewayApp).Assembly;
+        var builder = WebApplication.CreateBuilder(new WebApplicationOptions
+        {
+            Args = args,
+            ApplicationName = assembly.GetName().Name,
+            ContentRootPath = Path.GetDirectoryName(assembly.Location),
+        });
+        builder.WebHost.UseStaticWebAssets();
+        builder.Services.Configure<SignInSettings>(builder.Configuration.GetSection("SignIn"));
+        builder.Services.AddSingleton<SignInTokens>();
+        builder.Services.AddAuthentication(SignInHandler.Scheme)
+            .AddScheme<AuthenticationSchemeOptions, SignInHandler>(SignInHandler.Scheme, null);
+        builder.Services.AddAuthorization();
+        configure?.Invoke(builder);
+
+        var app = builder.Build();
+        app.UseSignInScript(); // before the static files, so it wins over the MSAL package's script
+        app.UseBlazorFrameworkFiles();
+        app.UseStaticFiles();
+        app.UseRouting();
+        app.UseAuthentication();
+        app.UseAuthorization();
+        app.MapSignIn();
+        app.MapFallbackToFile("index.html");
+        return app;
+    }
+}
