@@ -1,8 +1,12 @@
 using System.Globalization;
 using BlazorPro.BlazorSize;
+using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Domain.Roles;
+using FensaNor.CentralizedDatabaseSystem.Domain.Users;
+using FensaNor.CentralizedDatabaseSystem.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Handlers;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using Microsoft.AspNetCore.Components.Web;
@@ -10,7 +14,9 @@ using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
+using Microsoft.AspNetCore.Authorization;
 using Radzen;
+using UserODataService.Brinotro.Service.User.Domain.Roles;
 
 namespace FensaNor.CentralizedDatabaseSystem;
 
@@ -39,6 +45,7 @@ public class Program
         services.Configure<GatewayConfigurations>(configuration.GetSection("Gateway"));
         services.Configure<CultureConfigurations>(configuration.GetSection("Culture"));
         services.Configure<FeatureConfigurations>(configuration.GetSection("Feature"));
+        services.Configure<RoleAuthorizationConfigurations>(configuration.GetSection("RoleAuthorization"));
         services.Configure<AzureAdConfigurations>(configuration.GetSection("AzureAd"));
 
         services.AddRadzenComponents();
@@ -55,6 +62,12 @@ public class Program
         services.AddTransient<CreateActivityHandler>();
         services.AddTransient<ODataEnumHandler>();
         services.AddTransient<Handlers.AuthorizationMessageHandler>();
+        foreach (var service in new[] { "centralizeddatabasesystem", "view", "user", "notification", "managementofchange", "dataextractor", "report" })
+        {
+            services.AddODataHttpClient(service);
+        }
+        services.AddODataUnitOfWorks();
+        services.AddScoped<IUserService, UserService>();
 
         services.AddMsalAuthentication(options =>
         {
@@ -64,6 +77,18 @@ public class Program
                 options.ProviderOptions.DefaultAccessTokenScopes.Add(scope);
             }
         });
-        services.AddAuthorizationCore();
+        // "<Feature>.Read" and "<Feature>.ReadWrite" for every feature, each checked against the
+        // user's role by UserRoleAuthorizeHandler.
+        services.AddScoped<IAuthorizationHandler, UserRoleAuthorizeHandler>();
+        services.AddAuthorizationCore(options =>
+        {
+            foreach (var feature in Enum.GetNames<FeaturePermission>())
+            {
+                options.AddPolicy($"{feature}.Read", policy => policy.AddRequirements(
+                    new UserRoleAuthorizePermission(new Permission { Name = feature, HasReadPermissoin = true })));
+                options.AddPolicy($"{feature}.ReadWrite", policy => policy.AddRequirements(
+                    new UserRoleAuthorizePermission(new Permission { Name = feature, HasReadPermissoin = true, HasWritePermission = true })));
+            }
+        });
     }
 }

@@ -16,7 +16,7 @@ public interface IResizeListener
     event EventHandler<BrowserWindowSize> OnResized;
 }
 
-public sealed class ResizeListener(IJSRuntime jsRuntime) : IResizeListener, IAsyncDisposable
+public sealed class ResizeListener(IJSRuntime jsRuntime) : IResizeListener, IDisposable
 {
     private EventHandler<BrowserWindowSize>? onResized;
     private IJSObjectReference? module;
@@ -46,12 +46,10 @@ public sealed class ResizeListener(IJSRuntime jsRuntime) : IResizeListener, IAsy
     [JSInvokable]
     public void RaiseOnResized(BrowserWindowSize size) => onResized?.Invoke(this, size);
 
-    public async ValueTask DisposeAsync()
+    /// <summary>Stops the window listener; the browser may already be gone, so the call is not awaited.</summary>
+    public void Dispose()
     {
-        if (module is not null)
-        {
-            try { await module.InvokeVoidAsync("stop"); await module.DisposeAsync(); } catch (JSDisconnectedException) { }
-        }
+        _ = module?.InvokeVoidAsync("stop").AsTask();
         reference?.Dispose();
     }
 }

@@ -22,16 +22,22 @@ public static class GatewayApp
         builder.Services.AddAuthentication(SignInHandler.Scheme)
             .AddScheme<AuthenticationSchemeOptions, SignInHandler>(SignInHandler.Scheme, null);
         builder.Services.AddAuthorization();
+        builder.Services.AddCors(cors => cors.AddDefaultPolicy(policy => policy.AllowAnyOrigin().AllowAnyHeader().AllowAnyMethod()
+            .WithExposedHeaders("Location", "OData-Version", "Preference-Applied")));
+        builder.Services.AddODataServices();
         configure?.Invoke(builder);
 
         var app = builder.Build();
+        app.SeedUser();
         app.UseSignInScript(); // before the static files, so it wins over the MSAL package's script
         app.UseBlazorFrameworkFiles();
         app.UseStaticFiles();
         app.UseRouting();
+        app.UseCors();
         app.UseAuthentication();
         app.UseAuthorization();
         app.MapSignIn();
+        app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;
     }

@@ -1,4 +1,5 @@
 using FensaNor.CentralizedDatabaseSystem.Handlers;
+using AuthorizationMessageHandler = FensaNor.CentralizedDatabaseSystem.Handlers.AuthorizationMessageHandler;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.OData.Extensions.Client;
 
