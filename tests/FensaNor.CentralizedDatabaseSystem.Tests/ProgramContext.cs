@@ -20,6 +20,9 @@ public abstract class ProgramContext : BunitContext
     {
         Gateway = gateway;
         JSInterop.Mode = JSRuntimeMode.Loose;
+        // AntDesign reads element sizes from the browser after rendering; a blank answer stands for it.
+        JSInterop.Setup<AntDesign.JsInterop.HtmlElement>(_ => true).SetResult(new AntDesign.JsInterop.HtmlElement());
+        JSInterop.Setup<AntDesign.JsInterop.DomRect>(_ => true).SetResult(new AntDesign.JsInterop.DomRect());
         var configuration = new ConfigurationBuilder()
             .AddJsonFile("client.appsettings.json")
             .AddInMemoryCollection(new Dictionary<string, string?> { ["Gateway:Url"] = gateway.Url })

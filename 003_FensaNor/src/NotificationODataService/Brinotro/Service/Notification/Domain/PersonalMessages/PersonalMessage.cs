@@ -1,0 +1,10 @@
+namespace NotificationODataService.Brinotro.Service.Notification.Domain.PersonalMessages
+{
+    /// <summary>
+    /// A message to one user (Notification OData service entity).
+    /// </summary>
+    public class PersonalMessage
+    {
+        public Guid Id { get; set; }
+    }
+}
