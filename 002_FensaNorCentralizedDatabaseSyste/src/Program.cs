@@ -6,6 +6,8 @@ using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Roles;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
+using FensaNor.CentralizedDatabaseSystem.Domain.WorkspaceAPI;
+using FensaNor.CentralizedDatabaseSystem.Domain.Workspaces;
 using FensaNor.CentralizedDatabaseSystem.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Handlers;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
@@ -15,6 +17,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Microsoft.AspNetCore.Authorization;
+using OpenAPI.UserService;
 using Radzen;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 
@@ -68,6 +71,13 @@ public class Program
         }
         services.AddODataUnitOfWorks();
         services.AddScoped<IUserService, UserService>();
+        services.AddHttpClient<IWorkspaceAPIClient, WorkspaceAPIClient>(client => client.BaseAddress = new Uri("http://localhost/workspace/"))
+            .AddHttpMessageHandler<FixedUrlHandler>()
+            .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddScoped<IWorkspaceService, WorkspaceService>();
+        services.AddHttpClient<IUserServiceClient, UserServiceClient>(client => client.BaseAddress = new Uri("http://localhost/userservice/"))
+            .AddHttpMessageHandler<FixedUrlHandler>()
+            .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
 
         services.AddMsalAuthentication(options =>
         {

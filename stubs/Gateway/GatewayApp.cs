@@ -37,6 +37,8 @@ public static class GatewayApp
         app.UseAuthentication();
         app.UseAuthorization();
         app.MapSignIn();
+        app.MapWorkspaces();
+        app.MapUserServiceApi();
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;

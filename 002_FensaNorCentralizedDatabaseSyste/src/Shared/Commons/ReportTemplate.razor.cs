@@ -3,7 +3,6 @@ using System.IO;
 using System.Net.Mime;
 using System.Threading.Tasks;
 using AntDesign;
-using FensaNor.CentralizedDatabaseSystem.Domain.Errors;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Domain.WorkspaceAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.Workspaces;

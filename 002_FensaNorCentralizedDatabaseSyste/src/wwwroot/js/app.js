@@ -15,3 +15,14 @@ window.registerForUpdateAvailableNotification = (caller, methodName) => {
         });
     });
 };
+
+// Saves a stream from .NET as a file download (ReportTemplate and the exports).
+window.downloadFileFromStream = async (fileName, streamRef) => {
+    const url = URL.createObjectURL(new Blob([await streamRef.arrayBuffer()]));
+    const anchor = document.createElement('a');
+    anchor.href = url;
+    anchor.download = fileName ?? '';
+    anchor.click();
+    anchor.remove();
+    URL.revokeObjectURL(url);
+};
