@@ -1,6 +1,7 @@
 using System.Security.Claims;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 using UserODataService.Brinotro.Service.User.Domain.Users;
 
@@ -34,6 +35,19 @@ public class PolicyPageTests(GatewayFixture gateway)
 
         app.WaitForAssertion(() => Assert.Contains("you are not authorized to access this page", app.Find("main").TextContent));
         Assert.DoesNotContain("Download Template", app.Markup);
+    }
+
+    [Fact]
+    public void SignedOutVisitorIsSentToSignIn()
+    {
+        using var context = new Context(gateway, new ClaimsPrincipal(new ClaimsIdentity()));
+        // The sign-in page itself runs in the browser (MSAL's script).
+        context.ComponentFactories.AddStub<RemoteAuthenticatorView>();
+
+        context.Open();
+
+        var navigation = context.Services.GetRequiredService<NavigationManager>();
+        Assert.StartsWith(navigation.BaseUri + "authentication/login", navigation.Uri);
     }
 
     private sealed class Context(GatewayFixture gateway, ClaimsPrincipal user) : ProgramContext(gateway, user)
