@@ -19,7 +19,7 @@ public static class FilterPredicates
     public static Expression<Func<T, bool>>? ToPredicate<T>(FilterDescriptor descriptor)
     {
         var item = Expression.Parameter(typeof(T));
-        var path = string.IsNullOrEmpty(descriptor.FilterProperty) ? descriptor.Property : descriptor.FilterProperty;
+        var path = descriptor.Property;
         var member = path.Split('.').Aggregate((Expression)item, Expression.Property);
 
         var first = Condition(member, descriptor.FilterOperator, descriptor.FilterValue);
