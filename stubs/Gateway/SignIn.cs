@@ -103,7 +103,5 @@ public static class SignInEndpoints
             var (token, expires) = tokens.Issue();
             return new { token, expires, profile = tokens.Profile() };
         });
-        app.MapGet("/signin/me", (ClaimsPrincipal user) => user.Claims.ToDictionary(c => c.Type, c => c.Value))
-            .RequireAuthorization();
     }
 }
