@@ -19,8 +19,7 @@ public abstract class ODataUnitOfWork : IUnitOfWork
     /// <param name="service">The service name as the model knows it, e.g. "CentralizedDatabaseSystem".</param>
     protected ODataUnitOfWork(IODataClientFactory clientFactory, string service)
     {
-        var name = service.ToLowerInvariant();
-        context = clientFactory.CreateClient<DataServiceContext>(new Uri($"http://localhost/{name}/odata/"), name);
+        context = clientFactory.CreateClient<DataServiceContext>(new Uri($"http://localhost/{ODataModel.RoutePrefix(service)}/"), service.ToLowerInvariant());
         context.Format.UseJson(models.GetOrAdd(service, ODataModel.Build));
         // Model type names are the full names of the client classes.
         context.ResolveName = type => type.FullName;
