@@ -4,6 +4,8 @@ using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
+using FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.Roles;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Domain.WorkspaceAPI;
@@ -76,6 +78,13 @@ public class Program
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
         services.AddScoped<IWorkspaceService, WorkspaceService>();
         services.AddHttpClient<IUserServiceClient, UserServiceClient>(client => client.BaseAddress = new Uri("http://localhost/userservice/"))
+            .AddHttpMessageHandler<FixedUrlHandler>()
+            .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddHttpClient<INotificationAPIClient, NotificationAPIClient>(client => client.BaseAddress = new Uri("http://localhost/notificationapi/"))
+            .AddHttpMessageHandler<FixedUrlHandler>()
+            .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddScoped<Domain.Notifications.INotificationService, Domain.Notifications.NotificationService>();
+        services.AddHttpClient<IReportAPIClient, ReportAPIClient>(client => client.BaseAddress = new Uri("http://localhost/reportapi/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
 

@@ -25,6 +25,8 @@ public static class GatewayApp
         builder.Services.AddCors(cors => cors.AddDefaultPolicy(policy => policy.AllowAnyOrigin().AllowAnyHeader().AllowAnyMethod()
             .WithExposedHeaders("Location", "OData-Version", "Preference-Applied")));
         builder.Services.AddODataServices();
+        builder.Services.AddSingleton<WorkspaceFiles>();
+        builder.Services.AddSingleton<Mailbox>();
         configure?.Invoke(builder);
 
         var app = builder.Build();
@@ -39,6 +41,8 @@ public static class GatewayApp
         app.MapSignIn();
         app.MapWorkspaces();
         app.MapUserServiceApi();
+        app.MapNotificationApi();
+        app.MapReportApi();
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;

@@ -4,19 +4,35 @@ using FensaNor.CentralizedDatabaseSystem.Domain.WorkspaceAPI;
 
 namespace Gateway;
 
+/// <summary>The files each gateway holds, starting with none. Storing a name again replaces the content and keeps the id.</summary>
+public sealed class WorkspaceFiles
+{
+    public sealed record StoredFile(Guid Id, string Workspace, string FileName, string ContentType, byte[] Content);
+
+    readonly Dictionary<(string Workspace, string FileName), StoredFile> files = new();
+
+    public StoredFile Store(string workspace, string fileName, string contentType, byte[] content)
+    {
+        lock (files)
+        {
+            var id = files.TryGetValue((workspace, fileName), out var old) ? old.Id : Guid.NewGuid();
+            return files[(workspace, fileName)] = new StoredFile(id, workspace, fileName, contentType, content);
+        }
+    }
+
+    public StoredFile Find(Func<StoredFile, bool> match)
+    {
+        lock (files) return files.Values.FirstOrDefault(match);
+    }
+}
+
 public static class WorkspaceEndpoints
 {
-    sealed record StoredFile(Guid Id, string Workspace, string FileName, string ContentType, byte[] Content);
-
-    /// <summary>Maps the calls WorkspaceAPIClient makes; each gateway holds its own files, starting with none.
-    /// Uploading a name again replaces the content and keeps the id.</summary>
+    /// <summary>Maps the calls WorkspaceAPIClient makes.</summary>
     public static void MapWorkspaces(this WebApplication app)
     {
-        var files = new Dictionary<(string Workspace, string FileName), StoredFile>();
-        StoredFile Find(Func<StoredFile, bool> match)
-        {
-            lock (files) return files.Values.FirstOrDefault(match);
-        }
+        var files = app.Services.GetRequiredService<WorkspaceFiles>();
+        var Find = files.Find;
 
         var group = app.MapGroup("/workspace/api/WorkspaceFile").RequireAuthorization();
         group.MapPost("", async (string workspace, HttpRequest request) =>
@@ -25,13 +41,7 @@ public static class WorkspaceEndpoints
             if (string.IsNullOrEmpty(workspace) || form.Files.GetFile("file") is not { } file) return Results.BadRequest();
             using var content = new MemoryStream();
             await file.CopyToAsync(content, request.HttpContext.RequestAborted);
-            StoredFile stored;
-            lock (files)
-            {
-                var id = files.TryGetValue((workspace, file.FileName), out var old) ? old.Id : Guid.NewGuid();
-                stored = files[(workspace, file.FileName)] = new StoredFile(id, workspace, file.FileName,
-                    file.ContentType ?? "application/octet-stream", content.ToArray());
-            }
+            var stored = files.Store(workspace, file.FileName, file.ContentType ?? "application/octet-stream", content.ToArray());
             return Results.Ok(new WorkspaceFile { Id = stored.Id, Workspace = stored.Workspace, FileName = stored.FileName });
         });
         group.MapGet("Id", (string workspaceName, string fileName) =>

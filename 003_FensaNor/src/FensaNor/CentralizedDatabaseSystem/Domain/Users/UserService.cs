@@ -1,6 +1,8 @@
 using System.Security.Claims;
 using Brinotro.Core.Domain.Extensions;
 using Microsoft.AspNetCore.Components.Authorization;
+using IUserServiceClient = OpenAPI.UserService.IUserServiceClient;
+using Person = OpenAPI.UserService.Person;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 using UserODataService.Brinotro.Service.User.Domain.Users;
 
@@ -14,11 +16,28 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
     {
         private readonly IUserUnitOfWork userUnitOfWork;
         private readonly AuthenticationStateProvider authenticationStateProvider;
+        private readonly IUserServiceClient userServiceClient;
 
-        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider)
+        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IUserServiceClient userServiceClient)
         {
             this.userUnitOfWork = userUnitOfWork;
             this.authenticationStateProvider = authenticationStateProvider;
+            this.userServiceClient = userServiceClient;
+        }
+
+        public Task<Person> GetPersonAsync(string email) => userServiceClient.Person_GetPersonAsync(email);
+
+        public async Task<bool> CheckIsBrinotroMemberAsync(ClaimsPrincipal user)
+        {
+            var found = await GetUserAsync(user ?? (await authenticationStateProvider.GetAuthenticationStateAsync()).User);
+            return string.Equals(found?.Department, "Brinotro", StringComparison.OrdinalIgnoreCase);
+        }
+
+        public string GetAvatarName(string name)
+        {
+            var words = (name ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            return words.Length == 0 ? string.Empty
+                : (words.Length == 1 ? words[0][..1] : $"{words[0][0]}{words[^1][0]}").ToUpperInvariant();
         }
 
         public async Task<bool> CheckHasPermissionAsync(ClaimsPrincipal user, Permission permission)
@@ -31,16 +50,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 
         private async Task<Role> GetRoleAsync(ClaimsPrincipal principal)
         {
-            var email = principal.FindFirst("preferred_username")?.Value ?? principal.FindFirst(ClaimTypes.Email)?.Value ?? principal.FindFirst("email")?.Value;
-            if (principal.Identity?.IsAuthenticated != true || string.IsNullOrEmpty(email))
-            {
-                return null;
-            }
-
-            email = email.ToLowerInvariant();
-            var user = await userUnitOfWork.UserRepository.Get()
-                .Where(x => x.Email.ToLower() == email && x.Status == UserStatus.Active)
-                .FirstOrDefaultAsync();
+            var user = await GetUserAsync(principal);
             if (user?.RoleId == null)
             {
                 return null;
@@ -48,6 +58,20 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 
             var roleId = user.RoleId.Value;
             return await userUnitOfWork.RoleRepository.Get().Where(x => x.Id == roleId).FirstOrDefaultAsync();
+        }
+
+        private async Task<User> GetUserAsync(ClaimsPrincipal principal)
+        {
+            var email = principal.FindFirst("preferred_username")?.Value ?? principal.FindFirst(ClaimTypes.Email)?.Value ?? principal.FindFirst("email")?.Value;
+            if (principal.Identity?.IsAuthenticated != true || string.IsNullOrEmpty(email))
+            {
+                return null;
+            }
+
+            email = email.ToLowerInvariant();
+            return await userUnitOfWork.UserRepository.Get()
+                .Where(x => x.Email.ToLower() == email && x.Status == UserStatus.Active)
+                .FirstOrDefaultAsync();
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports
+{
+    /// <summary>
+    /// A combined daily report (CentralizedDatabaseSystem OData service entity).
+    /// </summary>
+    public class CombinedDailyReport
+    {
+        public long Id { get; set; }
+    }
+}
