@@ -2,6 +2,8 @@ using System.Globalization;
 using BlazorPro.BlazorSize;
 using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
+using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
+using FensaNor.CentralizedDatabaseSystem.Domain.PEMonthlyReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Roles;
@@ -78,6 +80,13 @@ public class Program
         services.AddHttpClient<IUserServiceClient, UserServiceClient>(client => client.BaseAddress = new Uri("http://localhost/userservice/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddMemoryCache();
+        services.AddHttpClient<Domain.CentralizedDatabaseSystemAPI.ICentralizedDatabaseSystemAPIClient, Domain.CentralizedDatabaseSystemAPI.CentralizedDatabaseSystemAPIClient>(client => client.BaseAddress = new Uri("http://localhost/centralizeddatabasesystem/"))
+            .AddHttpMessageHandler<FixedUrlHandler>()
+            .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddScoped<ICentralizedDatabaseSystemODataClient, CentralizedDatabaseSystemODataClient>();
+        services.AddScoped<ICentralizedDatabaseSystemService, CentralizedDatabaseSystemService>();
+        services.AddScoped<IPEMonthlyReportService, PEMonthlyReportService>();
 
         services.AddMsalAuthentication(options =>
         {

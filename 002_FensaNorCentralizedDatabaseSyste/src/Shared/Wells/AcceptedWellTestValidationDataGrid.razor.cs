@@ -11,6 +11,7 @@ using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using Radzen.Blazor;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
@@ -20,6 +21,8 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
 using FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemAPI;
+using Task = System.Threading.Tasks.Task;
+using DailyRawWellTest = FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemAPI.DailyRawWellTest;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 

@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Radzen;
 using Radzen.Blazor;
 
-using ViewODataService.Brinotro.Service.View.Domain.Wells;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
 {

@@ -1,4 +1,3 @@
-using FensaNor.CentralizedDatabaseSystem.Domain.Constants;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
@@ -16,6 +15,7 @@ using Microsoft.Extensions.Localization;
 using OneOf;
 using OneOf.Types;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using BlazorPro.BlazorSize;
 using System;
@@ -25,11 +25,7 @@ using System.Threading.Tasks;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
 using Double = System.Double;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
-using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Data;
 using AuditTrailAction = CentralizedDatabaseSystemODataService.Brinotro.Core.Domain.AuditTrails.Action;
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Sand;
-using FensaNor.CentralizedDatabaseSystem.Domain.Commons;
-using FensaNor.CentralizedDatabaseSystem.Domain.XOData;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
@@ -128,7 +124,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
                 }
                 else if (menuAction == 6)
                 {
-                    await DialogService.OpenAsync<AuditTrailTable>(title, new Dictionary<string, object> { { nameof(AuditTrailTable.Action), AuditTrailAction.Deleted }, { "TableName", nameof(DailyRawWellTest) } }, new DialogOptions()
+                    await DialogService.OpenAsync<AuditTrailTable>(title, new Dictionary<string, object> { { nameof(AuditTrailTable.Action), AuditTrailAction.Delete }, { "TableName", nameof(DailyRawWellTest) } }, new DialogOptions()
                     {
                         Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;",
                         Resizable = true,

@@ -10,6 +10,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
     {
         private DailyRawWellTestDataGrid dailyWellTestDataGrid;
         private DateRange dateRange = new();
+        private HorizontalMonthFilterComponent monthFilter;
         private string[] wells = new[]
         {
             "HL-1", "HL-2", "HL-3", "HL-4", "HL-5",

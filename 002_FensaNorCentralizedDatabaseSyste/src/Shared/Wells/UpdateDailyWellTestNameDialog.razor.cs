@@ -1,4 +1,5 @@
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
+using FensaNor.CentralizedDatabaseSystem.Domain.ConnectedServices.CentralizedDatabaseSystemODataService;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Radzen;
@@ -13,7 +14,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         private DialogService DialogService { get; set; }
 
         [Parameter]
-        public DailyWellTest Item { get; set; }
+        public IWellTest Item { get; set; }
 
         [Parameter]
         public int MenuAction { get; set; }
@@ -28,7 +29,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         /// Closes with true only after the form's required validators pass; edits live in Item
         /// itself.
         /// </summary>
-        protected Task SubmitAsync(DailyWellTest arg)
+        protected Task SubmitAsync(IWellTest arg)
         {
             this.DialogService.Close(true);
             return Task.CompletedTask;

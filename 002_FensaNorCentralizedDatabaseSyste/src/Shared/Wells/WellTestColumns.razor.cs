@@ -1,9 +1,7 @@
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.ConnectedServices.CentralizedDatabaseSystemODataService;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
-using FensaNor.CentralizedDatabaseSystem.Infrastructure.CommonServices;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
-using FensaNor.CentralizedDatabaseSystem.Shared.Queries;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

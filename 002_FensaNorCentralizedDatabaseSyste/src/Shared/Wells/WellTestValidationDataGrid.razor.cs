@@ -1,6 +1,7 @@
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemAPI;
+using Task = System.Threading.Tasks.Task;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
@@ -17,6 +18,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells;

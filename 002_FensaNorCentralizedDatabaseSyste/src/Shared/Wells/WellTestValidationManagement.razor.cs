@@ -17,6 +17,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         private WellTestValidationDataGrid wellTestValidationDataGrid;
         private AcceptedWellTestValidationDataGrid acceptedWellTestValidationDataGrid;
         private DateRange dateRange = new DateRange();
+        private HorizontalMonthFilterComponent monthFilter;
         private ICollection<string> wells = new List<string>();
         private string wellName;
         [Inject] IScopedMediator Mediator { get; set; }

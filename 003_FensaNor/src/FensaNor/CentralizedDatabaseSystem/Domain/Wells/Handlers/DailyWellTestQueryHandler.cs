@@ -3,6 +3,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemService
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Queries;
+using Brinotro.Core.Domain.Extensions;
 using MediatR;
 using Microsoft.Extensions.Caching.Memory;
 using System.Text.Json;

@@ -2,6 +2,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Commands;
 using MediatR;
+using Task = System.Threading.Tasks.Task;
 
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Wells.Handlers
 {

@@ -1,0 +1,104 @@
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation
+{
+    /// <summary>
+    /// A well test of one day: the averaged test data, opened until it is made final and sent to validation.
+    /// </summary>
+    [global::Microsoft.OData.Client.Key("Id")]
+    public class DailyWellTest : global::Microsoft.OData.Client.BaseEntityType, global::FensaNor.CentralizedDatabaseSystem.Domain.ConnectedServices.CentralizedDatabaseSystemODataService.IWellTest
+    {
+        public long Id { get; set; }
+
+        public string WellName { get; set; }
+
+        public string WellTestName { get; set; }
+
+        public global::Microsoft.OData.Edm.Date Date { get; set; }
+
+        [global::Microsoft.OData.Client.IgnoreClientProperty]
+        public global::System.DateTime DateUI
+        {
+            get => new global::System.DateTime(Date.Year, Date.Month, Date.Day);
+            set => Date = value;
+        }
+
+        public RawWellTestTypeEnum? RawWellTestType { get; set; }
+
+        public StatusEnum Status { get; set; }
+
+        public global::System.DateTimeOffset? TestStartDate { get; set; }
+
+        [global::Microsoft.OData.Client.IgnoreClientProperty]
+        public global::System.DateTime? TestStartDateUI
+        {
+            get => TestStartDate?.Date;
+            set => TestStartDate = value is { } date ? new global::System.DateTimeOffset(date.Date, global::System.TimeSpan.Zero) : null;
+        }
+
+        public global::System.DateTimeOffset? TestEndDate { get; set; }
+
+        [global::Microsoft.OData.Client.IgnoreClientProperty]
+        public global::System.DateTime? TestEndDateUI
+        {
+            get => TestEndDate?.Date;
+            set => TestEndDate = value is { } date ? new global::System.DateTimeOffset(date.Date, global::System.TimeSpan.Zero) : null;
+        }
+
+        public global::System.TimeSpan? TestStartTime { get; set; }
+
+        [global::Microsoft.OData.Client.IgnoreClientProperty]
+        public global::System.TimeSpan? TestStartTimeUI
+        {
+            get => TestStartTime;
+            set => TestStartTime = value;
+        }
+
+        public global::System.TimeSpan? TestEndTime { get; set; }
+
+        [global::Microsoft.OData.Client.IgnoreClientProperty]
+        public global::System.TimeSpan? TestEndTimeUI
+        {
+            get => TestEndTime;
+            set => TestEndTime = value;
+        }
+
+        public global::System.TimeSpan? Duration { get; set; }
+
+        public string Remark { get; set; }
+
+        public decimal? Choke { get; set; }
+
+        public decimal? WHP { get; set; }
+
+        public decimal? WHT { get; set; }
+
+        public decimal? GasTestRate { get; set; }
+
+        public decimal? CondyTestRate { get; set; }
+
+        public decimal? ProduceWater { get; set; }
+
+        public decimal? WaterCut { get; set; }
+
+        public decimal? CGR { get; set; }
+
+        public decimal? WGR { get; set; }
+
+        public decimal? FlowlinePressure { get; set; }
+
+        public decimal? FlowlineTemperature { get; set; }
+
+        public decimal? TestSeparatorPressure { get; set; }
+
+        public decimal? GasTestTemperature { get; set; }
+
+        public decimal? MPFMPressure { get; set; }
+
+        public decimal? MPFMTemperature { get; set; }
+
+        public decimal? HighFrequencyFI2001A { get; set; }
+
+        public decimal? LowFrequencyFI2001B { get; set; }
+
+        public decimal? DeltaPressureSandFilter { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
+using FensaNor.CentralizedDatabaseSystem.Domain.Results;
+using MediatR;
+using Radzen;
+
+namespace FensaNor.CentralizedDatabaseSystem.Domain.Wells.Queries
+{
+    /// <summary>
+    /// Daily well tests of one well within a date range, with the grid's filters, sorting and paging.
+    /// </summary>
+    public class DailyWellTestQuery : IRequest<Result<ICollection<DailyWellTest>>>
+    {
+        public string WellName { get; set; }
+
+        public RawWellTestTypeEnum? RawWellTestType { get; set; }
+
+        public DateTime? FromDate { get; set; }
+
+        public DateTime? ToDate { get; set; }
+
+        public IEnumerable<FilterDescriptor> FilterDescriptors { get; set; }
+
+        public int? Skip { get; set; }
+
+        public int? Top { get; set; }
+
+        public IEnumerable<SortDescriptor> SortDescriptors { get; set; }
+    }
+}
