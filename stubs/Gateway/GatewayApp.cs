@@ -39,6 +39,7 @@ public static class GatewayApp
         app.MapSignIn();
         app.MapWorkspaces();
         app.MapUserServiceApi();
+        app.MapWells();
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;
