@@ -3,6 +3,7 @@ using BlazorPro.BlazorSize;
 using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
+using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.PEMonthlyReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
@@ -87,6 +88,7 @@ public class Program
         services.AddScoped<ICentralizedDatabaseSystemODataClient, CentralizedDatabaseSystemODataClient>();
         services.AddScoped<ICentralizedDatabaseSystemService, CentralizedDatabaseSystemService>();
         services.AddScoped<IPEMonthlyReportService, PEMonthlyReportService>();
+        services.AddScoped<ICommonHelper, CommonHelper>();
 
         services.AddMsalAuthentication(options =>
         {

@@ -1,0 +1,61 @@
+using Bunit;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.PEReports;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Reservoir;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
+using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Commands;
+using Microsoft.AspNetCore.Components;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+/// <summary>The well allocation pages, opened through the router.</summary>
+[Collection(nameof(GatewayCollection))]
+public class WellPageTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    private IRenderedComponent<App> Open(string page)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(page);
+        return Render<App>();
+    }
+
+    [Fact]
+    public void PEMonthlyReportShowsTheReportOfTheMonth()
+    {
+        var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+        Gateway.Store.Add("CentralizedDatabaseSystem", new PEReport
+        {
+            Date = new DateTimeOffset(month, TimeSpan.Zero),
+            MonthlyWellTests = [new MonthlyWellTest { WellName = "HL-1", Month = month }, new MonthlyWellTest { WellName = "HL-2", Month = month }],
+        });
+
+        var page = Open("/WellAllocation/PEMonthlyReport");
+
+        page.WaitForAssertion(() => Assert.Contains("Monthly well tests: 2", page.Find("main").TextContent), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task WellTestValidationPageListsTheMonthsOpenTests()
+    {
+        await Services.GetRequiredService<IScopedMediator>().SendAsync(new ProsperMatchDataCommand
+        {
+            DailyRawWellTest = new() { WellName = "LA-1", WellTestName = "Page test", Date = DateTime.Today, GasTestRate = 7 },
+        });
+
+        var page = Open("/wellallocation/welltestvalidation");
+
+        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("input[value='LA-1']")), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task RawWellTestPageListsTheRawTestsEntered()
+    {
+        await Services.GetRequiredService<IScopedMediator>().SendAsync(new UpsertDailyRawWellTestCommand
+        {
+            DailyRawWellTest = new DailyRawWellTest { WellName = "BU-2", WellTestName = "Raw page test", DateUI = DateTime.Today, RawWellTestType = RawWellTestTypeEnum.Surface, TestStartTime = TimeSpan.FromHours(6), TestEndTime = TimeSpan.FromHours(7) },
+        });
+
+        var page = Open("/wellallocation/rawwelltest");
+
+        page.WaitForAssertion(() => Assert.Contains("Raw page test", page.Markup), TimeSpan.FromSeconds(10));
+    }
+}
