@@ -4,7 +4,7 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// One reading of a well test's raw data (surface, MPFM or PM meter) at a time of day; the well test's average is taken over a window of them.
     /// </summary>
     [global::Microsoft.OData.Client.Key("Id")]
-    public class DailyRawWellTest : global::Microsoft.OData.Client.BaseEntityType, global::FensaNor.CentralizedDatabaseSystem.Domain.ConnectedServices.CentralizedDatabaseSystemODataService.IWellTest
+    public class DailyRawWellTest : global::Microsoft.OData.Client.BaseEntityType, global::FensaNor.CentralizedDatabaseSystem.Domain.ConnectedServices.CentralizedDatabaseSystemODataService.IWellTest, global::FensaNor.CentralizedDatabaseSystem.Domain.Interfaces.IEntity
     {
         public long Id { get; set; }
 
