@@ -2,6 +2,9 @@ using System.Globalization;
 using BlazorPro.BlazorSize;
 using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
+using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
+using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
+using FensaNor.CentralizedDatabaseSystem.Domain.PEMonthlyReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
@@ -87,6 +90,14 @@ public class Program
         services.AddHttpClient<IReportAPIClient, ReportAPIClient>(client => client.BaseAddress = new Uri("http://localhost/reportapi/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddMemoryCache();
+        services.AddHttpClient<Domain.CentralizedDatabaseSystemAPI.ICentralizedDatabaseSystemAPIClient, Domain.CentralizedDatabaseSystemAPI.CentralizedDatabaseSystemAPIClient>(client => client.BaseAddress = new Uri("http://localhost/centralizeddatabasesystem/"))
+            .AddHttpMessageHandler<FixedUrlHandler>()
+            .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddScoped<ICentralizedDatabaseSystemODataClient, CentralizedDatabaseSystemODataClient>();
+        services.AddScoped<ICentralizedDatabaseSystemService, CentralizedDatabaseSystemService>();
+        services.AddScoped<IPEMonthlyReportService, PEMonthlyReportService>();
+        services.AddScoped<ICommonHelper, CommonHelper>();
 
         services.AddMsalAuthentication(options =>
         {

@@ -5,9 +5,27 @@ public class ReportReceipt;
 
 public class DeltaOfReportReceipt;
 
-public class AcceptedWellTestReportQuery;
+/// <summary>
+/// The accepted well tests between two dates, for the well test summary report.
+/// </summary>
+public class AcceptedWellTestReportQuery
+{
+    public DateTimeOffset StartDate { get; set; }
 
-public class ExportToDatabaseQuery;
+    public DateTimeOffset EndDate { get; set; }
+}
+
+/// <summary>
+/// The accepted well tests of one well between two dates, for the well test database.
+/// </summary>
+public class ExportToDatabaseQuery
+{
+    public string WellName { get; set; }
+
+    public DateTimeOffset StartDate { get; set; }
+
+    public DateTimeOffset EndDate { get; set; }
+}
 
 public class CombinedDailyReport;
 
