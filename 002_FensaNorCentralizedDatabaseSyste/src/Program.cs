@@ -2,6 +2,7 @@ using System.Globalization;
 using BlazorPro.BlazorSize;
 using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
+using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Roles;
@@ -58,7 +59,7 @@ public class Program
 
         services.AddMediatR(options => options.RegisterServicesFromAssembly(typeof(IScopedMediator).Assembly));
         services.AddScoped<IScopedMediator, ScopedMediator>();
-        services.AddScoped<IGlobalDataSource, GlobalDataSource>();
+        services.AddSingleton<IGlobalDataSource, GlobalDataSource>();
         services.AddScoped<BrinotroNotificationService>();
 
         services.AddTransient<FixedUrlHandler>();
@@ -78,6 +79,8 @@ public class Program
         services.AddHttpClient<IUserServiceClient, UserServiceClient>(client => client.BaseAddress = new Uri("http://localhost/userservice/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddMemoryCache();
+        services.AddScoped<ICommonHelper, CommonHelper>();
 
         services.AddMsalAuthentication(options =>
         {

@@ -12,6 +12,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Radzen;
+using ButtonSize = Radzen.ButtonSize;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using AntDesign;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CondensateEscapes;
 using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
@@ -47,7 +48,7 @@ public class CondensateMeteringEventDashboard : ComponentBase
         var yearToDateEventCountTask = Mediator.SendAsync<Result<int>>(new CondensateMeteringEventCountQuery(x => x.Date >= startOfYear && x.Date <= todayDate));
         // An event counts as pending unless it has one of these two acknowledgement states, so any
         // new state is counted as pending.
-        var totalUnacknowledgedEventCountTask = Mediator.SendAsync<Result<int>>(new CondensateMeteringEventCountQuery(x => x.Acknowledgement != Acknowledgement.契約先已確認 && x.Acknowledgement != Acknowledgement.本社確認管理));
+        var totalUnacknowledgedEventCountTask = Mediator.SendAsync<Result<int>>(new CondensateMeteringEventCountQuery(x => x.Acknowledgement != AcknowledgementStatus.Acknowledged && x.Acknowledgement != AcknowledgementStatus.Rejected));
 
         // The counts are only read after every task is awaited; if a query throws, the fields
         // after it keep their old values and the loading flag stays true.

@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
@@ -27,6 +28,9 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 
 	[Parameter]
 	public DateTime? DateTime { get; set; }
+
+	[Parameter]
+	public IDateFilterComponent DateRangeFilter { get; set; }
 
 	[Inject]
 	private IStringLocalizer<Resource> StringLocalizer { get; set; }

@@ -14,6 +14,8 @@ public partial class CondensateMeteringEventDataGridCard : ComponentBase
     /// </summary>
     private bool isDateRangeFilterReady;
 
+    private SingleDateRangeFilterComponent dateRangeFilter;
+
     [Inject]
     private IStringLocalizer<Resource> StringLocalizer { get; set; } = null!;
 

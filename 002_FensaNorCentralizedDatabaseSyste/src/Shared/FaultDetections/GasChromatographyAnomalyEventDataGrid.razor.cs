@@ -12,6 +12,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
@@ -28,6 +29,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
 
         [Parameter]
         public DateTime? DateTime { get; set; }
+
+        [Parameter]
+        public IDateFilterComponent DateRangeFilter { get; set; }
 
         [Inject]
         private IScopedMediator Mediator { get; set; } = default!;

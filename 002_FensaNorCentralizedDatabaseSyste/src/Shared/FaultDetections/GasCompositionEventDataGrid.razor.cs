@@ -1,4 +1,3 @@
-using FensaNor.CentralizedDatabaseSystem.Domain.Dtos.FaultDetections;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Queries;
@@ -11,6 +10,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using BlazorPro.BlazorSize;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
@@ -19,14 +19,13 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
-using static FensaNor.CentralizedDatabaseSystem.Domain.Constants.PermissionConstants;
-using FensaNor.CentralizedDatabaseSystem.Shared.Filters;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections;
 public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
 {
     [Inject] private IStringLocalizer<Resource> StringLocalizer { get; set; } = default!;
     [Parameter] public DateTime? DateTime { get; set; }
+    [Parameter] public IDateFilterComponent DateRangeFilter { get; set; }
     [Inject] private IScopedMediator Mediator { get; set; } = default!;
     [Inject] private DialogService DialogService { get; set; } = default!;
     [Inject] private ContextMenuService ContextMenuService { get; set; } = default!;

@@ -11,6 +11,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using Core = CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem;
 
@@ -19,6 +20,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
     public partial class StreamDensitometerEventDataGrid : ComponentBase, IDisposable
     {
         [Parameter] public DateTime? DateTime { get; set; }
+        [Parameter] public IDateFilterComponent DateRangeFilter { get; set; }
         [Inject] private IScopedMediator Mediator { get; set; }
         [Inject] private DialogService DialogService { get; set; }
         [Inject] private IStringLocalizer<Shared.ResourceFiles.Resource> StringLocalizer { get; set; } = default!;

@@ -1,5 +1,6 @@
 using System.Security.Claims;
 using Brinotro.Core.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using Microsoft.AspNetCore.Components.Authorization;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 using UserODataService.Brinotro.Service.User.Domain.Users;
@@ -8,17 +9,20 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 {
     /// <summary>
     /// Answers permission questions from the user service: the user record found by the account's
-    /// e-mail, and the permissions of its role.
+    /// e-mail, and the permissions of its role. The record read is kept as the global data source's
+    /// User.
     /// </summary>
     public class UserService : IUserService
     {
         private readonly IUserUnitOfWork userUnitOfWork;
         private readonly AuthenticationStateProvider authenticationStateProvider;
+        private readonly IGlobalDataSource globalDataSource;
 
-        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider)
+        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IGlobalDataSource globalDataSource)
         {
             this.userUnitOfWork = userUnitOfWork;
             this.authenticationStateProvider = authenticationStateProvider;
+            this.globalDataSource = globalDataSource;
         }
 
         public async Task<bool> CheckHasPermissionAsync(ClaimsPrincipal user, Permission permission)
@@ -41,6 +45,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
             var user = await userUnitOfWork.UserRepository.Get()
                 .Where(x => x.Email.ToLower() == email && x.Status == UserStatus.Active)
                 .FirstOrDefaultAsync();
+            globalDataSource.User = user;
             if (user?.RoleId == null)
             {
                 return null;

@@ -1,3 +1,4 @@
+using Brinotro.Core.Domain.Extensions;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
