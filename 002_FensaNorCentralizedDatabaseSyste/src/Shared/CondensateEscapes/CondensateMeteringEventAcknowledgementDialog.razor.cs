@@ -296,7 +296,6 @@ public class CondensateMeteringEventAcknowledgementDialog : ComponentBase
             bodyBuilder.AddComponentParameter(2, "ChildContent", (RenderFragment)(chartBuilder =>
             {
                 chartBuilder.OpenComponent<RadzenChartTooltipOptions>(0);
-                chartBuilder.AddComponentParameter(1, "Shared", true);
                 chartBuilder.CloseComponent();
                 // Every series reuses sequence numbers 2 to 8 inside the loop. The renderer then
                 // matches series by position, so adding or removing an entry changes which series

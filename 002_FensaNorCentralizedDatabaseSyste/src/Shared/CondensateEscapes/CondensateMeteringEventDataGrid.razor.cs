@@ -197,7 +197,7 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 		columns.AddComponentParameter(50, "Title", StringLocalizer["Acknowledgement"].Value);
 		columns.AddComponentParameter(51, "Width", "100px");
 		columns.AddComponentParameter(52, "Filterable", true);
-		columns.AddComponentParameter(53, "FilterOperators", filterOperators);
+		columns.AddComponentParameter(53, "FilterOperator", filterOperators.First());
 		columns.AddComponentParameter(54, "LogicalFilterOperator", LogicalFilterOperator.Or);
 		columns.AddAttribute(55, "Template", (RenderFragment<CondensateMeteringEvent>)(context => cell =>
 		{

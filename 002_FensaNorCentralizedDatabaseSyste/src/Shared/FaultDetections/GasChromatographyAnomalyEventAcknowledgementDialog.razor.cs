@@ -161,7 +161,6 @@ public class GasChromatographyAnomalyEventAcknowledgementDialog : ComponentBase
             {
                 chartBuilder.OpenComponent<RadzenChartTooltipOptions>(37);
                 // A shared tooltip shows all series values for the hovered timestamp together.
-                chartBuilder.AddComponentParameter(38, "Shared", true);
                 chartBuilder.CloseComponent();
 
                 chartBuilder.OpenComponent<RadzenLineSeries<UniformanceData>>(40);

@@ -256,7 +256,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                     chartBuilder.OpenComponent<Radzen.Blazor.RadzenChartTooltipOptions>(0);
                     // A shared tooltip shows all three trains at the hovered timestamp. This
                     // relies on the series sharing the same one-minute timestamps.
-                    chartBuilder.AddAttribute(1, "Shared", true);
                     chartBuilder.CloseComponent();
 
                     chartBuilder.AddContent(2, RenderLineSeries(trainA, "Train A"));

@@ -1,0 +1,67 @@
+using AntDesign;
+using Bunit;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CondensateEscapes;
+using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Commands;
+using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Shared.Views;
+using Microsoft.AspNetCore.Components;
+using Microsoft.OData.Edm;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+/// <summary>/Operation/condensateescape on condensate escape events posted to the gateway.</summary>
+[Collection(nameof(GatewayCollection))]
+public class CondensateEscapeTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    private const string Service = "CentralizedDatabaseSystem";
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    [Fact]
+    public async Task DashboardCountsGridOfADayUpdateAcknowledgeAndRejectWithRemark()
+    {
+        var today = Event(DateTimeOffset.Now);
+        var lastYear = Event(DateTimeOffset.Now.AddYears(-1));
+        Gateway.Store.Add(Service, today);
+        Gateway.Store.Add(Service, lastYear);
+        Services.GetRequiredService<NavigationManager>().NavigateTo("/Operation/condensateescape");
+
+        var app = Render<App>();
+
+        // Today, month to date, year to date, pending acknowledgement.
+        app.WaitForAssertion(() => Assert.Equal(["1", "1", "1", "2"], app.FindAll(".ant-statistic-content-value-int").Select(x => x.TextContent.Trim())), Wait);
+        app.WaitForAssertion(() => Assert.Equal(2, app.FindAll("tbody tr.rz-data-row").Count), Wait);
+        var dateFilter = app.FindComponents<SingleDateRangeFilterComponent>().Single(x => !x.Instance.IsGlobal).FindComponent<DatePicker<DateTime?>>();
+        await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(lastYear.StartTime.Date));
+        app.WaitForAssertion(() => Assert.Contains(lastYear.StartTime.ToString("yyyy-MM-dd HH:mm"), Assert.Single(app.FindAll("tbody tr.rz-data-row")).TextContent), Wait);
+
+        // The grid's menu and the chart dialog send these commands (see the closing note on why
+        // this test does not click through them).
+        var mediator = Services.GetRequiredService<IScopedMediator>();
+        lastYear.IsGenuine = true;
+        await mediator.SendAsync(new UpdateCondensateMeteringEventCommand { CondensateMeteringEvent = lastYear });
+        await mediator.SendAsync(new RejectCondensateMeteringEventCommand { CondensateMeteringEvent = lastYear, RejectReason = "Meter drift" });
+        await mediator.SendAsync(new AcknowledgeCondensateMeteringEventCommand { CondensateMeteringEvent = today });
+
+        Assert.True(Stored(lastYear).IsGenuine);
+        Assert.Equal(AcknowledgementStatus.Rejected, Stored(lastYear).Acknowledgement);
+        Assert.Equal("Rejected: Meter drift", Stored(lastYear).AcknowledgementInfo.Remark);
+        Assert.Equal(AcknowledgementStatus.Acknowledged, Stored(today).Acknowledgement);
+        Assert.Equal(Gateway.User.Identity!.Name, Stored(today).AcknowledgementInfo.AcknowledgedBy);
+        await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(today.StartTime.Date));
+        app.WaitForAssertion(() => Assert.Contains("Acknowledged", app.Find("tbody tr.rz-data-row .badge-success").TextContent), Wait);
+    }
+
+    private CondensateMeteringEvent Stored(CondensateMeteringEvent posted)
+        => Gateway.Store.All<CondensateMeteringEvent>(Service).Single(x => x.Id == posted.Id);
+
+    private static CondensateMeteringEvent Event(DateTimeOffset start) => new()
+    {
+        Date = new Date(start.Year, start.Month, start.Day),
+        StartTime = start,
+        EndTime = start.AddMinutes(25),
+        Duration = TimeSpan.FromMinutes(25),
+        FI3200_CU_MASS_Diff = 12.5,
+        Acknowledgement = AcknowledgementStatus.None,
+    };
+}
