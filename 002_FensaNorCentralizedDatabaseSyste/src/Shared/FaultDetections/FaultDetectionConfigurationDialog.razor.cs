@@ -32,7 +32,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         [Inject]
         private BrinotroNotificationService BrinotroNotificationService { get; set; }
 
-        private FaultDetectionUserConfiguration configuration;
+        private FaultDetectionUserConfiguration configuration = new() { FaultDetectionSetting = new() };
 
         /// <summary>
         /// Loads the saved limits once when the dialog opens. A failed query or exception only

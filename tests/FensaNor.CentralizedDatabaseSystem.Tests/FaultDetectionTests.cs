@@ -1,0 +1,75 @@
+using AntDesign;
+using Bunit;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.FaultDetections;
+using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
+using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Shared.Views;
+using Microsoft.AspNetCore.Components;
+using Microsoft.OData.Edm;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+/// <summary>/Operation/densityandgascompositionfaultdetection on events posted to the gateway.</summary>
+[Collection(nameof(GatewayCollection))]
+public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    private const string Service = "CentralizedDatabaseSystem";
+    private const string Page = "/Operation/densityandgascompositionfaultdetection";
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    [Fact]
+    public async Task TheThreeGridsOfADayAndAnAcknowledgementInEach()
+    {
+        var day = new DateTimeOffset(2025, 3, 4, 8, 30, 0, TimeSpan.Zero);
+        var density = new StreamDensitometerEvent { Date = Day(day), EventTime = day, StreamDensitometerEventDetail = new() { OnlineStreamValueDifference = 3.2, ThresholdUsed = 2 } };
+        var composition = new GasCompositionEvent { Date = Day(day), EventTime = day, GasCompositionEventDetail = new() { Total = 98.7 } };
+        var anomaly = new GasChromatographyAnomalyEvent { Date = Day(day), EventTime = day, StartTime = day, EndTime = day.AddMinutes(5), GasChromatographyAnomalyEventDetail = new() { ComponentName = "C1_MOLPCT", ComponentValue = 81.5 } };
+        foreach (var posted in new object[] { density, composition, anomaly, new GasCompositionEvent { Date = Day(day.AddDays(1)), EventTime = day.AddDays(1), GasCompositionEventDetail = new() } })
+        {
+            Gateway.Store.Add(Service, posted);
+        }
+        Services.GetRequiredService<NavigationManager>().NavigateTo(Page);
+
+        var app = Render<App>();
+        app.WaitForAssertion(() => Assert.Equal(3, app.FindAll(".rz-data-grid").Count), Wait);
+        var dateFilter = app.FindComponents<SingleDateRangeFilterComponent>().Single(x => !x.Instance.IsGlobal).FindComponent<DatePicker<DateTime?>>();
+        await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(day.LocalDateTime.Date));
+
+        app.WaitForAssertion(() => Assert.Collection(app.FindAll(".rz-data-grid").Select(grid => Assert.Single(grid.QuerySelectorAll("tbody tr.rz-data-row")).TextContent),
+            row => Assert.Contains("3.2", row), row => Assert.Contains("98.7", row), row => Assert.Contains("C1_MOLPCT", row)), Wait);
+        var mediator = Services.GetRequiredService<IScopedMediator>();
+        await mediator.SendAsync(new AcknowledgeStreamDensitometerEventCommand { StreamDensitometerEvent = density });
+        await mediator.SendAsync(new AcknowledgeGasCompositionEventCommand { GasCompositionEvent = composition });
+        await mediator.SendAsync(new AcknowledgeGasChromatographyAnomalyEventCommand { GasChromatographyAnomalyEvent = anomaly });
+        Assert.Equal(AcknowledgementStatus.Acknowledged, Stored(density).AcknowledgementStatus);
+        Assert.Equal(AcknowledgementStatus.Acknowledged, Stored(composition).AcknowledgementStatus);
+        Assert.Equal(Gateway.User.Identity!.Name, Stored(anomaly).Acknowledgement.AcknowledgedBy);
+    }
+
+    [Fact]
+    public void SavedConfigurationIsShownOnReopening()
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(Page);
+        var app = Render<App>();
+
+        OpenConfiguration(app).Change(7.5);
+        app.Find(".rz-dialog form").Submit();
+        app.WaitForAssertion(() => Assert.Empty(app.FindAll(".rz-dialog")), Wait);
+
+        OpenConfiguration(app);
+        app.WaitForAssertion(() => Assert.Equal("7.5", app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]").GetAttribute("value")), Wait);
+        Assert.Equal(7.5, Assert.Single(Gateway.Store.All<FaultDetectionUserConfiguration>(Service)).FaultDetectionSetting.ThresholdValueForRunningStreamCheck);
+    }
+
+    private static AngleSharp.Dom.IElement OpenConfiguration(IRenderedComponent<App> app)
+    {
+        app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Contains("Configuration")).Click(), Wait);
+        return app.WaitForElement(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]", Wait);
+    }
+
+    private T Stored<T>(T posted) where T : class
+        => Gateway.Store.All<T>(Service).Single(x => Equals(((dynamic)x).Id, ((dynamic)posted).Id));
+
+    private static Date Day(DateTimeOffset time) => new(time.LocalDateTime.Year, time.LocalDateTime.Month, time.LocalDateTime.Day);
+}
