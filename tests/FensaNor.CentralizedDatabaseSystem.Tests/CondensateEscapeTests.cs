@@ -3,7 +3,9 @@ using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CondensateEscapes;
 using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Commands;
+using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.OData.Edm;
@@ -50,6 +52,29 @@ public class CondensateEscapeTests(GatewayFixture gateway) : ProgramContext(gate
         Assert.Equal(Gateway.User.Identity!.Name, Stored(today).AcknowledgementInfo.AcknowledgedBy);
         await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(today.StartTime.Date));
         app.WaitForAssertion(() => Assert.Contains("Acknowledged", app.Find("tbody tr.rz-data-row .badge-success").TextContent), Wait);
+    }
+
+    [Fact]
+    public async Task AcknowledgementColumnFilterMatchesEitherChosenStatus()
+    {
+        var day = new DateTimeOffset(2020, 1, 2, 9, 0, 0, TimeSpan.Zero);
+        foreach (var status in new[] { AcknowledgementStatus.Acknowledged, AcknowledgementStatus.Rejected })
+        {
+            var posted = Event(day);
+            posted.Acknowledgement = status;
+            Gateway.Store.Add(Service, posted);
+        }
+        var mediator = Services.GetRequiredService<IScopedMediator>();
+
+        Task<Result<ICollection<CondensateMeteringEvent>>> Query(AcknowledgementStatus first, AcknowledgementStatus? second) => mediator.SendAsync(new CondensateMeteringEventQuery
+        {
+            FromDate = day.Date,
+            ToDate = day.Date,
+            FilterDescriptors = [new Radzen.FilterDescriptor { Property = "Acknowledgement", FilterValue = first, FilterOperator = Radzen.FilterOperator.Equals, SecondFilterValue = second, SecondFilterOperator = Radzen.FilterOperator.Equals, LogicalFilterOperator = Radzen.LogicalFilterOperator.Or }],
+        });
+
+        Assert.Equal(AcknowledgementStatus.Rejected, Assert.Single((await Query(AcknowledgementStatus.Rejected, null)).Data).Acknowledgement);
+        Assert.Equal(2, (await Query(AcknowledgementStatus.Rejected, AcknowledgementStatus.Acknowledged)).Data.Count);
     }
 
     private CondensateMeteringEvent Stored(CondensateMeteringEvent posted)

@@ -59,7 +59,10 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
 
         OpenConfiguration(app);
         app.WaitForAssertion(() => Assert.Equal("7.5", app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]").GetAttribute("value")), Wait);
-        Assert.Equal(7.5, Assert.Single(Gateway.Store.All<FaultDetectionUserConfiguration>(Service)).FaultDetectionSetting.ThresholdValueForRunningStreamCheck);
+        // Saving again updates the stored configuration rather than adding another.
+        app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]").Change(9);
+        app.Find(".rz-dialog form").Submit();
+        app.WaitForAssertion(() => Assert.Equal(9, Assert.Single(Gateway.Store.All<FaultDetectionUserConfiguration>(Service)).FaultDetectionSetting.ThresholdValueForRunningStreamCheck), Wait);
     }
 
     private static AngleSharp.Dom.IElement OpenConfiguration(IRenderedComponent<App> app)
