@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
@@ -27,6 +28,9 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 
 	[Parameter]
 	public DateTime? DateTime { get; set; }
+
+	[Parameter]
+	public IDateFilterComponent DateRangeFilter { get; set; }
 
 	[Inject]
 	private IStringLocalizer<Resource> StringLocalizer { get; set; }
@@ -193,7 +197,7 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 		columns.AddComponentParameter(50, "Title", StringLocalizer["Acknowledgement"].Value);
 		columns.AddComponentParameter(51, "Width", "100px");
 		columns.AddComponentParameter(52, "Filterable", true);
-		columns.AddComponentParameter(53, "FilterOperators", filterOperators);
+		columns.AddComponentParameter(53, "FilterOperator", filterOperators.First());
 		columns.AddComponentParameter(54, "LogicalFilterOperator", LogicalFilterOperator.Or);
 		columns.AddAttribute(55, "Template", (RenderFragment<CondensateMeteringEvent>)(context => cell =>
 		{
