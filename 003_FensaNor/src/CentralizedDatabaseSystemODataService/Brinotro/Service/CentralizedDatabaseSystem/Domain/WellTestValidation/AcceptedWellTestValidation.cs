@@ -28,19 +28,19 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
         public global::System.TimeSpan? TestStartTime { get; set; }
 
         [global::Microsoft.OData.Client.IgnoreClientProperty]
-        public global::System.TimeSpan? TestStartTimeUI
+        public global::System.DateTime? TestStartTimeUI
         {
-            get => TestStartTime;
-            set => TestStartTime = value;
+            get => TestStartTime is { } time ? new global::System.DateTime(time.Ticks) : null;
+            set => TestStartTime = value?.TimeOfDay;
         }
 
         public global::System.TimeSpan? TestEndTime { get; set; }
 
         [global::Microsoft.OData.Client.IgnoreClientProperty]
-        public global::System.TimeSpan? TestEndTimeUI
+        public global::System.DateTime? TestEndTimeUI
         {
-            get => TestEndTime;
-            set => TestEndTime = value;
+            get => TestEndTime is { } time ? new global::System.DateTime(time.Ticks) : null;
+            set => TestEndTime = value?.TimeOfDay;
         }
 
         public global::System.TimeSpan? Duration { get; set; }
