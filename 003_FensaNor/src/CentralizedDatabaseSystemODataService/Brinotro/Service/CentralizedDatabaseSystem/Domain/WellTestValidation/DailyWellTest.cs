@@ -65,6 +65,8 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
 
         public string Remark { get; set; }
 
+        public decimal? ExtractionAccuracy { get; set; }
+
         public decimal? Choke { get; set; }
 
         public decimal? WHP { get; set; }
