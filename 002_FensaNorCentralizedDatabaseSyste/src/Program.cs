@@ -2,6 +2,10 @@ using System.Globalization;
 using BlazorPro.BlazorSize;
 using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
+using FensaNor.CentralizedDatabaseSystem.Domain.ContentUpdates;
+using FensaNor.CentralizedDatabaseSystem.Domain.DailyProductionOperationReports;
+using FensaNor.CentralizedDatabaseSystem.Domain.Hubs;
+using FensaNor.CentralizedDatabaseSystem.Domain.Reports;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
@@ -60,7 +64,7 @@ public class Program
 
         services.AddMediatR(options => options.RegisterServicesFromAssembly(typeof(IScopedMediator).Assembly));
         services.AddScoped<IScopedMediator, ScopedMediator>();
-        services.AddScoped<IGlobalDataSource, GlobalDataSource>();
+        services.AddSingleton<IGlobalDataSource, GlobalDataSource>();
         services.AddScoped<BrinotroNotificationService>();
 
         services.AddTransient<FixedUrlHandler>();
@@ -87,6 +91,11 @@ public class Program
         services.AddHttpClient<IReportAPIClient, ReportAPIClient>(client => client.BaseAddress = new Uri("http://localhost/reportapi/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.Configure<ContentUpdateNotificationServiceConfigurations>(configuration.GetSection("ContentUpdateNotificationService"));
+        services.AddScoped(typeof(IHubClient<>), typeof(HubClient<>));
+        services.AddScoped<IContentUpdateNotificationService, ContentUpdateNotificationService>();
+        services.AddScoped<IReportService, ReportService>();
+        services.AddScoped<IDailyProductionOperationReportService, DailyProductionOperationReportService>();
 
         services.AddMsalAuthentication(options =>
         {

@@ -4,11 +4,11 @@ using Brinotro.Core.Domain.Services;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.ContentUpdates;
-using FensaNor.CentralizedDatabaseSystem.Domain.Contracts;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.DailyProductionOperationReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Notifications;
+using INotificationService = FensaNor.CentralizedDatabaseSystem.Domain.Notifications.INotificationService;
 using FensaNor.CentralizedDatabaseSystem.Domain.Reports;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Models;
@@ -25,11 +25,11 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Microsoft.JSInterop;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using System.Collections.Concurrent;
 using System.Reflection;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 using UserODataService.Brinotro.Service.User.Domain.Users;
-using FensaNor.CentralizedDatabaseSystem.Shared.FilterMenus;
 
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationReports

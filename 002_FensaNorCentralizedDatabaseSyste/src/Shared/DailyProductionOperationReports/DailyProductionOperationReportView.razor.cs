@@ -7,12 +7,12 @@ using FensaNor.CentralizedDatabaseSystem.Domain.ContentUpdates;
 using FensaNor.CentralizedDatabaseSystem.Domain.DailyProductionOperationReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Notifications;
+using INotificationService = FensaNor.CentralizedDatabaseSystem.Domain.Notifications.INotificationService;
 using FensaNor.CentralizedDatabaseSystem.Domain.Reports;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using FensaNor.CentralizedDatabaseSystem.Shared.Description;
-using FensaNor.CentralizedDatabaseSystem.Shared.ImportCenter.Base;
 using FensaNor.CentralizedDatabaseSystem.Shared.Loadings;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -20,6 +20,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Microsoft.JSInterop;
 using Radzen;
+using DialogOptions = Radzen.DialogOptions;
 using System.Reflection;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationReports
@@ -122,7 +123,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 			// buttons show because isUserHavePermission starts as true.
 			isLoading = false;
 
-			isUserHavePermission = await UserService.CheckHasPermissionAsync(new UserODataService.Brinotro.Service.User.Domain.Roles.Permission { Name = "DailyProductionOperationReport", HasReadPermissoin = true, HasWritePermission = true});
+			isUserHavePermission = await UserService.CheckHasPermissionAsync(null, new UserODataService.Brinotro.Service.User.Domain.Roles.Permission { Name = "DailyProductionOperationReport", HasReadPermissoin = true, HasWritePermission = true});
 
 			// Any change to a report of this type triggers a reload of this report by date.
 			await ContentUpdateNotificationService.SubscribeAsync(nameof(DailyProductionOperationsReport), ResetDailyProductionOperationReportAsync);

@@ -19,6 +19,7 @@ using Radzen.Blazor;
 using System.Text.Json;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 using UserODataService.Brinotro.Service.User.Domain.Users;
+using User = UserODataService.Brinotro.Service.User.Domain.Users.User;
 using AntDesign;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationReports

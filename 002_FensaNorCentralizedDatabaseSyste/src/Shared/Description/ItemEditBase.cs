@@ -1,4 +1,4 @@
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.DailyProductionOperationsReports;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
@@ -180,7 +180,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Description
             if (isEditable == true)
             {
                 isEditable = await UserService.CheckHasPermissionAsync(
-                    claim: null!,
+                    user: null!,
                     new Permission
                     {
                         Name = featurePermission,

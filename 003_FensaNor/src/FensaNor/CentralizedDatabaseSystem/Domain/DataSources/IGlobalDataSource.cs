@@ -5,7 +5,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 
 /// <summary>
 /// State the whole client shares: the top menu's global date filter and login display, the last
-/// chosen filter date, the exceptions caught so far, and the daily grids' change signal.
+/// chosen filter date, the exceptions caught so far, the signed-in user, and the daily grids' change
+/// signal. One for the whole client (a singleton), so MediatR handlers, which run in scopes of their
+/// own, see the same.
 /// </summary>
 public interface IGlobalDataSource
 {
@@ -17,9 +19,24 @@ public interface IGlobalDataSource
 
     ICollection<Exception> Exceptions { get; }
 
+    /// <summary>
+    /// The signed-in user's record in the user service; set when the user's permissions are read.
+    /// </summary>
+    UserODataService.Brinotro.Service.User.Domain.Users.User User { get; set; }
+
     event DailyDataGridDataChangedHandler DailyDataGridDataChanged;
 
     Task InvokeDailyDataGridDataChanged();
+
+    /// <summary>
+    /// The daily production operation report open in its view; its editors read its status.
+    /// </summary>
+    CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports.DailyProductionOperationsReport DailyProductionOperationReportView { get; set; }
+
+    /// <summary>
+    /// The combined daily report open in its view; its editors read its status.
+    /// </summary>
+    CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports.CombinedDailyReport CombinedDailyReportView { get; set; }
 }
 
 public class GlobalDataSource : IGlobalDataSource
@@ -32,10 +49,16 @@ public class GlobalDataSource : IGlobalDataSource
 
     public ICollection<Exception> Exceptions { get; } = new List<Exception>();
 
+    public UserODataService.Brinotro.Service.User.Domain.Users.User User { get; set; }
+
     public event DailyDataGridDataChangedHandler DailyDataGridDataChanged;
 
     public Task InvokeDailyDataGridDataChanged()
         => DailyDataGridDataChanged == null
             ? Task.CompletedTask
             : Task.WhenAll(DailyDataGridDataChanged.GetInvocationList().Cast<DailyDataGridDataChangedHandler>().Select(handler => handler()));
+
+    public CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports.DailyProductionOperationsReport DailyProductionOperationReportView { get; set; }
+
+    public CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports.CombinedDailyReport CombinedDailyReportView { get; set; }
 }

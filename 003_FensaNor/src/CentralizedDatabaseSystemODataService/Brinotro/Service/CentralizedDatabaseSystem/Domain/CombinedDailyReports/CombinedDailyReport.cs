@@ -6,5 +6,7 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     public class CombinedDailyReport
     {
         public long Id { get; set; }
+
+        public CombinedDailyReportStatus Status { get; set; }
     }
 }

@@ -19,5 +19,9 @@ namespace UserODataService.Brinotro.Service.User.Domain.Users
         public UserStatus Status { get; set; }
 
         public Guid? RoleId { get; set; }
+
+        public string Role { get; set; }
+
+        public UserPersonalization UserPersonalization { get; set; }
     }
 }

@@ -1,0 +1,47 @@
+using Radzen;
+
+namespace FensaNor.CentralizedDatabaseSystem.Shared.Constants;
+
+/// <summary>
+/// Settings the dialogs and charts share.
+/// </summary>
+public static class Constant
+{
+    /// <summary>
+    /// A new object each time, so a caller may change its copy.
+    /// </summary>
+    public static Radzen.DialogOptions DialogOptions => new()
+    {
+        Style = "min-height:auto;max-width:100%; width:auto; min-width:60vw;",
+        Resizable = true,
+        Draggable = true
+    };
+
+    /// <summary>
+    /// The palette that chart datasets without their own colour take in turn.
+    /// </summary>
+    public static readonly string[] Colors =
+    [
+        "#1890ff", "#2fc25b", "#facc14", "#f04864", "#8543e0", "#13c2c2", "#fa8c16", "#a0d911", "#eb2f96", "#597ef7"
+    ];
+
+    /// <summary>
+    /// The small dialog that shows a "please wait" message while a task runs.
+    /// </summary>
+    public static Radzen.DialogOptions LoadingDialogOptions => new()
+    {
+        ShowTitle = false,
+        ShowClose = false,
+        CloseDialogOnEsc = false,
+        Style = "min-height:auto;min-width:auto;width:auto;"
+    };
+
+    /// <summary>
+    /// A dialog that fills the window, for a report opened to read and approve.
+    /// </summary>
+    public static Radzen.DialogOptions FullScreenDialogOptions => new()
+    {
+        ShowTitle = false,
+        Style = "min-height:100%;min-width:100%;width:100%;height:100%;top:0;left:0;"
+    };
+}

@@ -1,0 +1,11 @@
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports
+{
+    public enum DailyProductionOperationsReportStatus
+    {
+        Pending,
+        Rejected,
+        Approved,
+        Completed,
+        Closed,
+    }
+}

@@ -1,0 +1,10 @@
+namespace DataExtractorODataService.Brinotro.Service.DataExtractor.Domain.Directories
+{
+    /// <summary>
+    /// A directory the data extractor reads source files from (DataExtractor OData service entity).
+    /// </summary>
+    public class SourceFileDirectory
+    {
+        public long Id { get; set; }
+    }
+}
