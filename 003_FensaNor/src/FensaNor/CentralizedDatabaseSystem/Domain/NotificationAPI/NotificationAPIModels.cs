@@ -20,13 +20,7 @@ public class SendEmailRequest
 }
 
 /// <summary>A file posted as the multipart field "attachment".</summary>
-public class FileParameter(Stream data, string fileName) : WorkspaceAPI.FileParameter(data, fileName)
-{
-    /// <summary>A file with no name of its own is posted under the field's name.</summary>
-    public FileParameter(Stream data) : this(data, "attachment")
-    {
-    }
-}
+public class FileParameter(Stream data, string fileName = null) : WorkspaceAPI.FileParameter(data, fileName);
 
 public class Message;
 

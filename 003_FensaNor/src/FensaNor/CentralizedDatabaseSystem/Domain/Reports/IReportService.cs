@@ -1,4 +1,6 @@
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
+using CombinedDailyReport = CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports.CombinedDailyReport;
+using DailyHIPFiscalMeteringReportQuery = FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI.DailyHIPFiscalMeteringReportQuery;
 
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Reports
 {
@@ -17,5 +19,16 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Reports
         /// The generated file as a seekable stream, or null when none is kept under the id.
         /// </summary>
         Task<Stream> DownloadReportAsync(Guid referenceId, int version = 0, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// Renders the report with the combined daily report template; returns the reference id of
+        /// the file.
+        /// </summary>
+        Task<Guid> GenerateCombinedDailyReportAsync(CombinedDailyReport combinedDailyReport, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// Renders the HIP fiscal metering report the query names; returns the reference id of the file.
+        /// </summary>
+        Task<Guid> GenerateHIPFiscalMeteringReportAsync(DailyHIPFiscalMeteringReportQuery reportQuery, CancellationToken cancellationToken = default);
     }
 }

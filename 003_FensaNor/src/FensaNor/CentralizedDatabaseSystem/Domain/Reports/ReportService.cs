@@ -1,6 +1,8 @@
 using System.Net;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using IReportAPIClient = FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI.IReportAPIClient;
+using CombinedDailyReport = CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports.CombinedDailyReport;
+using DailyHIPFiscalMeteringReportQuery = FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI.DailyHIPFiscalMeteringReportQuery;
 using FensaNor.CentralizedDatabaseSystem.Domain.Workspaces;
 
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Reports
@@ -16,6 +18,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Reports
         /// </summary>
         private const string DailyProductionOperationsReportTemplate = "DPORTemplate.xlsx";
 
+        /// <summary>
+        /// The names the combined daily report template page and the HIP fiscal report keep their
+        /// templates under.
+        /// </summary>
+        private const string CombinedDailyReportTemplate = "CombinedDailyReportTemplate.xlsx";
+        private const string DailyHIPFiscalMeteringReportTemplate = "DailyHIPFiscalMeteringReportTemplate.xlsx";
+
         private readonly IReportAPIClient reportAPIClient;
         private readonly IWorkspaceService workspaceService;
 
@@ -27,6 +36,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Reports
 
         public Task<Guid> GenerateDailyProductionOperationsReportAsync(string fileName, DailyProductionOperationsReport dailyProductionOperationsReport, CancellationToken cancellationToken = default)
             => reportAPIClient.GenerateDailyProductionOperationsReportAsync(DailyProductionOperationsReportTemplate, fileName, dailyProductionOperationsReport, cancellationToken);
+
+        public Task<Guid> GenerateCombinedDailyReportAsync(CombinedDailyReport combinedDailyReport, CancellationToken cancellationToken = default)
+            => reportAPIClient.GenerateCombinedDailyReportAsync(CombinedDailyReportTemplate, combinedDailyReport, cancellationToken);
+
+        public Task<Guid> GenerateHIPFiscalMeteringReportAsync(DailyHIPFiscalMeteringReportQuery reportQuery, CancellationToken cancellationToken = default)
+            => reportAPIClient.DailyHIPFiscalMeteringReport_GenerateAsync(DailyHIPFiscalMeteringReportTemplate, reportQuery, cancellationToken);
 
         /// <summary>
         /// The workspace keeps one file per id, so <paramref name="version"/> asks for nothing more.

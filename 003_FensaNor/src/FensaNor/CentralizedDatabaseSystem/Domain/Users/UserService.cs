@@ -55,7 +55,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
         private async Task<Role> GetRoleAsync(ClaimsPrincipal principal)
         {
             var user = await GetUserAsync(principal);
-            globalDataSource.User = user;
             if (user?.RoleId == null)
             {
                 return null;
@@ -74,7 +73,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
             }
 
             email = email.ToLowerInvariant();
-            return await userUnitOfWork.UserRepository.Get()
+            return globalDataSource.User = await userUnitOfWork.UserRepository.Get()
                 .Where(x => x.Email.ToLower() == email && x.Status == UserStatus.Active)
                 .FirstOrDefaultAsync();
         }

@@ -9,4 +9,12 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
 
         public CombinedDailyReportStatus Status { get; set; }
     }
+
+    public enum CombinedDailyReportStatus
+    {
+        Pending = 0,
+        Rejected = 1,
+        Approved = 2,
+        Closed = 3,
+    }
 }
