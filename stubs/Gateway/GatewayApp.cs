@@ -27,6 +27,7 @@ public static class GatewayApp
         builder.Services.AddODataServices();
         builder.Services.AddSingleton<WorkspaceFiles>();
         builder.Services.AddSingleton<Mailbox>();
+        builder.Services.AddSignalR();
         configure?.Invoke(builder);
 
         var app = builder.Build();
@@ -43,6 +44,7 @@ public static class GatewayApp
         app.MapUserServiceApi();
         app.MapNotificationApi();
         app.MapReportApi();
+        app.MapHub<ContentUpdateHub>("/hubs/contentupdate");
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;

@@ -112,9 +112,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 
         protected override async Task OnInitializedAsync()
         {
+            Filter = new(navigationManager);
             isUserHavePermission =await UserService.CheckHasPermissionAsync(null, new Permission() { Name = "DailyProductionOperationReport", HasReadPermissoin = true, HasWritePermission = true });
 
-            Filter = new(navigationManager);
             if (ReportDate.HasValue)
             {
                 await ShowDialogAsync(ReportDate.Value.ToUniversalTime());
