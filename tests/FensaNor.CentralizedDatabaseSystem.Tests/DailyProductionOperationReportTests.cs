@@ -36,6 +36,65 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         Assert.Equal("260310_SK10 Daily Production Operations Report.pdf", Stored(approved).LastReportCompletion.FileName);
     }
 
+    [Fact]
+    public void OpenedDayReportIsFilledInAndApprovedInItsView()
+    {
+        var report = Report(new DateTime(2026, 4, 10));
+        report.NextLiftingDateRange = null;
+        var app = Open("/Operation/DailyProductionOperationReport/2026-04-10");
+        app.WaitForAssertion(() => Assert.Contains("10 April 2026", app.Find(".rz-dialog .cdr-title").TextContent), TimeSpan.FromSeconds(10));
+
+        ClickApprove(app);
+        app.WaitForAssertion(() => Assert.Contains("Please complete all the required fields.", app.Markup));
+        app.WaitForAssertion(() => app.FindAll("td").First(x => x.TextContent == "Next Lifting Date Range").NextElementSibling!.FirstElementChild!.Click());
+        app.WaitForAssertion(() => app.Find(".rz-dialog input.rz-textbox").Change("17-20 Apr 2026"));
+        app.WaitForAssertion(() => Assert.Equal("17-20 Apr 2026", Stored(report).NextLiftingDateRange), TimeSpan.FromSeconds(10));
+
+        ClickApprove(app);
+        app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Completed, Stored(report).Status), TimeSpan.FromSeconds(10));
+        Assert.Equal("Stand-in User", Stored(report).LastReportCompletion.CompletedBy);
+    }
+
+    [Fact]
+    public async Task ApprovedReportFileIsDownloadedAndMailedToTheRecipients()
+    {
+        var recipients = Gateway.Store.All<DailyProductionOperationsReportRecipient>(Service).FirstOrDefault();
+        if (recipients == null)
+        {
+            Gateway.Store.Add(Service, recipients = new DailyProductionOperationsReportRecipient());
+        }
+        recipients.RecipientEmails.Add("standin.user@example.com");
+        var report = Report(new DateTime(2026, 5, 12));
+        var app = Open("/Operation/DailyProductionOperationReport");
+        app.WaitForAssertion(() => app.FindAll(".month-year-picker button").Single(x => x.TextContent == "May").Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Single(app.FindAll(".card")), TimeSpan.FromSeconds(10));
+        Confirm(app, card => card.QuerySelectorAll("button").First(x => x.TextContent.Contains("Approve")), 0);
+        app.WaitForAssertion(() => Assert.NotNull(Stored(report).LastReportCompletion), TimeSpan.FromSeconds(10));
+        var fileName = "260512_SK10 Daily Production Operations Report.pdf";
+
+        app.WaitForAssertion(() => app.FindAll(".action-button").Single(x => x.TextContent == "Download").Click());
+        app.WaitForAssertion(() => Assert.Equal(fileName, JSInterop.Invocations["downloadFileFromStream"].Single().Arguments[0]), TimeSpan.FromSeconds(10));
+        Confirm(app, card => card.QuerySelectorAll(".action-button").Single(x => x.TextContent == "Email"), 0);
+
+        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+        var id = Stored(report).LastReportCompletion.ReportReferenceId;
+        Assert.Contains(Gateway.Store.All<ReportReceipt>("Report"), x => x.Id == id);
+        Assert.StartsWith("DailyProductionOperationsReport Generate\ntemplate: DPORTemplate.xlsx", await http.GetStringAsync($"workspace/api/WorkspaceFile/{id}"));
+        app.WaitForAssertion(() =>
+        {
+            var mails = http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
+                .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()!.Contains(fileName)).ToList();
+            // One sent on approval, one sent from the card.
+            Assert.Equal(2, mails.Count);
+            Assert.All(mails, x => Assert.Equal("standin.user@example.com", x.GetProperty("receipient").GetString()));
+        }, TimeSpan.FromSeconds(10));
+    }
+
+    private static void ClickApprove(IRenderedComponent<App> app)
+        => app.WaitForAssertion(() => app.FindAll(".cdr-action-buttons button").First(x => x.TextContent.Contains("Approve")).Click());
+
     private IRenderedComponent<App> Open(string page)
     {
         Services.GetRequiredService<NavigationManager>().NavigateTo(page);
