@@ -4,6 +4,7 @@ using System.Text.Json;
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using ReportODataService.Brinotro.Service.Report.Domain.Reports;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
@@ -91,6 +92,55 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
             Assert.All(mails, x => Assert.Equal("standin.user@example.com", x.GetProperty("receipient").GetString()));
         }, TimeSpan.FromSeconds(10));
     }
+
+    [Fact]
+    public async Task RecipientIsAddedEditedAndRemoved()
+    {
+        var app = Open("/Operation/DailyProductionOperationReportRecipientList");
+        IEnumerable<string> Stored() => Gateway.Store.All<DailyProductionOperationsReportRecipient>(Service).First().RecipientEmails;
+
+        // The grid's rows (or its empty row) are there once the stored addresses are read.
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("tbody tr")), TimeSpan.FromSeconds(10));
+        app.FindAll("button").Single(x => x.TextContent.Contains("Add Recipient")).Click();
+        await Save(app, "new.recipient@example.com");
+        app.WaitForAssertion(() => Assert.Contains("new.recipient@example.com", Stored()), TimeSpan.FromSeconds(10));
+
+        app.WaitForAssertion(() => RowButton(app, "new.recipient@example.com", "edit").Click());
+        await Save(app, "changed.recipient@example.com");
+        app.WaitForAssertion(() => Assert.Contains("changed.recipient@example.com", Stored()), TimeSpan.FromSeconds(10));
+        Assert.DoesNotContain("new.recipient@example.com", Stored());
+
+        app.WaitForAssertion(() => RowButton(app, "changed.recipient@example.com", "delete").Click());
+        app.WaitForAssertion(() => Assert.DoesNotContain("changed.recipient@example.com", Stored()), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task TemplateIsUploadedListedAndDownloaded()
+    {
+        var app = Open("/Operation/DailyProductionOperationReportReportTemplate");
+
+        app.WaitForAssertion(() => app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("DPOR template", "my template.xlsx")), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindAll(".ant-modal button").Single(x => x.TextContent.Contains("OK")).Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Contains("Template uploaded.", app.Markup), TimeSpan.FromSeconds(10));
+
+        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+        var id = await http.GetFromJsonAsync<Guid>("workspace/api/WorkspaceFile/Id?workspaceName=Templates&fileName=DPORTemplate.xlsx");
+        Assert.Equal("DPOR template", await http.GetStringAsync($"workspace/api/WorkspaceFile/{id}"));
+        app.Find("#downloadBtn").Click();
+        app.WaitForAssertion(() => Assert.Equal("DPORTemplate.xlsx", JSInterop.Invocations["downloadFileFromStream"].Single().Arguments[0]), TimeSpan.FromSeconds(10));
+    }
+
+    /// <summary>Picks the address in the row being edited and saves the row.</summary>
+    private static async Task Save(IRenderedComponent<App> app, string email)
+    {
+        var dropDown = app.WaitForComponent<Radzen.Blazor.RadzenDropDown<string>>(TimeSpan.FromSeconds(10));
+        await app.InvokeAsync(() => dropDown.Instance.ValueChanged.InvokeAsync(email));
+        app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Trim() == "check").Click());
+    }
+
+    private static AngleSharp.Dom.IElement RowButton(IRenderedComponent<App> app, string email, string icon)
+        => app.FindAll("tr").Single(x => x.TextContent.Contains(email)).QuerySelectorAll("button").Single(x => x.TextContent.Trim() == icon);
 
     private static void ClickApprove(IRenderedComponent<App> app)
         => app.WaitForAssertion(() => app.FindAll(".cdr-action-buttons button").First(x => x.TextContent.Contains("Approve")).Click());
