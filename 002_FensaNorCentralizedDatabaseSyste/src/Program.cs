@@ -5,6 +5,10 @@ using FensaNor.CentralizedDatabaseSystem.Configurations;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.PEMonthlyReports;
+using FensaNor.CentralizedDatabaseSystem.Domain.ContentUpdates;
+using FensaNor.CentralizedDatabaseSystem.Domain.DailyProductionOperationReports;
+using FensaNor.CentralizedDatabaseSystem.Domain.Hubs;
+using FensaNor.CentralizedDatabaseSystem.Domain.Reports;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
@@ -98,6 +102,11 @@ public class Program
         services.AddScoped<ICentralizedDatabaseSystemService, CentralizedDatabaseSystemService>();
         services.AddScoped<IPEMonthlyReportService, PEMonthlyReportService>();
         services.AddScoped<ICommonHelper, CommonHelper>();
+        services.Configure<ContentUpdateNotificationServiceConfigurations>(configuration.GetSection("ContentUpdateNotificationService"));
+        services.AddScoped(typeof(IHubClient<>), typeof(HubClient<>));
+        services.AddScoped<IContentUpdateNotificationService, ContentUpdateNotificationService>();
+        services.AddScoped<IReportService, ReportService>();
+        services.AddScoped<IDailyProductionOperationReportService, DailyProductionOperationReportService>();
 
         services.AddMsalAuthentication(options =>
         {

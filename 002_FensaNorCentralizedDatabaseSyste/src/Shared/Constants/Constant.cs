@@ -24,4 +24,24 @@ public static class Constant
     [
         "#1890ff", "#2fc25b", "#facc14", "#f04864", "#8543e0", "#13c2c2", "#fa8c16", "#a0d911", "#eb2f96", "#597ef7"
     ];
+
+    /// <summary>
+    /// The small dialog that shows a "please wait" message while a task runs.
+    /// </summary>
+    public static Radzen.DialogOptions LoadingDialogOptions => new()
+    {
+        ShowTitle = false,
+        ShowClose = false,
+        CloseDialogOnEsc = false,
+        Style = "min-height:auto;min-width:auto;width:auto;"
+    };
+
+    /// <summary>
+    /// A dialog that fills the window, for a report opened to read and approve.
+    /// </summary>
+    public static Radzen.DialogOptions FullScreenDialogOptions => new()
+    {
+        ShowTitle = false,
+        Style = "min-height:100%;min-width:100%;width:100%;height:100%;top:0;left:0;"
+    };
 }

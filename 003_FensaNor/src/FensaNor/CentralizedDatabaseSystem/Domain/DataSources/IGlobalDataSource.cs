@@ -27,6 +27,16 @@ public interface IGlobalDataSource
     event DailyDataGridDataChangedHandler DailyDataGridDataChanged;
 
     Task InvokeDailyDataGridDataChanged();
+
+    /// <summary>
+    /// The daily production operation report open in its view; its editors read its status.
+    /// </summary>
+    CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports.DailyProductionOperationsReport DailyProductionOperationReportView { get; set; }
+
+    /// <summary>
+    /// The combined daily report open in its view; its editors read its status.
+    /// </summary>
+    CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports.CombinedDailyReport CombinedDailyReportView { get; set; }
 }
 
 public class GlobalDataSource : IGlobalDataSource
@@ -47,4 +57,8 @@ public class GlobalDataSource : IGlobalDataSource
         => DailyDataGridDataChanged == null
             ? Task.CompletedTask
             : Task.WhenAll(DailyDataGridDataChanged.GetInvocationList().Cast<DailyDataGridDataChangedHandler>().Select(handler => handler()));
+
+    public CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports.DailyProductionOperationsReport DailyProductionOperationReportView { get; set; }
+
+    public CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports.CombinedDailyReport CombinedDailyReportView { get; set; }
 }

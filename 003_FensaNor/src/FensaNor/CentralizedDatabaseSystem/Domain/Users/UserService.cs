@@ -11,7 +11,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 {
     /// <summary>
     /// Answers permission questions from the user service: the user record found by the account's
-    /// e-mail, and the permissions of its role.
+    /// e-mail, and the permissions of its role. The record read is kept as the global data source's
+    /// User.
     /// </summary>
     public class UserService : IUserService
     {
@@ -22,6 +23,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 
         public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IUserServiceClient userServiceClient, IGlobalDataSource globalDataSource)
         {
+            this.globalDataSource = globalDataSource;
             this.userUnitOfWork = userUnitOfWork;
             this.authenticationStateProvider = authenticationStateProvider;
             this.userServiceClient = userServiceClient;
@@ -73,7 +75,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
             }
 
             email = email.ToLowerInvariant();
-            return await userUnitOfWork.UserRepository.Get()
+            return globalDataSource.User = await userUnitOfWork.UserRepository.Get()
                 .Where(x => x.Email.ToLower() == email && x.Status == UserStatus.Active)
                 .FirstOrDefaultAsync();
         }

@@ -6,5 +6,15 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     public class CombinedDailyReport
     {
         public long Id { get; set; }
+
+        public CombinedDailyReportStatus Status { get; set; }
+    }
+
+    public enum CombinedDailyReportStatus
+    {
+        Pending = 0,
+        Rejected = 1,
+        Approved = 2,
+        Closed = 3,
     }
 }
