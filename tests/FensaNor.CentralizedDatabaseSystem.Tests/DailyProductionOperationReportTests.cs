@@ -119,8 +119,11 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
     {
         var app = Open("/Operation/DailyProductionOperationReportReportTemplate");
 
-        app.WaitForAssertion(() => app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("DPOR template", "my template.xlsx")), TimeSpan.FromSeconds(10));
+        var input = app.WaitForComponent<InputFile>(TimeSpan.FromSeconds(10));
+        // The upload waits for the confirmation, so it is not awaited before OK is clicked.
+        var upload = app.InvokeAsync(() => input.Instance.OnChange.InvokeAsync(new InputFileChangeEventArgs([new TextFile("my template.xlsx", "DPOR template")])));
         app.WaitForAssertion(() => app.FindAll(".ant-modal button").Single(x => x.TextContent.Contains("OK")).Click(), TimeSpan.FromSeconds(10));
+        await upload;
         app.WaitForAssertion(() => Assert.Contains("Template uploaded.", app.Markup), TimeSpan.FromSeconds(10));
 
         using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
@@ -129,6 +132,16 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         Assert.Equal("DPOR template", await http.GetStringAsync($"workspace/api/WorkspaceFile/{id}"));
         app.Find("#downloadBtn").Click();
         app.WaitForAssertion(() => Assert.Equal("DPORTemplate.xlsx", JSInterop.Invocations["downloadFileFromStream"].Single().Arguments[0]), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task OnlyAnApprovedReportIsMailed_ARevisionOnlyByHand()
+    {
+        var service = Services.GetRequiredService<Domain.DailyProductionOperationReports.IDailyProductionOperationReportService>();
+
+        await Assert.ThrowsAsync<InvalidOperationException>(() => service.SendDPOREmailAsync(new DailyProductionOperationsReport { Status = DailyProductionOperationsReportStatus.Completed }, true));
+        // No file is read for a revision sent automatically, so none is needed here.
+        Assert.False(await service.SendDPOREmailAsync(new DailyProductionOperationsReport { Status = DailyProductionOperationsReportStatus.Approved, Revision = 1 }));
     }
 
     /// <summary>Picks the address in the row being edited and saves the row.</summary>
@@ -183,5 +196,14 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         report.Remark = report.Extras = report.User = report.UserDepartment = report.UserPosition = null;
         Gateway.Store.Add(Service, report);
         return report;
+    }
+
+    private sealed class TextFile(string name, string text) : IBrowserFile
+    {
+        public string Name => name;
+        public DateTimeOffset LastModified => DateTimeOffset.Now;
+        public long Size => text.Length;
+        public string ContentType => "application/octet-stream";
+        public Stream OpenReadStream(long maxAllowedSize = 512000, CancellationToken cancellationToken = default) => new MemoryStream(System.Text.Encoding.UTF8.GetBytes(text));
     }
 }
