@@ -4,6 +4,7 @@ using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.AvailabilityAndReliabilityReport;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -36,20 +37,31 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
         [Inject] private ContextMenuService ContextMenuService { get; set; }
 		[Inject] private IStringLocalizer<Resource> stringLocalizer { get; set; }
         [Inject] private NavigationManager navigationManager { get; set; }
+        [Inject] private IAuthorizationService AuthorizationService { get; set; }
+        [CascadingParameter] private Task<AuthenticationState> AuthenticationState { get; set; }
 
+        /// <summary>
+        /// Off for now: Radzen 4.32.7 groups through a System.Linq.Dynamic.Core 1.3 member that
+        /// 1.7.4 no longer has (MissingMethodException in Radzen's DynamicLinqCustomTypeProvider),
+        /// so any grid with a group and rows fails. On again once the two packages match.
+        /// </summary>
+        private const bool GroupByEquipmentType = false;
         private bool isLoading;
+        private bool canWrite;
         private RadzenDataGrid<DailyAvailabilityAndReliability> grid;
         public int Count { get; set; }
         private IEnumerable<DailyAvailabilityAndReliability> items;
 
         public CommonFilter Filter { get; set; }
 
-        protected override Task OnInitializedAsync()
+        protected override async Task OnInitializedAsync()
         {
             // The filter is built from the navigation manager, so its date range can follow the
             // current address.
             Filter = new CommonFilter(navigationManager);
-            return base.OnInitializedAsync();
+            // Checked once here: an AuthorizeView inside the context menu checks again on every
+            // render of the menu and so re-renders it without end.
+            canWrite = (await AuthorizationService.AuthorizeAsync((await AuthenticationState).User, "AvailabilityAndReliability.ReadWrite")).Succeeded;
         }
 
         /// <summary>
@@ -191,7 +203,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
         {
             // The default grouping by equipment type is added only once. On later renders it would
             // be added again, and it would also undo groups the user changed.
-            if (args.FirstRender)
+            if (args.FirstRender && GroupByEquipmentType)
             {
                 args.Grid.Groups.Add(new()
                 {
@@ -235,6 +247,16 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
             // of 60.
             builder.AddComponentParameter(23, "PageSize", 60);
             builder.AddComponentParameter(24, "Columns", (RenderFragment)BuildColumns);
+            // With no rows there is no cell to right-click: the empty template opens the same menu
+            // (Add and Refresh), as the other grids do.
+            builder.AddComponentParameter(26, "EmptyTemplate", (RenderFragment)(empty =>
+            {
+                empty.OpenElement(0, "div");
+                empty.AddAttribute(1, "oncontextmenu", EventCallback.Factory.Create<MouseEventArgs>(this, OnCellContextMenu));
+                empty.AddEventPreventDefaultAttribute(2, "oncontextmenu", true);
+                empty.AddMarkupContent(3, "<p class=\"no-record-to-display\">No records to display.</p>");
+                empty.CloseElement();
+            }));
             // The reference is set after the grid is created. ReloadAsync and the reload calls in
             // ShowDialogAsync and the menu depend on it.
             builder.AddComponentReferenceCapture(25, value => grid = (RadzenDataGrid<DailyAvailabilityAndReliability>)value);
@@ -298,15 +320,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
                 {
                     // Add, Edit and Delete render only for users who meet the read-write policy.
                     // View and Refresh are outside the policy check and are shown to everyone.
-                    menuContent.OpenComponent<AuthorizeView>(0);
-                    menuContent.AddComponentParameter(1, "Policy", "AvailabilityAndReliability.ReadWrite");
-                    menuContent.AddComponentParameter(2, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorizedContent =>
-                    {
-                        AddMenuItem(authorizedContent, 0, "Add", (int)Constant.MenuAction.Add, "note_add", true);
-                        AddMenuItem(authorizedContent, 1, "Edit ...", (int)Constant.MenuAction.Edit, "description", hasRowData);
-                        AddMenuItem(authorizedContent, 2, "Delete ...", (int)Constant.MenuAction.Delete, "delete", hasRowData);
-                    }));
-                    menuContent.CloseComponent();
+                    AddMenuItem(menuContent, 0, "Add", (int)Constant.MenuAction.Add, "note_add", canWrite);
+                    AddMenuItem(menuContent, 1, "Edit ...", (int)Constant.MenuAction.Edit, "description", canWrite && hasRowData);
+                    AddMenuItem(menuContent, 2, "Delete ...", (int)Constant.MenuAction.Delete, "delete", canWrite && hasRowData);
 
                     AddMenuItem(menuContent, 3, "View ...", (int)Constant.MenuAction.View, "launch", hasRowData);
                     AddMenuItem(menuContent, 4, "Refresh", (int)Constant.MenuAction.Refresh, "refresh", true);
