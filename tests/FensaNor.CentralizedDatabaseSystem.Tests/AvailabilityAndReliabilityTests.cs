@@ -1,10 +1,12 @@
-using AngleSharp.Dom;
+using System.Security.Claims;
 using Brinotro.Core.Domain.Extensions;
 using Brinotro.Core.Domain.Services;
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.AvailabilityAndReliabilityReport;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using Microsoft.AspNetCore.Components;
+using UserODataService.Brinotro.Service.User.Domain.Roles;
+using UserODataService.Brinotro.Service.User.Domain.Users;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
 
@@ -54,6 +56,33 @@ public class AvailabilityAndReliabilityTests : ProgramContext
         app.WaitForElement(".rz-dialog button");
         app.InvokeAsync(() => app.FindAll(".rz-dialog button").First(x => x.TextContent.Contains("Yes")).Click());
         await WaitForAsync(async () => await Records.Get().Where(x => x.EquipmentID == "MC-1").FirstOrDefaultAsync() == null);
+    }
+
+    [Fact]
+    public void ReaderWithoutWritePermissionGetsNoAddEditOrDelete()
+    {
+        var role = new Role { Name = "AR Reader", Permissions = [new Permission { Name = "AvailabilityAndReliability", HasReadPermissoin = true }] };
+        Gateway.Store.Add("User", role);
+        Gateway.Store.Add("User", new User { Name = "AR Reader", Email = "ar.reader@example.com", Status = UserStatus.Active, RoleId = role.Id });
+        using var reader = new ReaderContext(Gateway, new ClaimsPrincipal(new ClaimsIdentity([new Claim("name", "AR Reader"), new Claim("preferred_username", "ar.reader@example.com")], "StandIn", "name", "role")));
+        var app = reader.Open();
+
+        // Past the grid's policy check (the page's check has passed), then open the menu afresh.
+        OpenMenu(app, ".no-record-to-display, .rz-data-row td", "Refresh");
+        Thread.Sleep(1000);
+        app.InvokeAsync(() => app.Find(".no-record-to-display, .rz-data-row td").ContextMenu());
+
+        // View is there too when the menu opens on a row.
+        app.WaitForAssertion(() => Assert.Equal(["Refresh"], app.FindAll(".rz-navigation-item-text").Select(x => x.TextContent.Trim()).Where(x => x != "View ...")));
+    }
+
+    private sealed class ReaderContext(GatewayFixture gateway, ClaimsPrincipal user) : ProgramContext(gateway, user)
+    {
+        public IRenderedComponent<App> Open()
+        {
+            Services.GetRequiredService<NavigationManager>().NavigateTo("/AvailabilityAndReliability/AvailabilityAndReliabilityReportManagement");
+            return Render<App>();
+        }
     }
 
     [Fact]
