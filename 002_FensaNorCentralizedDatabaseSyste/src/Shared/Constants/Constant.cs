@@ -44,4 +44,17 @@ public static class Constant
         ShowTitle = false,
         Style = "min-height:100%;min-width:100%;width:100%;height:100%;top:0;left:0;"
     };
+
+    /// <summary>
+    /// The context menu actions of the data grids, in menu order; the dialogs read 3 (View) as
+    /// view-only.
+    /// </summary>
+    public enum MenuAction
+    {
+        Add,
+        Edit,
+        Delete,
+        View,
+        Refresh
+    }
 }
