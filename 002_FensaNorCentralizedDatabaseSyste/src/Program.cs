@@ -2,6 +2,9 @@ using System.Globalization;
 using BlazorPro.BlazorSize;
 using Brinotro.Core.Domain.UnitOfWorks;
 using FensaNor.CentralizedDatabaseSystem.Configurations;
+using FensaNor.CentralizedDatabaseSystem.Domain.ContentUpdates;
+using FensaNor.CentralizedDatabaseSystem.Domain.Hubs;
+using FensaNor.CentralizedDatabaseSystem.Domain.Views;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Roles;
@@ -71,6 +74,11 @@ public class Program
         }
         services.AddODataUnitOfWorks();
         services.AddScoped<IUserService, UserService>();
+        services.AddScoped<IViewService, ViewService>();
+        services.AddMemoryCache();
+        services.Configure<ContentUpdateNotificationServiceConfigurations>(configuration.GetSection("ContentUpdateNotificationService"));
+        services.AddScoped(typeof(IHubClient<>), typeof(HubClient<>));
+        services.AddScoped<IContentUpdateNotificationService, ContentUpdateNotificationService>();
         services.AddHttpClient<IWorkspaceAPIClient, WorkspaceAPIClient>(client => client.BaseAddress = new Uri("http://localhost/workspace/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();

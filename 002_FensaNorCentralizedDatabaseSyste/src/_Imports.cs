@@ -13,3 +13,4 @@ global using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
 global using Microsoft.AspNetCore.Components.Web.Virtualization;
 global using Microsoft.JSInterop;
 global using AntDesign;
+global using DialogOptions = Radzen.DialogOptions;

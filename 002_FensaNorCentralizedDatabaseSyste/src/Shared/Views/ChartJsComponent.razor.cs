@@ -8,10 +8,8 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using FensaNor.CentralizedDatabaseSystem.Domain.Hubs;
 using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
 using FensaNor.CentralizedDatabaseSystem.Domain.Views;
-using FensaNor.CentralizedDatabaseSystem.Infrastructure.Services;
 using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
-using FensaNor.CentralizedDatabaseSystem.Resources;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -423,7 +421,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                         newSeriesItems.Add(dataItem);
                     }
 
-                    if (chartSeries.Transform == ChartSeriesTransform.PercentToTotal)
+                    if (chartSeries.Transform == ChartSeriesTransform.Percentage)
                     {
                         // Percent-to-total turns each Value into its share, e.g. 20, 30, 50
                         // becomes 20, 30, 50 percent of 100. A total of zero or less leaves the
@@ -494,7 +492,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
             {
                 switch (executionType)
                 {
-                    case ExecutionType.CountAll:
                     case ExecutionType.Count:
                         executedValue = 0;
                         break;
@@ -507,7 +504,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
             {
                 switch (executionType)
                 {
-                    case ExecutionType.Avg:
+                    case ExecutionType.Average:
                         // Items with a null Value are skipped by Average, Sum, Max and Min. The
                         // result can still be null if all values are null.
                         executedValue = seriesItems.Average(x => x.Value).Value;
@@ -546,7 +543,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
             switch (executionType)
             {
-                case ExecutionType.Avg:
+                case ExecutionType.Average:
                     executedValue = seriesItems.Average(x => x.ScaledValue).Value;
                     break;
 

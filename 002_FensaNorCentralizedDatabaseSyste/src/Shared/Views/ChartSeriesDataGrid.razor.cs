@@ -1,7 +1,6 @@
 using FensaNor.CentralizedDatabaseSystem.Domain.Charts;
 using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
-using FensaNor.CentralizedDatabaseSystem.UI.Helpers;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

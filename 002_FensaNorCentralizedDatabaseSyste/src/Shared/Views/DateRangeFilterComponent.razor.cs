@@ -7,6 +7,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views;
 public partial class DateRangeFilterComponent : IDateFilterComponent
 {
     private DateRange dateRange = new DateRange();
+    private RangePicker<DateTime?[]> rangePicker;
+
+    [Inject] private FensaNor.CentralizedDatabaseSystem.Domain.DataSources.IGlobalDataSource GlobalDataSource { get; set; }
+
+    [Parameter] public string Title { get; set; }
+
+    [Parameter] public EventCallback<DateRange> OnChanged { get; set; }
 
     public DateTime? Start
     {

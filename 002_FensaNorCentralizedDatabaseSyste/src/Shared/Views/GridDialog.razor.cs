@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Components.Forms;
 using Radzen;
 using System.Text.Json;
 using ViewODataService.Brinotro.Service.View.Domain.Views;
+using Row = ViewODataService.Brinotro.Service.View.Domain.Views.Row;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Views;
 

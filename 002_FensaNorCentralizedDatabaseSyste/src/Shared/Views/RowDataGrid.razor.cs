@@ -5,6 +5,7 @@ using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Domain.Views;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using ViewODataService.Brinotro.Service.View.Domain.Views;
+using Row = ViewODataService.Brinotro.Service.View.Domain.Views.Row;
 using Brinotro.Core.Domain.Services;
 using Brinotro.Core.Domain.Extensions;
 using Microsoft.AspNetCore.Components;

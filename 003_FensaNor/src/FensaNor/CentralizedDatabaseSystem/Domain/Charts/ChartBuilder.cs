@@ -9,7 +9,8 @@ public enum ChartType
     BarChart,
     ColumnChart,
     PieChart,
-    DonutChart
+    DonutChart,
+    SplineChart
 }
 
 /// <summary>

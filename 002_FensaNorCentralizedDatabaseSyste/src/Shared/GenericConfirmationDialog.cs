@@ -1,0 +1,53 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Radzen;
+using Radzen.Blazor;
+
+namespace FensaNor.CentralizedDatabaseSystem.Shared;
+
+/// <summary>
+/// Asks "Are you sure?" and closes the dialog with true for Yes and false for No.
+/// </summary>
+public class GenericConfirmationDialog : ComponentBase
+{
+    [Parameter]
+    public string ConfirmationText { get; set; } = "Are you sure?";
+
+    [Inject] DialogService DialogService { get; set; }
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "row");
+        builder.OpenElement(2, "div");
+        builder.AddAttribute(3, "class", "col-md-12 align-items-center justify-content-center d-flex");
+        builder.OpenComponent<RadzenLabel>(4);
+        builder.AddComponentParameter(5, "class", "dialogTextSize title");
+        builder.AddComponentParameter(6, "Text", ConfirmationText);
+        builder.CloseComponent();
+        builder.CloseElement();
+        builder.CloseElement();
+
+        builder.OpenElement(7, "div");
+        builder.AddAttribute(8, "class", "row justify-content-center");
+        builder.OpenElement(9, "div");
+        builder.AddAttribute(10, "class", "col-md-12 d-flex align-items-end justify-content-center");
+        builder.AddAttribute(11, "style", "margin-top: 16px;");
+        builder.OpenComponent<RadzenButton>(12);
+        builder.AddComponentParameter(13, "ButtonStyle", ButtonStyle.Warning);
+        builder.AddComponentParameter(14, "Icon", "warning_amber");
+        builder.AddComponentParameter(15, "Text", "Yes");
+        builder.AddComponentParameter(16, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => DialogService.Close(true)));
+        builder.CloseComponent();
+        builder.OpenComponent<RadzenButton>(17);
+        builder.AddComponentParameter(18, "ButtonStyle", ButtonStyle.Light);
+        builder.AddComponentParameter(19, "Icon", "cancel");
+        builder.AddComponentParameter(20, "Style", "display: inline-block; margin-left: 10px;");
+        builder.AddComponentParameter(21, "Text", "No");
+        builder.AddComponentParameter(22, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => DialogService.Close(false)));
+        builder.CloseComponent();
+        builder.CloseElement();
+        builder.CloseElement();
+    }
+}
