@@ -47,7 +47,7 @@ public class DataGridComponent : ComponentBase, IDisposable
     [Parameter] public string Style { get; set; }
 
     private RadzenDataGrid<IDaily> grid;
-    private IEnumerable<IDaily> items = [];
+    private IEnumerable<IDaily> items;
     private int count;
     private bool isLoading;
 

@@ -27,14 +27,17 @@ namespace ViewODataService.Brinotro.Service.View.Domain.Views
         public string ColumnComponent { get; set; }
 
         [IgnoreClientProperty]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         [JsonIgnore]
         public View View { get; set; }
 
         [IgnoreClientProperty]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         [JsonIgnore]
         public Row Row { get; set; }
 
         [IgnoreClientProperty]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public int RowSequence => Row?.Sequence ?? 0;
     }
 }

@@ -17,6 +17,7 @@ namespace ViewODataService.Brinotro.Service.View.Domain.Views
         /// Filled by IViewService from the columns whose RowId is Id; never sent.
         /// </summary>
         [IgnoreClientProperty]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public ICollection<Column> Columns { get; set; } = new List<Column>();
     }
 }

@@ -23,6 +23,7 @@ namespace ViewODataService.Brinotro.Service.View.Domain.Views
         /// Filled by IViewService from the rows whose ViewName is Name; never sent.
         /// </summary>
         [IgnoreClientProperty]
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public ICollection<Row> Rows { get; set; } = new List<Row>();
     }
 }
