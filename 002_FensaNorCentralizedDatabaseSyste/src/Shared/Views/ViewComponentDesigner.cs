@@ -127,13 +127,13 @@ public class ViewComponentDesigner : ComponentBase
             builder.OpenComponent<RowDataGrid>(24);
             builder.AddComponentParameter(25, "View", view);
             builder.AddComponentParameter(26, "LoadData", EventCallback.Factory.Create<LoadDataArgs>(this, RefreshViewAsync));
-            builder.SetKey(view.Id);
+            builder.SetKey($"rows{view.Id}");
             builder.CloseComponent();
             builder.AddMarkupContent(27, "<h6>Columns</h6>");
             builder.OpenComponent<ColumnDataGrid>(28);
             builder.AddComponentParameter(29, "View", view);
             builder.AddComponentParameter(30, "LoadData", EventCallback.Factory.Create<LoadDataArgs>(this, RefreshViewAsync));
-            builder.SetKey(view.Id);
+            builder.SetKey($"columns{view.Id}");
             builder.CloseComponent();
             builder.CloseElement();
         }

@@ -1,0 +1,113 @@
+using System.Text.Json;
+using Bunit;
+using Bunit.Rendering;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellProductionCalculations;
+using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
+using FensaNor.CentralizedDatabaseSystem.Domain.Grids;
+using FensaNor.CentralizedDatabaseSystem.Pages;
+using FensaNor.CentralizedDatabaseSystem.Shared.Views;
+using Radzen.Blazor;
+using ViewODataService.Brinotro.Service.View.Domain.Views;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+[Collection(nameof(GatewayCollection))]
+public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    [Fact]
+    public void HomeShowsItsViewsAsCarouselsAndNothingWhenThereAreNone()
+    {
+        var empty = Render<Home>();
+        empty.WaitForAssertion(() => Assert.Equal(4, empty.FindComponents<ViewCarousel>().Count), Wait);
+        Assert.Empty(empty.FindAll(".view-carousel"));
+        empty.FindAll(".group button")[1].Click();
+        Assert.Empty(Services.GetRequiredService<IGlobalDataSource>().Exceptions);
+
+        Gateway.Store.Add("CentralizedDatabaseSystem", new WellProductionCalculation { Date = DateTimeOffset.UtcNow, WellName = "HL-2", xmin = 1 });
+        foreach (var page in new[] { "Home", "HomeSider" })
+        {
+            AddGridView(page, $"{page} production");
+        }
+
+        var home = Render<Home>();
+
+        home.WaitForAssertion(() => Assert.Equal(4, home.FindAll(".view-carousel").Count), Wait);
+        Assert.Contains("Home production", home.Markup);
+        Assert.Contains("HomeSider production", home.Markup);
+        home.WaitForAssertion(() => Assert.Contains("HL-2", home.Markup), Wait);
+        var play = home.FindAll(".group button svg")[1];
+        Assert.True(play.HasAttribute("hidden"));
+        home.FindAll(".group button")[1].Click();
+        home.WaitForAssertion(() => Assert.False(home.FindAll(".group button svg")[1].HasAttribute("hidden")), Wait);
+    }
+
+    [Fact]
+    public async Task ViewDesignedInTheDesignerIsShownOnItsDashboard()
+    {
+        Gateway.Store.Add("CentralizedDatabaseSystem", new WellProductionCalculation { Date = DateTimeOffset.UtcNow, WellName = "HL-7", xmin = 1 });
+        var designer = Render(builder =>
+        {
+            builder.OpenComponent<RadzenDialog>(0);
+            builder.CloseComponent();
+            builder.OpenComponent<RadzenContextMenu>(1);
+            builder.CloseComponent();
+            builder.OpenComponent<ViewComponentDesigner>(2);
+            builder.CloseComponent();
+        });
+        designer.Find("input[name=Name]").Change("Deferment wells");
+        designer.Find("input[name=Page]").Change("Deferment");
+        Click(designer, "button", "Save");
+        designer.WaitForAssertion(() => Assert.Equal(2, designer.FindComponents<RadzenDataGrid<Row>>().Count + designer.FindComponents<RadzenDataGrid<Column>>().Count), Wait);
+
+        OpenMenu(designer, 0, "Add");
+        designer.WaitForAssertion(() => Assert.Single(Gateway.Store.All<Row>("View"), x => x.ViewName == "Deferment wells"), Wait);
+        designer.WaitForAssertion(() => Assert.Single(designer.FindAll("a"), x => x.TextContent == "No records to display."), Wait);
+        OpenMenu(designer, ^1, "Add Grid ...");
+        designer.WaitForAssertion(() => designer.Find(".rz-dialog input[name=Title]"), Wait);
+        var rows = designer.FindComponent<RadzenDropDown<Row>>();
+        await designer.InvokeAsync(() => rows.Instance.Change.InvokeAsync(rows.Instance.Data.Cast<Row>().Single()));
+        await Choose(designer, "Type", nameof(WellProductionCalculation));
+        designer.Find(".rz-dialog input[name=Title]").Change("Wells");
+        Click(designer, ".rz-dialog button", "Next");
+        OpenMenu(designer, 0, "Add ...");
+        designer.WaitForAssertion(() => Assert.Contains(designer.FindComponents<RadzenDropDown<string>>(), x => x.Instance.Name == "Property"), Wait);
+        await Choose(designer, "Property", "WellName");
+        Click(designer, ".rz-dialog button", "Save");
+        Click(designer, ".rz-dialog button", "Next");
+        Click(designer, ".rz-dialog button", "Save");
+        designer.WaitForAssertion(() => Assert.Single(Gateway.Store.All<Column>("View"), x => x.ViewName == "Deferment wells"), Wait);
+
+        var dashboard = Render<DefermentDashboard>();
+
+        dashboard.WaitForAssertion(() => Assert.Contains("HL-7", dashboard.Markup), Wait);
+        Assert.Contains("Wells", dashboard.Find(".ant-card-head-title").TextContent);
+    }
+
+    private static void Click(IRenderedComponent<ContainerFragment> component, string selector, string text)
+        => component.WaitForAssertion(() => component.FindAll(selector).Last(x => x.TextContent.Trim().EndsWith(text)).Click(), Wait);
+
+    /// <summary>Right-clicks the empty grid at <paramref name="grid"/> among the empty ones and picks the menu item.</summary>
+    private static void OpenMenu(IRenderedComponent<ContainerFragment> component, Index grid, string item)
+    {
+        component.WaitForAssertion(() => component.FindAll("a").Where(x => x.TextContent == "No records to display.").ElementAt(grid).ParentElement!.ContextMenu(), Wait);
+        Click(component, ".rz-navigation-item-text", item);
+    }
+
+    private static Task Choose(IRenderedComponent<ContainerFragment> component, string name, string value)
+    {
+        var dropDown = component.FindComponents<RadzenDropDown<string>>().Last(x => x.Instance.Name == name);
+        return component.InvokeAsync(() => dropDown.Instance.ValueChanged.InvokeAsync(value));
+    }
+
+    private void AddGridView(string page, string title)
+    {
+        var view = new View { Name = title, Title = title, Page = page };
+        Gateway.Store.Add("View", view);
+        var row = new Row { ViewName = view.Name, Sequence = 0 };
+        Gateway.Store.Add("View", row);
+        var grid = new Grid { Type = nameof(WellProductionCalculation), GridColumns = [new GridColumn { Property = "WellName", Title = "Well" }] };
+        Gateway.Store.Add("View", new Column { ViewName = view.Name, RowId = row.Id, Title = "Wells", ComponentType = "Grid", ColumnComponent = JsonSerializer.Serialize(grid) });
+    }
+}
