@@ -1,12 +1,19 @@
 using System.Text.Json;
+using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Services;
 using Bunit;
 using Bunit.Rendering;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellProductionCalculations;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Grids;
+using FensaNor.CentralizedDatabaseSystem.Domain.Views;
 using FensaNor.CentralizedDatabaseSystem.Pages;
+using FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement;
 using FensaNor.CentralizedDatabaseSystem.Shared.Views;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
 using Radzen.Blazor;
+using ViewODataService.Brinotro.Service.View.Domain.Templates;
 using ViewODataService.Brinotro.Service.View.Domain.Views;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
@@ -84,6 +91,49 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
         dashboard.WaitForAssertion(() => Assert.Contains("HL-7", dashboard.Markup), Wait);
         Assert.Contains("Wells", dashboard.Find(".ant-card-head-title").TextContent);
     }
+
+    [Fact]
+    public async Task TemplateManagementAddsEditsAndDeletesACustomColumn()
+    {
+        var templates = Render(builder =>
+        {
+            builder.OpenComponent<CascadingAuthenticationState>(0);
+            builder.AddAttribute(1, "ChildContent", (RenderFragment)(content =>
+            {
+                content.OpenComponent<RadzenDialog>(2);
+                content.CloseComponent();
+                content.OpenComponent<RadzenContextMenu>(3);
+                content.CloseComponent();
+                content.OpenComponent<TemplateManagementGrid>(4);
+                content.AddComponentParameter(5, "TableName", "Logistic");
+                content.CloseComponent();
+            }));
+            builder.CloseComponent();
+        });
+        // As TemplateManagement does when a table is picked in its menu.
+        var grid = templates.FindComponent<TemplateManagementGrid>();
+        await templates.InvokeAsync(grid.Instance.ReloadAsync);
+        Click(templates, "button", "Create Now");
+        templates.WaitForAssertion(() => templates.Find(".rz-dialog input[name=Title]").Change("Remark"), Wait);
+        templates.Find(".rz-dialog input[name=Property]").Change("Remark");
+        await Choose(templates, "Type", "string");
+        Click(templates, ".rz-dialog button", "Save");
+        templates.WaitForAssertion(() => Assert.Equal("Remark", Assert.Single(Gateway.Store.All<CustomColumn>("View"), x => x.Table == "Logistic").Title), Wait);
+
+        // The grid's context menu opens Edit and Delete the same way.
+        var customColumns = Services.GetRequiredService<IUnitGenericService<CustomColumn, IViewUnitOfWork>>();
+        var item = await customColumns.Get().Where(x => x.Table == "Logistic").FirstOrDefaultAsync();
+        _ = templates.InvokeAsync(() => grid.Instance.ShowDialogAsync(item, 1, "Edit"));
+        templates.WaitForAssertion(() => templates.Find(".rz-dialog input[name=Title]").Change("Remarks"), Wait);
+        Click(templates, ".rz-dialog button", "Save");
+        templates.WaitForAssertion(() => Assert.Equal("Remarks", Assert.Single(Gateway.Store.All<CustomColumn>("View"), x => x.Table == "Logistic").Title), Wait);
+
+        item = await customColumns.Get().Where(x => x.Table == "Logistic").FirstOrDefaultAsync();
+        _ = templates.InvokeAsync(() => grid.Instance.ShowDialogAsync(item, 2, "Delete"));
+        Click(templates, ".rz-dialog button", "Yes");
+        templates.WaitForAssertion(() => Assert.DoesNotContain(Gateway.Store.All<CustomColumn>("View"), x => x.Table == "Logistic"), Wait);
+    }
+
 
     private static void Click(IRenderedComponent<ContainerFragment> component, string selector, string text)
         => component.WaitForAssertion(() => component.FindAll(selector).Last(x => x.TextContent.Trim().EndsWith(text)).Click(), Wait);
