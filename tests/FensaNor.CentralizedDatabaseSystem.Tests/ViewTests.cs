@@ -4,6 +4,7 @@ using Brinotro.Core.Domain.Services;
 using Bunit;
 using Bunit.Rendering;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellProductionCalculations;
+using FensaNor.CentralizedDatabaseSystem.Domain.Charts;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Grids;
 using FensaNor.CentralizedDatabaseSystem.Domain.Views;
@@ -135,6 +136,46 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
     }
 
 
+    [Fact]
+    public void ChartColumnDrawsItsSeriesFromTheStoredRecords()
+    {
+        Gateway.Store.Add("CentralizedDatabaseSystem", new WellProductionCalculation { Date = new DateTimeOffset(2026, 1, 2, 0, 0, 0, TimeSpan.Zero), WellName = "LA-1", FTHP = 1.5m, xmin = 1 });
+        Gateway.Store.Add("CentralizedDatabaseSystem", new WellProductionCalculation { Date = new DateTimeOffset(2026, 1, 3, 0, 0, 0, TimeSpan.Zero), WellName = "LA-1", FTHP = 2m, xmin = 2 });
+        var chart = new Chart
+        {
+            Type = nameof(WellProductionCalculation),
+            WellName = "LA-1",
+            ChartSeries = [new ChartSeries { Title = "FTHP", ChartType = ChartType.ColumnChart, ValueProperty = "FTHP", CategoryProperty = "WellName", ExecutionType = ExecutionType.Sum }],
+        };
+        AddView("ChartPage", "Chart view", "Chart", chart);
+
+        var tab = Render<ViewTab>(parameters => parameters.Add(x => x.Page, "ChartPage"));
+
+        tab.WaitForAssertion(() => Assert.NotEmpty(JSInterop.Invocations["renderChart"]), Wait);
+        var config = JsonSerializer.SerializeToElement(JSInterop.Invocations["renderChart"].Last().Arguments[1]);
+        var dataset = config.GetProperty("data").GetProperty("datasets")[0];
+        Assert.Equal("bar", dataset.GetProperty("type").GetString());
+        Assert.Equal(["LA-1"], config.GetProperty("data").GetProperty("labels").EnumerateArray().Select(x => x.GetString()));
+        Assert.Equal(3.5m, dataset.GetProperty("data")[0].GetDecimal());
+    }
+
+    [Fact]
+    public async Task CarouselStepsThroughItsViewsAndWrapsAround()
+    {
+        foreach (var (name, sequence) in new[] { ("Second", 2), ("First", 1) })
+        {
+            Gateway.Store.Add("View", new View { Name = $"Carousel {name}", Title = name, Page = "CarouselPage", Sequence = sequence });
+        }
+
+        var carousel = Render<ViewCarousel>(parameters => parameters.Add(x => x.Page, "CarouselPage"));
+        carousel.WaitForAssertion(() => Assert.Equal("First", carousel.Find("h5").TextContent), Wait);
+
+        await carousel.InvokeAsync(() => carousel.Instance.UpdateViewAsync(-1));
+        Assert.Equal("Second", carousel.Find("h5").TextContent);
+        await carousel.InvokeAsync(() => carousel.Instance.UpdateViewAsync(3));
+        Assert.Equal("First", carousel.Find("h5").TextContent);
+    }
+
     private static void Click(IRenderedComponent<ContainerFragment> component, string selector, string text)
         => component.WaitForAssertion(() => component.FindAll(selector).Last(x => x.TextContent.Trim().EndsWith(text)).Click(), Wait);
 
@@ -152,12 +193,14 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
     }
 
     private void AddGridView(string page, string title)
+        => AddView(page, title, "Grid", new Grid { Type = nameof(WellProductionCalculation), GridColumns = [new GridColumn { Property = "WellName", Title = "Well" }] });
+
+    private void AddView(string page, string title, string componentType, object component)
     {
         var view = new View { Name = title, Title = title, Page = page };
         Gateway.Store.Add("View", view);
         var row = new Row { ViewName = view.Name, Sequence = 0 };
         Gateway.Store.Add("View", row);
-        var grid = new Grid { Type = nameof(WellProductionCalculation), GridColumns = [new GridColumn { Property = "WellName", Title = "Well" }] };
-        Gateway.Store.Add("View", new Column { ViewName = view.Name, RowId = row.Id, Title = "Wells", ComponentType = "Grid", ColumnComponent = JsonSerializer.Serialize(grid) });
+        Gateway.Store.Add("View", new Column { ViewName = view.Name, RowId = row.Id, Title = "Wells", ComponentType = componentType, ColumnComponent = JsonSerializer.Serialize(component, component.GetType()) });
     }
 }
