@@ -9,6 +9,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.ContentUpdates;
 using FensaNor.CentralizedDatabaseSystem.Domain.DailyProductionOperationReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.Hubs;
 using FensaNor.CentralizedDatabaseSystem.Domain.Reports;
+using FensaNor.CentralizedDatabaseSystem.Domain.Views;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
@@ -80,6 +81,7 @@ public class Program
         }
         services.AddODataUnitOfWorks();
         services.AddScoped<IUserService, UserService>();
+        services.AddScoped<IViewService, ViewService>();
         services.AddHttpClient<IWorkspaceAPIClient, WorkspaceAPIClient>(client => client.BaseAddress = new Uri("http://localhost/workspace/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();

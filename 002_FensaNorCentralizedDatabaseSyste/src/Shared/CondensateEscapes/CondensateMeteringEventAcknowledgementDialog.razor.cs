@@ -13,7 +13,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using Radzen;
 using ButtonSize = Radzen.ButtonSize;
-using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using System;
 using System.Collections.Generic;

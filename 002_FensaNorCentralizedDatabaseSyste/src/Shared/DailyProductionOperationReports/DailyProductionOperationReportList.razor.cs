@@ -25,7 +25,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Microsoft.JSInterop;
 using Radzen;
-using DialogOptions = Radzen.DialogOptions;
 using System.Collections.Concurrent;
 using System.Reflection;
 using UserODataService.Brinotro.Service.User.Domain.Roles;

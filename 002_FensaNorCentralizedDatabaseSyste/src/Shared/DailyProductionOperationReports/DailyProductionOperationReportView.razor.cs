@@ -20,7 +20,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using Microsoft.JSInterop;
 using Radzen;
-using DialogOptions = Radzen.DialogOptions;
 using System.Reflection;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationReports

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using Radzen;
 using Radzen.Blazor;
-using DialogOptions = Radzen.DialogOptions;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections;
 

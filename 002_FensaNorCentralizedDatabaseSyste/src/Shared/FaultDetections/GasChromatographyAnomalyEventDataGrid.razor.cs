@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
-using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;

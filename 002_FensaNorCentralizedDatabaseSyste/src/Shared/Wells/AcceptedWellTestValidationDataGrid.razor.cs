@@ -11,7 +11,6 @@ using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Radzen;
-using DialogOptions = Radzen.DialogOptions;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using Radzen.Blazor;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;

@@ -15,7 +15,6 @@ using Microsoft.Extensions.Localization;
 using OneOf;
 using OneOf.Types;
 using Radzen;
-using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 using BlazorPro.BlazorSize;
 using System;

@@ -18,7 +18,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Radzen;
-using DialogOptions = Radzen.DialogOptions;
 using Radzen.Blazor;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells;
