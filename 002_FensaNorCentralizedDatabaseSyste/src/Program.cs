@@ -60,7 +60,7 @@ public class Program
 
         services.AddMediatR(options => options.RegisterServicesFromAssembly(typeof(IScopedMediator).Assembly));
         services.AddScoped<IScopedMediator, ScopedMediator>();
-        services.AddScoped<IGlobalDataSource, GlobalDataSource>();
+        services.AddSingleton<IGlobalDataSource, GlobalDataSource>();
         services.AddScoped<BrinotroNotificationService>();
 
         services.AddTransient<FixedUrlHandler>();
@@ -87,6 +87,9 @@ public class Program
         services.AddHttpClient<IReportAPIClient, ReportAPIClient>(client => client.BaseAddress = new Uri("http://localhost/reportapi/"))
             .AddHttpMessageHandler<FixedUrlHandler>()
             .AddHttpMessageHandler<Handlers.AuthorizationMessageHandler>();
+        services.AddScoped<Domain.Reports.IReportService, Domain.Reports.ReportService>();
+        services.AddScoped<Domain.CombinedDailyReports.ICombinedDailyReportService, Domain.CombinedDailyReports.CombinedDailyReportService>();
+        services.AddMemoryCache();
 
         services.AddMsalAuthentication(options =>
         {

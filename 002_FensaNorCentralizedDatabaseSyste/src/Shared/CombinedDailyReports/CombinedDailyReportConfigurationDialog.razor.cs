@@ -72,7 +72,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CombinedDailyReports
                     // hours. Saving then upserts this as a new configuration.
                     configuration = new()
                     {
-                        ConfigurationType = ConfigurationType.CombinedDailyReport,
+                        ConfigurationType = ConfigurationType.Global,
                         Settings = new()
                         {
                             CombinedDailyReportCutoffTime = 14

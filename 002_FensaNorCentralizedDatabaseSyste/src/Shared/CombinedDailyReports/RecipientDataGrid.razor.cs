@@ -25,6 +25,8 @@ using Brinotro.Core.Domain.Services;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
 using OpenAPI.UserService;
 using UserODataService.Brinotro.Service.User.Domain.Users;
+using User = UserODataService.Brinotro.Service.User.Domain.Users.User;
+using UserStatus = UserODataService.Brinotro.Service.User.Domain.Users.UserStatus;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Recipients;

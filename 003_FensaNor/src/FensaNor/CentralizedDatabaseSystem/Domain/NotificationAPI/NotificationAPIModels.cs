@@ -20,7 +20,7 @@ public class SendEmailRequest
 }
 
 /// <summary>A file posted as the multipart field "attachment".</summary>
-public class FileParameter(Stream data, string fileName) : WorkspaceAPI.FileParameter(data, fileName);
+public class FileParameter(Stream data, string fileName = null) : WorkspaceAPI.FileParameter(data, fileName);
 
 public class Message;
 

@@ -11,7 +11,10 @@ public class ExportToDatabaseQuery;
 
 public class CombinedDailyReport;
 
-public class DailyHIPFiscalMeteringReportQuery;
+public class DailyHIPFiscalMeteringReportQuery
+{
+    public long Id { get; set; }
+}
 
 public class DailyProductionOperationsReport;
 

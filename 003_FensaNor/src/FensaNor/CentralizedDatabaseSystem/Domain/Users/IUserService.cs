@@ -10,7 +10,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
         /// Whether the user (the signed-in one when null) is an active user whose role grants the
         /// permission's name with each access the permission asks for.
         /// </summary>
-        Task<bool> CheckHasPermissionAsync(ClaimsPrincipal user, Permission permission);
+        Task<bool> CheckHasPermissionAsync(ClaimsPrincipal user = null, Permission permission = null);
 
         /// <summary>The user service's person record for an e-mail address.</summary>
         Task<Person> GetPersonAsync(string email);

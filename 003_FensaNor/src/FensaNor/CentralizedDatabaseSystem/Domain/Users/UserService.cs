@@ -1,5 +1,6 @@
 using System.Security.Claims;
 using Brinotro.Core.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using Microsoft.AspNetCore.Components.Authorization;
 using IUserServiceClient = OpenAPI.UserService.IUserServiceClient;
 using Person = OpenAPI.UserService.Person;
@@ -10,16 +11,19 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 {
     /// <summary>
     /// Answers permission questions from the user service: the user record found by the account's
-    /// e-mail, and the permissions of its role.
+    /// e-mail, and the permissions of its role. The record read is kept as the global data source's
+    /// User.
     /// </summary>
     public class UserService : IUserService
     {
         private readonly IUserUnitOfWork userUnitOfWork;
         private readonly AuthenticationStateProvider authenticationStateProvider;
         private readonly IUserServiceClient userServiceClient;
+        private readonly IGlobalDataSource globalDataSource;
 
-        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IUserServiceClient userServiceClient)
+        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IUserServiceClient userServiceClient, IGlobalDataSource globalDataSource)
         {
+            this.globalDataSource = globalDataSource;
             this.userUnitOfWork = userUnitOfWork;
             this.authenticationStateProvider = authenticationStateProvider;
             this.userServiceClient = userServiceClient;
@@ -69,7 +73,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
             }
 
             email = email.ToLowerInvariant();
-            return await userUnitOfWork.UserRepository.Get()
+            return globalDataSource.User = await userUnitOfWork.UserRepository.Get()
                 .Where(x => x.Email.ToLower() == email && x.Status == UserStatus.Active)
                 .FirstOrDefaultAsync();
         }

@@ -71,7 +71,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.CombinedDailyReports.Handler
             var streamResult = await reportService.DownloadReportAsync(
                 data.LastApproval!.ReportReferenceId!, 1);
             var recipient = await recipientService.Get()
-                .Where(x => x.RecipientType == RecipientType.CombinedDailyReport)
+                .Where(x => x.RecipientType == RecipientType.CDRReport)
                 .FirstOrDefaultAsync();
 
             // Throws when no recipient record exists or when it holds no emails.

@@ -9,5 +9,6 @@ namespace UserODataService.Brinotro.Service.User.Domain.Users
         Active,
         Suspended,
         SoftDelete,
+        BANNED,
     }
 }
