@@ -140,7 +140,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CombinedDailyReports
         private Task OnDateFilterChangedAsync()
         {
             selectedItemsResults.Clear();
-            return grid.Reload();
+            return grid?.Reload() ?? Task.CompletedTask;
         }
 
         private void ToggleAllClicked(bool isChecked)
@@ -440,7 +440,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CombinedDailyReports
                         headerBuilder.AddComponentParameter(77, "TriState", false);
                         // The header box is shown ticked only when every loaded row is selected.
                         // An empty month gives true, because All over no items is true.
-                        headerBuilder.AddComponentParameter(78, "Value", data!.All(item => selectedItems != null && selectedItems.Contains(item)));
+                        headerBuilder.AddComponentParameter(78, "Value", data?.All(item => selectedItems != null && selectedItems.Contains(item)) == true);
                         headerBuilder.AddComponentParameter(79, "Change", EventCallback.Factory.Create<bool>(this, ToggleAllClicked));
                         headerBuilder.AddComponentParameter(80, "Disabled", isProcessingItems);
                         headerBuilder.CloseComponent();

@@ -52,7 +52,7 @@ public class NotificationAPIClient : INotificationAPIClient
         {
             var file = new StreamContent(attachment.Data);
             file.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
-            content.Add(file, "attachment", attachment.FileName);
+            content.Add(file, "attachment", attachment.FileName ?? "attachment");
         }
 
         using var response = await httpClient.PostAsync("api/Email/Attachment", content, cancellationToken);
