@@ -1,0 +1,56 @@
+using System.Text;
+using Bunit;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Recipients;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Radzen.Blazor;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+[Collection(nameof(GatewayCollection))]
+public class ReportRecipientAndTemplateTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    [Fact]
+    public async Task RecipientChangedInTheCombinedDailyReportListIsSaved()
+    {
+        var recipient = new Recipient { RecipientType = RecipientType.CDRReport, RecipientEmails = ["old.recipient@example.com"] };
+        Gateway.Store.Add("CentralizedDatabaseSystem", recipient);
+        var app = Open("/Operation/CombinedDailyReportRecipientList");
+
+        app.WaitForAssertion(() => app.FindAll("button").Single(button => button.TextContent.Trim() == "edit").Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindComponent<RadzenDropDown<string>>(), TimeSpan.FromSeconds(10));
+        var dropDown = app.FindComponent<RadzenDropDown<string>>();
+        await dropDown.InvokeAsync(() => dropDown.Instance.ValueChanged.InvokeAsync("standin.user@example.com"));
+        app.FindAll("button").Single(button => button.TextContent.Trim() == "check").Click();
+
+        app.WaitForAssertion(() => Assert.Equal(["standin.user@example.com"],
+            Gateway.Store.All<Recipient>("CentralizedDatabaseSystem").Single(x => x.Id == recipient.Id).RecipientEmails), TimeSpan.FromSeconds(10));
+    }
+
+    [Theory]
+    [InlineData("/Operation/CombinedDailyReportReportTemplate", "CombinedDailyReportTemplate.xlsx")]
+    [InlineData("/Operation/AcceptedWellTestSummaryTemplate", "AcceptedWellTestSummaryTemplate.xlsx")]
+    public async Task UploadedTemplateIsDownloadedBack(string page, string fileName)
+    {
+        var app = Open(page);
+        app.WaitForAssertion(() => app.FindComponent<InputFile>());
+
+        // The upload waits for the confirmation, which is answered below.
+        var uploaded = Task.Run(() => app.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText($"template of {page}", "picked.xlsx")));
+        app.WaitForAssertion(() => app.FindAll(".ant-btn-primary").Single(button => button.TextContent.Contains("OK")).Click(), TimeSpan.FromSeconds(10));
+        await uploaded;
+        app.WaitForAssertion(() => Assert.Contains("Template uploaded.", app.Markup), TimeSpan.FromSeconds(10));
+
+        app.Find("#downloadBtn").Click();
+        app.WaitForAssertion(() => Assert.Equal(fileName, JSInterop.VerifyInvoke("downloadFileFromStream").Arguments[0]), TimeSpan.FromSeconds(10));
+        var workspace = Services.GetRequiredService<Domain.Workspaces.IWorkspaceService>();
+        using var file = await workspace.DownloadAsync(await workspace.GetIdAsync("Templates", fileName));
+        Assert.Equal($"template of {page}", await new StreamReader(file.Stream, Encoding.UTF8).ReadToEndAsync());
+    }
+
+    private IRenderedComponent<App> Open(string page)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(page);
+        return Render<App>();
+    }
+}
