@@ -1,5 +1,6 @@
 using System.Text;
 using Bunit;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyHIPFiscalMeteringReports;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Recipients;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -25,6 +26,26 @@ public class ReportRecipientAndTemplateTests(GatewayFixture gateway) : ProgramCo
 
         app.WaitForAssertion(() => Assert.Equal(["standin.user@example.com"],
             Gateway.Store.All<Recipient>("CentralizedDatabaseSystem").Single(x => x.Id == recipient.Id).RecipientEmails), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public async Task HIPFiscalReportRecipientsAreChangedAndRemoved()
+    {
+        var recipients = new DailyHIPFiscalMeteringReportNotificationRecipient { RecipientEmails = ["first@example.com", "second@example.com"] };
+        Gateway.Store.Add("CentralizedDatabaseSystem", recipients);
+        var app = Open("/operation/HIPFiscalReportRecipientList");
+
+        app.WaitForAssertion(() => app.FindAll("button").First(button => button.TextContent.Trim() == "edit").Click(), TimeSpan.FromSeconds(10));
+        var dropDown = app.FindComponent<RadzenDropDown<string>>();
+        await dropDown.InvokeAsync(() => dropDown.Instance.ValueChanged.InvokeAsync("standin.user@example.com"));
+        app.FindAll("button").Single(button => button.TextContent.Trim() == "check").Click();
+        app.WaitForAssertion(() => Assert.Equal(["standin.user@example.com", "second@example.com"], Stored().RecipientEmails), TimeSpan.FromSeconds(10));
+
+        app.FindAll("button").Last(button => button.TextContent.Trim() == "delete").Click();
+        app.WaitForAssertion(() => Assert.Equal(["standin.user@example.com"], Stored().RecipientEmails), TimeSpan.FromSeconds(10));
+
+        DailyHIPFiscalMeteringReportNotificationRecipient Stored() =>
+            Gateway.Store.All<DailyHIPFiscalMeteringReportNotificationRecipient>("CentralizedDatabaseSystem").Single(x => x.Id == recipients.Id);
     }
 
     [Theory]

@@ -16,9 +16,10 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 
 using UserODataService.Brinotro.Service.User.Domain.Users;
+using User = UserODataService.Brinotro.Service.User.Domain.Users.User;
+using UserStatus = UserODataService.Brinotro.Service.User.Domain.Users.UserStatus;
 
 using Brinotro.Core.Domain.Extensions;
-using Brinotro.Core.UI.Extensions;
 using Brinotro.Core.Domain.Services;
 
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
@@ -38,7 +39,7 @@ using AntDesign;
 using OneOf;
 
 
-public partial class RecipientDataGrid
+public partial class RecipientDataGrid : ComponentBase
 {
     /// <summary>
     /// Starts true so the edit controls show before the permission check in OnInitializedAsync

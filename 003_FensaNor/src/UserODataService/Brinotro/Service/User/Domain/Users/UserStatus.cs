@@ -10,5 +10,6 @@ namespace UserODataService.Brinotro.Service.User.Domain.Users
         Suspended,
         SoftDelete,
         BANNED,
+        Deleted,
     }
 }
