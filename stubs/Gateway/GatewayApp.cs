@@ -43,6 +43,7 @@ public static class GatewayApp
         app.MapUserServiceApi();
         app.MapNotificationApi();
         app.MapReportApi();
+        app.MapHIPFiscalMeteringReports();
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;
