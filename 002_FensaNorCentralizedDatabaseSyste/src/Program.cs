@@ -109,6 +109,7 @@ public class Program
         services.AddScoped<IContentUpdateNotificationService, ContentUpdateNotificationService>();
         services.AddScoped<IReportService, ReportService>();
         services.AddScoped<IDailyProductionOperationReportService, DailyProductionOperationReportService>();
+        services.AddScoped<Domain.CombinedDailyReports.ICombinedDailyReportService, Domain.CombinedDailyReports.CombinedDailyReportService>();
 
         services.AddMsalAuthentication(options =>
         {

@@ -46,6 +46,7 @@ public static class GatewayApp
         app.MapReportApi();
         app.MapWells();
         app.MapHub<ContentUpdateHub>("/hubs/contentupdate");
+        app.MapHIPFiscalMeteringReports();
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;

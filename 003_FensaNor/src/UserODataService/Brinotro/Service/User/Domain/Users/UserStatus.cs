@@ -9,5 +9,7 @@ namespace UserODataService.Brinotro.Service.User.Domain.Users
         Active,
         Suspended,
         SoftDelete,
+        BANNED,
+        Deleted,
     }
 }
