@@ -8,6 +8,7 @@ using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.Description;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -37,6 +38,8 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     [Inject] private DialogService DialogService { get; set; }
     [Inject] private ContextMenuService ContextMenuService { get; set; }
     [Inject] private IStringLocalizer<Resource> StringLocalizer { get; set; }
+    [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+    [Inject] private IAuthorizationService AuthorizationService { get; set; }
 
     /// <summary>
     /// Raised before each load, so the parent can set CommonFilter first.
@@ -72,6 +75,11 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     private bool isLoading;
 
     /// <summary>
+    /// Add, Edit and Delete are offered only to users who may write operation records.
+    /// </summary>
+    private bool canWrite;
+
+    /// <summary>
     /// Loads again, from the first page when firstPage is true.
     /// </summary>
     public Task ReloadAsync(bool firstPage) => firstPage ? grid.FirstPage(true) : grid.Reload();
@@ -80,6 +88,8 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     {
         try
         {
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "Operation.ReadWrite")).Succeeded;
             using var scope = ServiceProvider.CreateScope();
             customColumns = await scope.ServiceProvider.GetRequiredService<IGenericService<CustomColumn>>().Get()
                 .Where(customColumn => customColumn.Table == typeof(TItem).Name).ToCollectionAsync();
@@ -232,30 +242,24 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
             menu.AddComponentParameter(1, "Click", EventCallback.Factory.Create<MenuItemEventArgs>(this, e => OnMenuItemClickAsync(args, e)));
             menu.AddComponentParameter(2, "ChildContent", (RenderFragment)(items =>
             {
-                // Add, Edit and Delete only for users who may write operation records.
-                items.OpenComponent<AuthorizeView>(0);
-                items.AddComponentParameter(1, "Policy", "Operation.ReadWrite");
-                items.AddComponentParameter(2, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorized =>
-                {
-                    AddMenuItem(authorized, 0, "Add", Add, "note_add");
-                    AddMenuItem(authorized, 1, "Edit ...", Edit, "description");
-                    AddMenuItem(authorized, 2, "Delete ...", Delete, "delete");
-                }));
-                items.CloseComponent();
-                AddMenuItem(items, 3, "View ...", View, "launch");
-                AddMenuItem(items, 4, "Refresh", Refresh, "refresh");
+                AddMenuItem(items, 0, "Add", Add, "note_add", canWrite);
+                AddMenuItem(items, 1, "Edit ...", Edit, "description", canWrite);
+                AddMenuItem(items, 2, "Delete ...", Delete, "delete", canWrite);
+                AddMenuItem(items, 3, "View ...", View, "launch", true);
+                AddMenuItem(items, 4, "Refresh", Refresh, "refresh", true);
             }));
             menu.CloseComponent();
         });
     }
 
-    private static void AddMenuItem(RenderTreeBuilder builder, int sequence, string text, int value, string icon)
+    private static void AddMenuItem(RenderTreeBuilder builder, int sequence, string text, int value, string icon, bool visible)
     {
         builder.OpenRegion(sequence);
         builder.OpenComponent<RadzenMenuItem>(0);
         builder.AddComponentParameter(1, "Text", text);
         builder.AddComponentParameter(2, "Value", value);
         builder.AddComponentParameter(3, "Icon", icon);
+        builder.AddComponentParameter(4, "Visible", visible);
         builder.CloseComponent();
         builder.CloseRegion();
     }
@@ -288,17 +292,12 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
             empty.AddComponentParameter(3, "Description", "No records found.");
             empty.AddComponentParameter(4, "ChildContent", (RenderFragment)(content =>
             {
-                content.OpenComponent<AuthorizeView>(0);
-                content.AddComponentParameter(1, "Policy", "Operation.ReadWrite");
-                content.AddComponentParameter(2, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorized =>
-                {
-                    authorized.OpenComponent<RadzenButton>(0);
-                    authorized.AddComponentParameter(1, "Text", "Add");
-                    authorized.AddComponentParameter(2, "Icon", "note_add");
-                    authorized.AddComponentParameter(3, "Click", EventCallback.Factory.Create<MouseEventArgs>(this,
-                        () => ShowDialogAsync(NewItem(), Add, $"Add {StringLocalizer[typeof(TItem).Name]}")));
-                    authorized.CloseComponent();
-                }));
+                content.OpenComponent<RadzenButton>(0);
+                content.AddComponentParameter(1, "Text", "Add");
+                content.AddComponentParameter(2, "Icon", "note_add");
+                content.AddComponentParameter(3, "Visible", canWrite);
+                content.AddComponentParameter(4, "Click", EventCallback.Factory.Create<MouseEventArgs>(this,
+                    () => ShowDialogAsync(NewItem(), Add, $"Add {StringLocalizer[typeof(TItem).Name]}")));
                 content.CloseComponent();
             }));
             empty.CloseComponent();

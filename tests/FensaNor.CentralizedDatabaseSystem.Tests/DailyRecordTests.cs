@@ -1,0 +1,104 @@
+using Bunit;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Logistics;
+using Microsoft.AspNetCore.Components;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+/// <summary>
+/// Each daily record page, opened through the router: a record added through its dialog shows in
+/// the grid, the date panel finds it on its day and not on another, the dialog edits it and the
+/// grid's menu deletes it.
+/// </summary>
+[Collection(nameof(GatewayCollection))]
+public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    [Fact]
+    public void LogisticRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/Logistic");
+        Add(app, ("#LogisticName", "Supply Vessel"));
+
+        // The remark is required: the dialog stays open and nothing is stored.
+        Wait(app, () => Assert.Contains("Remark is required", app.Find(".rz-dialog").TextContent));
+        Assert.Empty(Gateway.Store.All<DailyLogistic>("CentralizedDatabaseSystem"));
+        Fill(app, "#Remark", "Crew change");
+        Save(app);
+
+        Cycle(app, "Crew change", "Cargo run");
+    }
+
+    private IRenderedComponent<App> Open(string page)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(page);
+        var app = Render<App>();
+        Wait(app, () => app.Find(".rz-data-grid button"));
+        return app;
+    }
+
+    /// <summary>
+    /// The empty grid's Add button opens the dialog; the fields are typed into and Save submits it.
+    /// </summary>
+    private static void Add(IRenderedComponent<App> app, params (string Selector, string Value)[] fields)
+    {
+        app.Find(".rz-data-grid button").Click();
+        Wait(app, () => app.Find(".rz-dialog form"));
+        foreach (var (selector, value) in fields)
+        {
+            Fill(app, selector, value);
+        }
+
+        Save(app);
+    }
+
+    private static void Fill(IRenderedComponent<App> app, string selector, string value) => app.Find($".rz-dialog {selector}").Change(value);
+
+    private static void Save(IRenderedComponent<App> app) => app.Find(".rz-dialog form").Submit();
+
+    /// <summary>
+    /// The saved record shows with its text; the date panel (today, then the day before) keeps and
+    /// drops it; Edit changes its text to edited; Delete removes it.
+    /// </summary>
+    private void Cycle(IRenderedComponent<App> app, string text, string edited)
+    {
+        Wait(app, () => Assert.Contains(text, Grid(app)));
+        Assert.Empty(app.FindAll(".rz-dialog"));
+
+        SetDate(app, DateTime.Today.AddDays(-1));
+        Wait(app, () => Assert.DoesNotContain(text, Grid(app)));
+        SetDate(app, DateTime.Today);
+        Wait(app, () => Assert.Contains(text, Grid(app)));
+
+        Menu(app, "Edit ...");
+        Wait(app, () => app.Find(".rz-dialog form"));
+        Fill(app, $"textarea:not([disabled])", edited);
+        Save(app);
+        Wait(app, () => Assert.Contains(edited, Grid(app)));
+
+        Menu(app, "Delete ...");
+        Wait(app, () => app.Find(".rz-dialog button"));
+        app.FindAll(".rz-dialog button").First(button => button.TextContent.Contains("Yes")).Click();
+        Wait(app, () => Assert.DoesNotContain(edited, Grid(app)));
+    }
+
+    /// <summary>
+    /// Each step waits for the gateway's answer, which comes over HTTP.
+    /// </summary>
+    private static void Wait(IRenderedComponent<App> app, Action assertion) => app.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
+
+    private static string Grid(IRenderedComponent<App> app) => app.Find(".rz-data-grid tbody").TextContent;
+
+    /// <summary>
+    /// The date picker reads its typed text from the browser when it changes.
+    /// </summary>
+    private void SetDate(IRenderedComponent<App> app, DateTime date)
+    {
+        JSInterop.Setup<string>("Radzen.getInputValue", _ => true).SetResult(date.ToString("d"));
+        app.Find(".rz-card .rz-calendar input").Change(date.ToString("d"));
+    }
+
+    private static void Menu(IRenderedComponent<App> app, string item)
+    {
+        app.Find(".rz-data-grid tbody td").ContextMenu();
+        Wait(app, () => app.FindAll(".rz-context-menu .rz-navigation-item").First(element => element.TextContent.Contains(item)).Click());
+    }
+}
