@@ -27,6 +27,55 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
         Cycle(app, "Crew change", "Cargo run");
     }
 
+    [Fact]
+    public void CommunicationSystemRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/CommunicationSystem");
+        Add(app, ("#Remark", "FGS loop 3 bypassed"));
+        Cycle(app, "FGS loop 3 bypassed", "FGS loop 3 restored");
+    }
+
+    [Fact]
+    public void LWPActivityRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/LWPActivity");
+        Add(app, ("#Remark", "Wireline on LY-2"));
+        Cycle(app, "Wireline on LY-2", "Wireline done");
+    }
+
+    [Fact]
+    public void MaximoWorkOrderRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/MaximoWorkOrder");
+        Add(app, ("#WorkOrderTypeName", "Mechanical"), ("#Remark", "Backlog cleared"));
+        Cycle(app, "Backlog cleared", "Two overdue");
+    }
+
+    [Fact]
+    public void PowerGenerationRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/PowerGenerationAndDistributionManagement");
+        Add(app, ("#PowerGeneratorName", "GTG-A"), ("#Remark", "Load 4 MW"));
+        Cycle(app, "Load 4 MW", "Load 5 MW");
+    }
+
+    [Fact]
+    public void SandDisposalRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/SandDisposalDesander");
+        Add(app, ("#SandDisposalDesanderName", "D-3010"), ("#StatusRemark", "Jetting done"), ("#JettingFlowRate", "12 m3/h"),
+            ("#SandJettingRemarks", "East cluster"), ("#Notes", "Two drums"));
+        Cycle(app, "Jetting done", "Jetting pending");
+    }
+
+    [Fact]
+    public void VendorActivityRecordIsAddedFilteredEditedAndDeleted()
+    {
+        var app = Open("/VendorActivities");
+        Add(app, ("#VendorName", "Acme Services"), ("#Title", "Valve overhaul"), ("#Remark", "Day 1 of 3"), ("#PlanForTomorrow", "Day 2"));
+        Cycle(app, "Valve overhaul", "Valve test");
+    }
+
     private IRenderedComponent<App> Open(string page)
     {
         Services.GetRequiredService<NavigationManager>().NavigateTo(page);
@@ -46,6 +95,9 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
         {
             Fill(app, selector, value);
         }
+
+        // A status list (when the dialog has one) takes its first status.
+        app.FindAll(".rz-dialog .rz-dropdown-item").FirstOrDefault()?.Click();
 
         Save(app);
     }
