@@ -1,3 +1,5 @@
+using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Services;
 using System.Linq.Expressions;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.GlycolRegenerationSystems;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
