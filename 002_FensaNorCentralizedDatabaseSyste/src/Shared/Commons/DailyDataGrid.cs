@@ -31,8 +31,6 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     where TItem : class, IExtras, new()
     where TDialog : ComponentBase, IDailyDialog<TItem>
 {
-    private const int Add = 0, Edit = 1, Delete = 2, View = 3, Refresh = 4;
-
     [Inject] private IServiceProvider ServiceProvider { get; set; }
     [Inject] private BrinotroNotificationService BrinotroNotificationService { get; set; }
     [Inject] private DialogService DialogService { get; set; }
@@ -181,7 +179,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
         var service = GetGenericService(scope);
         try
         {
-            if (menuAction == Delete)
+            if (menuAction == (int)ItemMenuAction.Delete)
             {
                 if (await DialogService.OpenAsync<GenericConfirmationDialog>(title, new Dictionary<string, object>(),
                     new Radzen.DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true }) == true)
@@ -197,7 +195,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
                     { nameof(IDailyDialog<TItem>.CustomColumns), customColumns },
                 },
                 new Radzen.DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true }) == true
-                && menuAction != View)
+                && menuAction != (int)ItemMenuAction.View)
             {
                 // A saved record has a key; a new one (Id 0) is inserted.
                 if (data is IEntity { Id: > 0 } entity)
@@ -224,12 +222,12 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     private Task OnMenuItemClickAsync(DataGridCellMouseEventArgs<TItem> args, MenuItemEventArgs e)
     {
         var title = StringLocalizer[typeof(TItem).Name];
-        return (int)e.Value switch
+        return (ItemMenuAction)(int)e.Value switch
         {
-            Add => ShowDialogAsync(NewItem(), Add, $"Add {title}"),
-            Edit => ShowDialogAsync(args.Data, Edit, $"Edit {title}"),
-            Delete => ShowDialogAsync(args.Data, Delete, $"Delete {title}"),
-            View => ShowDialogAsync(args.Data, View, $"View {title}"),
+            ItemMenuAction.Add => ShowDialogAsync(NewItem(), (int)ItemMenuAction.Add, $"Add {title}"),
+            ItemMenuAction.Edit => ShowDialogAsync(args.Data, (int)ItemMenuAction.Edit, $"Edit {title}"),
+            ItemMenuAction.Delete => ShowDialogAsync(args.Data, (int)ItemMenuAction.Delete, $"Delete {title}"),
+            ItemMenuAction.View => ShowDialogAsync(args.Data, (int)ItemMenuAction.View, $"View {title}"),
             _ => ReloadAsync(false),
         };
     }
@@ -242,11 +240,11 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
             menu.AddComponentParameter(1, "Click", EventCallback.Factory.Create<MenuItemEventArgs>(this, e => OnMenuItemClickAsync(args, e)));
             menu.AddComponentParameter(2, "ChildContent", (RenderFragment)(items =>
             {
-                AddMenuItem(items, 0, "Add", Add, "note_add", canWrite);
-                AddMenuItem(items, 1, "Edit ...", Edit, "description", canWrite);
-                AddMenuItem(items, 2, "Delete ...", Delete, "delete", canWrite);
-                AddMenuItem(items, 3, "View ...", View, "launch", true);
-                AddMenuItem(items, 4, "Refresh", Refresh, "refresh", true);
+                AddMenuItem(items, 0, "Add", (int)ItemMenuAction.Add, "note_add", canWrite);
+                AddMenuItem(items, 1, "Edit ...", (int)ItemMenuAction.Edit, "description", canWrite);
+                AddMenuItem(items, 2, "Delete ...", (int)ItemMenuAction.Delete, "delete", canWrite);
+                AddMenuItem(items, 3, "View ...", (int)ItemMenuAction.View, "launch", true);
+                AddMenuItem(items, 4, "Refresh", (int)ItemMenuAction.Refresh, "refresh", true);
             }));
             menu.CloseComponent();
         });
@@ -297,7 +295,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
                 content.AddComponentParameter(2, "Icon", "note_add");
                 content.AddComponentParameter(3, "Visible", canWrite);
                 content.AddComponentParameter(4, "Click", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    () => ShowDialogAsync(NewItem(), Add, $"Add {StringLocalizer[typeof(TItem).Name]}")));
+                    () => ShowDialogAsync(NewItem(), (int)ItemMenuAction.Add, $"Add {StringLocalizer[typeof(TItem).Name]}")));
                 content.CloseComponent();
             }));
             empty.CloseComponent();

@@ -1,0 +1,13 @@
+namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons;
+
+/// <summary>
+/// The actions of DailyDataGrid's menu; a dialog gets the action as its int MenuAction.
+/// </summary>
+public enum ItemMenuAction
+{
+    Add,
+    Edit,
+    Delete,
+    View,
+    Refresh
+}
