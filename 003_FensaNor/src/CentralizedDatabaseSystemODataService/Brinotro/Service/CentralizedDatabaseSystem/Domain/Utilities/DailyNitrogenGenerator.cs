@@ -1,0 +1,33 @@
+using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
+using Microsoft.OData.Client;
+
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Utilities
+{
+    /// <summary>
+    /// A day's status and oxygen reading of one nitrogen generator (CentralizedDatabaseSystem OData
+    /// service entity).
+    /// </summary>
+    public class DailyNitrogenGenerator : IEntity, IDaily, IExtras
+    {
+        public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
+
+        public DateTimeOffset Date { get; set; }
+
+        [IgnoreClientProperty]
+        public DateTime DateUI { get => Date.ToLocalDateTime(); set => Date = value.ToUniversalTime(); }
+
+        public string UtilityName { get; set; }
+
+        public string Status { get; set; }
+
+        public decimal? OxygenPercentage { get; set; }
+
+        public string Remark { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
+using Microsoft.OData.Client;
+
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Utilities
+{
+    /// <summary>
+    /// A day's status and pH of one water tank (CentralizedDatabaseSystem OData service entity).
+    /// </summary>
+    public class DailyWaterTank : IEntity, IDaily, IExtras
+    {
+        public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
+
+        public DateTimeOffset Date { get; set; }
+
+        [IgnoreClientProperty]
+        public DateTime DateUI { get => Date.ToLocalDateTime(); set => Date = value.ToUniversalTime(); }
+
+        public string UtilityName { get; set; }
+
+        public string Status { get; set; }
+
+        public string PH { get; set; }
+
+        public string Remark { get; set; }
+    }
+}
