@@ -179,7 +179,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
         var service = GetGenericService(scope);
         try
         {
-            if (menuAction == (int)ItemMenuAction.Delete)
+            if (menuAction == (int)MenuAction.Delete)
             {
                 if (await DialogService.OpenAsync<GenericConfirmationDialog>(title, new Dictionary<string, object>(),
                     new Radzen.DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true }) == true)
@@ -195,7 +195,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
                     { nameof(IDailyDialog<TItem>.CustomColumns), customColumns },
                 },
                 new Radzen.DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true }) == true
-                && menuAction != (int)ItemMenuAction.View)
+                && menuAction != (int)MenuAction.View)
             {
                 // A saved record has a key; a new one (Id 0) is inserted.
                 if (data is IEntity { Id: > 0 } entity)
@@ -222,12 +222,12 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     private Task OnMenuItemClickAsync(DataGridCellMouseEventArgs<TItem> args, MenuItemEventArgs e)
     {
         var title = StringLocalizer[typeof(TItem).Name];
-        return (ItemMenuAction)(int)e.Value switch
+        return (MenuAction)(int)e.Value switch
         {
-            ItemMenuAction.Add => ShowDialogAsync(NewItem(), (int)ItemMenuAction.Add, $"Add {title}"),
-            ItemMenuAction.Edit => ShowDialogAsync(args.Data, (int)ItemMenuAction.Edit, $"Edit {title}"),
-            ItemMenuAction.Delete => ShowDialogAsync(args.Data, (int)ItemMenuAction.Delete, $"Delete {title}"),
-            ItemMenuAction.View => ShowDialogAsync(args.Data, (int)ItemMenuAction.View, $"View {title}"),
+            MenuAction.Add => ShowDialogAsync(NewItem(), (int)MenuAction.Add, $"Add {title}"),
+            MenuAction.Edit => ShowDialogAsync(args.Data, (int)MenuAction.Edit, $"Edit {title}"),
+            MenuAction.Delete => ShowDialogAsync(args.Data, (int)MenuAction.Delete, $"Delete {title}"),
+            MenuAction.View => ShowDialogAsync(args.Data, (int)MenuAction.View, $"View {title}"),
             _ => ReloadAsync(false),
         };
     }
@@ -240,11 +240,11 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
             menu.AddComponentParameter(1, "Click", EventCallback.Factory.Create<MenuItemEventArgs>(this, e => OnMenuItemClickAsync(args, e)));
             menu.AddComponentParameter(2, "ChildContent", (RenderFragment)(items =>
             {
-                AddMenuItem(items, 0, "Add", (int)ItemMenuAction.Add, "note_add", canWrite);
-                AddMenuItem(items, 1, "Edit ...", (int)ItemMenuAction.Edit, "description", canWrite);
-                AddMenuItem(items, 2, "Delete ...", (int)ItemMenuAction.Delete, "delete", canWrite);
-                AddMenuItem(items, 3, "View ...", (int)ItemMenuAction.View, "launch", true);
-                AddMenuItem(items, 4, "Refresh", (int)ItemMenuAction.Refresh, "refresh", true);
+                AddMenuItem(items, 0, "Add", (int)MenuAction.Add, "note_add", canWrite);
+                AddMenuItem(items, 1, "Edit ...", (int)MenuAction.Edit, "description", canWrite);
+                AddMenuItem(items, 2, "Delete ...", (int)MenuAction.Delete, "delete", canWrite);
+                AddMenuItem(items, 3, "View ...", (int)MenuAction.View, "launch", true);
+                AddMenuItem(items, 4, "Refresh", (int)MenuAction.Refresh, "refresh", true);
             }));
             menu.CloseComponent();
         });
@@ -295,7 +295,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
                 content.AddComponentParameter(2, "Icon", "note_add");
                 content.AddComponentParameter(3, "Visible", canWrite);
                 content.AddComponentParameter(4, "Click", EventCallback.Factory.Create<MouseEventArgs>(this,
-                    () => ShowDialogAsync(NewItem(), (int)ItemMenuAction.Add, $"Add {StringLocalizer[typeof(TItem).Name]}")));
+                    () => ShowDialogAsync(NewItem(), (int)MenuAction.Add, $"Add {StringLocalizer[typeof(TItem).Name]}")));
                 content.CloseComponent();
             }));
             empty.CloseComponent();

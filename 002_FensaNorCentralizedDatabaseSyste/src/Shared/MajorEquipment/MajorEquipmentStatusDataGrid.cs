@@ -1,4 +1,3 @@
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyReports;
 using Microsoft.AspNetCore.Components;
 using Radzen;
 using System;

@@ -1,4 +1,3 @@
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyReports;
 using ViewODataService.Brinotro.Service.View.Domain.Templates;
 using Microsoft.AspNetCore.Components;
 using FensaNor.CentralizedDatabaseSystem.Models;

@@ -24,7 +24,7 @@ public class FPSOHelangSummaryDialog : ComponentBase, IDailyDialog<DailyFPSOHela
     public int MenuAction { get; set; }
     [Parameter]
     public IEnumerable<CustomColumn> CustomColumns { get; set; }
-    private bool isViewing => MenuAction == Enums.Forms.MenuAction.Viewing;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

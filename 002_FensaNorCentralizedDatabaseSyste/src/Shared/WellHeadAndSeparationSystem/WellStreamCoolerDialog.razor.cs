@@ -26,7 +26,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.WellHeadAndSeparationSystem
         /// <summary>
         /// Disables every input; the date also locks once Item.Id is positive.
         /// </summary>
-        private bool isViewing { get { return MenuAction == (int)ItemMenuAction.View; } }
+        private bool isViewing { get { return MenuAction == (int)Commons.MenuAction.View; } }
 
         private IEnumerable<WellStreamCooler> datas;
 

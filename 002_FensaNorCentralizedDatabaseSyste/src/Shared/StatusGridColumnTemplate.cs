@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Radzen;
 using Radzen.Blazor;
 
-namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons;
+namespace FensaNor.CentralizedDatabaseSystem.Shared;
 
 /// <summary>
 /// A daily grid's status cell: the status (one of StatusFilter.Statuses) as a coloured badge.

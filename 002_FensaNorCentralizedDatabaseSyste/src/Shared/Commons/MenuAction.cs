@@ -3,7 +3,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 /// <summary>
 /// The actions of DailyDataGrid's menu; a dialog gets the action as its int MenuAction.
 /// </summary>
-public enum ItemMenuAction
+public enum MenuAction
 {
     Add,
     Edit,

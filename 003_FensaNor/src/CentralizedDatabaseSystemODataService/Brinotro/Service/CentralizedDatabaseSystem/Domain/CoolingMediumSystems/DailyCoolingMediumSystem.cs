@@ -1,0 +1,31 @@
+using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
+using Microsoft.OData.Client;
+
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CoolingMediumSystems
+{
+    /// <summary>
+    /// A day's status of one cooling medium system (CentralizedDatabaseSystem OData service
+    /// entity).
+    /// </summary>
+    public class DailyCoolingMediumSystem : IEntity, IDaily, IExtras
+    {
+        public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
+
+        public DateTimeOffset Date { get; set; }
+
+        [IgnoreClientProperty]
+        public DateTime DateUI { get => Date.ToLocalDateTime(); set => Date = value.ToUniversalTime(); }
+
+        public string CoolingMediumSystemName { get; set; }
+
+        public string Status { get; set; }
+
+        public string Remark { get; set; }
+    }
+}
