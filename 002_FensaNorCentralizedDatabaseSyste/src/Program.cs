@@ -100,5 +100,6 @@ public class Program
                     new UserRoleAuthorizePermission(new Permission { Name = feature, HasReadPermissoin = true, HasWritePermission = true })));
             }
         });
+        services.AddScoped<Domain.TemplateManagements.IExtraColumnService, Domain.TemplateManagements.ExtraColumnService>();
     }
 }

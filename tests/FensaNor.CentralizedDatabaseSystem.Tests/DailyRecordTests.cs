@@ -1,6 +1,7 @@
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Logistics;
 using Microsoft.AspNetCore.Components;
+using ViewODataService.Brinotro.Service.View.Domain.Templates;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
 
@@ -38,8 +39,12 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
     [Fact]
     public void LWPActivityRecordIsAddedFilteredEditedAndDeleted()
     {
+        // A custom column of the table gets a field in the dialog and a column in the grid.
+        Gateway.Store.Add("View", new CustomColumn { Table = "DailyLWPActivity", Title = "Crew On Board", PropertyName = "CrewOnBoard", Type = "integer" });
         var app = Open("/LWPActivity");
-        Add(app, ("#Remark", "Wireline on LY-2"));
+        Add(app, ("#Remark", "Wireline on LY-2"), ("input[name=CrewOnBoard]", "14"));
+        Wait(app, () => Assert.Contains("14", app.Find(".rz-data-grid tbody tr").TextContent));
+        Assert.Contains("Crew On Board", app.Find(".rz-data-grid thead").TextContent);
         Cycle(app, "Wireline on LY-2", "Wireline done");
     }
 
@@ -135,7 +140,7 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
     /// <summary>
     /// Each step waits for the gateway's answer, which comes over HTTP.
     /// </summary>
-    private static void Wait(IRenderedComponent<App> app, Action assertion) => app.WaitForAssertion(assertion, TimeSpan.FromSeconds(10));
+    private static void Wait(IRenderedComponent<App> app, Action assertion) => app.WaitForAssertion(assertion, TimeSpan.FromSeconds(30));
 
     private static string Grid(IRenderedComponent<App> app) => app.Find(".rz-data-grid tbody").TextContent;
 

@@ -4,6 +4,7 @@ using Brinotro.Core.Domain.Results;
 using Brinotro.Core.Domain.Services;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
+using FensaNor.CentralizedDatabaseSystem.Domain.TemplateManagements;
 using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.Description;
@@ -38,6 +39,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     [Inject] private IStringLocalizer<Resource> StringLocalizer { get; set; }
     [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
     [Inject] private IAuthorizationService AuthorizationService { get; set; }
+    [Inject] private IExtraColumnService ExtraColumnService { get; set; }
 
     /// <summary>
     /// Raised before each load, so the parent can set CommonFilter first.
@@ -89,8 +91,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
             var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
             canWrite = (await AuthorizationService.AuthorizeAsync(user, "Operation.ReadWrite")).Succeeded;
             using var scope = ServiceProvider.CreateScope();
-            customColumns = await scope.ServiceProvider.GetRequiredService<IGenericService<CustomColumn>>().Get()
-                .Where(customColumn => customColumn.Table == typeof(TItem).Name).ToCollectionAsync();
+            customColumns = await scope.ServiceProvider.GetRequiredService<IExtraColumnService>().GetCustomColumns(typeof(TItem).Name).ToCollectionAsync();
         }
         catch (Exception ex)
         {
@@ -280,7 +281,20 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
         builder.AddComponentParameter(13, "ShowPagingSummary", true);
         builder.AddComponentParameter(14, "PagerHorizontalAlign", HorizontalAlign.Center);
         builder.AddComponentParameter(15, "PagerAlwaysVisible", PagerAlwaysVisible);
-        builder.AddComponentParameter(16, "Columns", Columns);
+        builder.AddComponentParameter(16, "Columns", (RenderFragment)(columns =>
+        {
+            columns.AddContent(0, Columns);
+            // The custom columns of TItem's table show the values kept in each record's Extras.
+            foreach (var customColumn in customColumns ?? [])
+            {
+                columns.OpenComponent<RadzenDataGridColumn<TItem>>(1);
+                columns.AddComponentParameter(2, "Title", customColumn.Title);
+                columns.AddComponentParameter(3, "Sortable", false);
+                columns.AddComponentParameter(4, "Template", (RenderFragment<TItem>)(item => cell =>
+                    cell.AddContent(5, ExtraColumnService.GetStringValue(customColumn, item.ExtraDictionary))));
+                columns.CloseComponent();
+            }
+        }));
         builder.AddComponentParameter(19, "AllowGrouping", AllowGrouping);
         builder.AddComponentParameter(17, "EmptyTemplate", (RenderFragment)(empty =>
         {

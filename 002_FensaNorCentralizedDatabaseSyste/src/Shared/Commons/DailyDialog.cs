@@ -1,3 +1,4 @@
+using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -10,8 +11,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 
 /// <summary>
 /// The frame of every daily record dialog: a form over Item holding the dialog's own fields
-/// (ChildContent) and Save and Cancel. Save runs the form's validators and closes the dialog with
-/// true, Cancel closes it with false; in view mode the buttons are hidden.
+/// (ChildContent), the fields of the table's custom columns, and Save and Cancel. Save runs the
+/// form's validators, puts the custom column values into Item's Extras and closes the dialog with
+/// true; Cancel closes it with false; in view mode the buttons are hidden.
 /// </summary>
 public class DailyDialog<TItem> : ComponentBase
 {
@@ -27,11 +29,23 @@ public class DailyDialog<TItem> : ComponentBase
 
     [Parameter] public RenderFragment ChildContent { get; set; }
 
+    private ExtraColumnEditor extraColumnEditor;
+
+    private void Submit()
+    {
+        if (Item is IExtras extras)
+        {
+            extras.Extras = extraColumnEditor.GetExtras();
+        }
+
+        DialogService.Close(true);
+    }
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<RadzenTemplateForm<TItem>>(0);
         builder.AddComponentParameter(1, "Data", Item);
-        builder.AddComponentParameter(2, "Submit", EventCallback.Factory.Create<TItem>(this, () => DialogService.Close(true)));
+        builder.AddComponentParameter(2, "Submit", EventCallback.Factory.Create<TItem>(this, Submit));
         builder.AddComponentParameter(3, "ChildContent", (RenderFragment<EditContext>)(context => form =>
         {
             form.OpenElement(4, "div");
@@ -39,6 +53,12 @@ public class DailyDialog<TItem> : ComponentBase
             form.OpenElement(6, "div");
             form.AddAttribute(7, "class", "col");
             form.AddContent(8, ChildContent);
+            form.OpenComponent<ExtraColumnEditor>(25);
+            form.AddComponentParameter(26, "IsViewing", IsViewing);
+            form.AddComponentParameter(27, "CustomColumns", CustomColumns);
+            form.AddComponentParameter(28, "ExtraDictionary", (Item as IExtras)?.ExtraDictionary);
+            form.AddComponentReferenceCapture(29, value => extraColumnEditor = (ExtraColumnEditor)value);
+            form.CloseComponent();
 
             form.OpenElement(9, "div");
             form.AddAttribute(10, "class", "row justify-content-center py-4");
