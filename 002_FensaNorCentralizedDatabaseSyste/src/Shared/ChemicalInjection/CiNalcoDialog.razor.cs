@@ -145,7 +145,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ChemicalInjection
             builder.OpenComponent<RadzenButton>(55);
             // A submit-type button triggers the template form's Submit, which routes to
             // SubmitAsync.
-            builder.AddComponentParameter(56, "ButtonType", ButtonType.Submit);
+            builder.AddComponentParameter(56, "ButtonType", Radzen.ButtonType.Submit);
             builder.AddComponentParameter(57, "Icon", "save");
             builder.AddComponentParameter(58, "Text", "Save");
             builder.AddComponentParameter(59, "Disabled", isViewing);

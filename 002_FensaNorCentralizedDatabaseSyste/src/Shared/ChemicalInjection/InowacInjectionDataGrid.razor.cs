@@ -17,7 +17,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ChemicalInjection
         /// grid binds columns by name and a misspelling is not caught at compile time. Array order
         /// is the on-screen column order.
         /// </summary>
-        private static readonly (string Property, string Title)[] ColumnDefinitions =
+        internal static readonly (string Property, string Title)[] ColumnDefinitions =
         {
             ("YesterdayLevel", "Yesterday's Level (2400 hrs)"),
             ("TodayLevel", "Today's Level (2400 hrs)"),
