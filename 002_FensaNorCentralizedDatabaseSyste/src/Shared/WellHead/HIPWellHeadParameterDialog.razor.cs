@@ -25,7 +25,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.WellHead
         /// View mode disables every input; the date is also locked once Item.Id is above zero, so a
         /// saved record keeps its date.
         /// </summary>
-        private bool isViewing => MenuAction == (int)MenuActions.View;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         private IEnumerable<HIPWellHead> datas = default!;
 

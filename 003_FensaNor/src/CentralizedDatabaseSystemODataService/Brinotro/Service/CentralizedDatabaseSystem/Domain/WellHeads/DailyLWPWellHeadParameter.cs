@@ -1,0 +1,52 @@
+using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
+using Microsoft.OData.Client;
+
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellHeads
+{
+    /// <summary>
+    /// A day's parameters of one LWP well head (CentralizedDatabaseSystem OData service entity).
+    /// </summary>
+    public class DailyLWPWellHeadParameter : IEntity, IDaily, IExtras
+    {
+        public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
+
+        public DateTimeOffset Date { get; set; }
+
+        [IgnoreClientProperty]
+        public DateTime DateUI { get => Date.ToLocalDateTime(); set => Date = value.ToUniversalTime(); }
+
+        public string LWPWellHeadName { get; set; }
+
+        public string Status { get; set; }
+
+        public decimal? THP { get; set; }
+
+        public decimal? THT { get; set; }
+
+        public decimal? ChokePercentage { get; set; }
+
+        public string ChokeMode { get; set; }
+
+        public decimal? PCP { get; set; }
+
+        public decimal? SCP { get; set; }
+
+        public decimal? CCP { get; set; }
+
+        public string ICP { get; set; }
+
+        public string UpTime { get; set; }
+
+        public decimal? CI { get; set; }
+
+        public decimal? TCP { get; set; }
+
+        public string Remark { get; set; }
+    }
+}
