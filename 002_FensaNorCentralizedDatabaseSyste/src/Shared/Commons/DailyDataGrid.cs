@@ -58,6 +58,12 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
     [Parameter] public bool AllowGrouping { get; set; }
 
     /// <summary>
+    /// Set (to false) by the long-term overrides grid; what it marks is not known in this version,
+    /// so the grid marks nothing either way.
+    /// </summary>
+    [Parameter] public bool RequiredHighlighting { get; set; } = true;
+
+    /// <summary>
     /// The rows of the current page; ItemsChanged and OnItemsChanged are raised after each load.
     /// </summary>
     [Parameter] public Collection<TItem> Items { get; set; }

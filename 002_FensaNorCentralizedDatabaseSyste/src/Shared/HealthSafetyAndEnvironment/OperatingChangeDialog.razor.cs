@@ -23,7 +23,7 @@ public class OperatingChangeDialog : ComponentBase, IDailyDialog<DailyOperatingC
     [Parameter]
     public IEnumerable<CustomColumn>? CustomColumns { get; set; }
 
-    private bool isViewing => MenuAction == (int)Consts.TableOnlyActionMenu.View;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
