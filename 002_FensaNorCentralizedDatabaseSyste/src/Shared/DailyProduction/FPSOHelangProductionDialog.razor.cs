@@ -25,7 +25,7 @@ public class FPSOHelangProductionDialog : ComponentBase, IDailyDialog<DailyFPSOH
     /// View mode is any MenuAction equal to EMenuAction.ViewOnlyPart; every other value leaves the
     /// fields editable.
     /// </summary>
-    private bool isViewing => MenuAction == (int)EMenuAction.ViewOnlyPart;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     /// <summary>
     /// The form is built by hand as a render tree and hands its field rows to DailyDialog as

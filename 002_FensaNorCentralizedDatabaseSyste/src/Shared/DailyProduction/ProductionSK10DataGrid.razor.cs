@@ -1,8 +1,6 @@
 using System.Globalization;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductions;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
-using FensaNor.CentralizedDatabaseSystem.Shared.DailyStocks;
-using FensaNor.CentralizedDatabaseSystem.Shared.MasterDatas;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Radzen;

@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductions;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
-using FensaNor.CentralizedDatabaseSystem.Shared.SalesEntries;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using OneOf;
