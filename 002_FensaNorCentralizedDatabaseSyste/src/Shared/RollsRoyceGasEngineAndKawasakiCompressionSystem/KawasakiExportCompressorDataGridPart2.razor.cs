@@ -22,7 +22,7 @@ public class KawasakiExportCompressorDataGridPart2 : ComponentBase
     /// Column order in the grid follows this array; each Property must name a member of
     /// DailyKawasakiExportCompressor or the column binds to nothing.
     /// </summary>
-    private static readonly (string Property, string Width, string Header)[] MeasurementColumns =
+    internal static readonly (string Property, string Width, string Header)[] MeasurementColumns =
     {
         ("PrimaryVentDE", "115px", "Primary Vent <br> DE (kPa)"),
         ("PrimaryVentNDE", "115px", "Primary Vent <br> NDE (kPa)"),
