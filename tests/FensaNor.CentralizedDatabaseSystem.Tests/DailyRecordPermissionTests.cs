@@ -31,7 +31,7 @@ public class DailyRecordPermissionTests(GatewayFixture gateway)
             var wait = TimeSpan.FromSeconds(30);
 
             app.WaitForAssertion(() => Assert.Contains("Radio check", app.Find(".rz-data-grid tbody").TextContent), wait);
-            app.Find(".rz-data-grid tbody td").ContextMenu();
+            DailyRecordTests.OpenCellMenu(app);
 
             app.WaitForAssertion(() => Assert.Equal(["View ...", "Refresh"],
                 app.FindAll(".rz-context-menu .rz-navigation-item-text").Select(item => item.TextContent.Trim())), wait);

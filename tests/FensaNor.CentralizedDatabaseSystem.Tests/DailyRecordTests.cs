@@ -155,7 +155,26 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
 
     private static void Menu(IRenderedComponent<App> app, string item)
     {
-        app.Find(".rz-data-grid tbody td").ContextMenu();
+        OpenCellMenu(app);
         Wait(app, () => app.FindAll(".rz-context-menu .rz-navigation-item").First(element => element.TextContent.Contains(item)).Click());
+    }
+
+    /// <summary>
+    /// Right-clicks the grid's first cell. A load that ends just then renders the row anew, so the
+    /// click is tried again on the new cell.
+    /// </summary>
+    internal static void OpenCellMenu(IRenderedComponent<App> app)
+    {
+        for (var attempt = 1; ; attempt++)
+        {
+            try
+            {
+                app.Find(".rz-data-grid tbody td").ContextMenu();
+                return;
+            }
+            catch (Bunit.Rendering.UnknownEventHandlerIdException) when (attempt < 5)
+            {
+            }
+        }
     }
 }
