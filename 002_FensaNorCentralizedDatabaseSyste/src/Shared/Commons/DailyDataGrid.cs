@@ -96,8 +96,7 @@ public class DailyDataGrid<TItem, TDialog> : ComponentBase
         {
             var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
             canWrite = (await AuthorizationService.AuthorizeAsync(user, "Operation.ReadWrite")).Succeeded;
-            using var scope = ServiceProvider.CreateScope();
-            customColumns = await scope.ServiceProvider.GetRequiredService<IExtraColumnService>().GetCustomColumns(typeof(TItem).Name).ToCollectionAsync();
+            customColumns = await ExtraColumnService.GetCustomColumns(typeof(TItem).Name).ToCollectionAsync();
         }
         catch (Exception ex)
         {
