@@ -7,9 +7,14 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// <summary>
     /// A day's remark on the DCS, FGS, ASD and communication systems (CentralizedDatabaseSystem OData service entity).
     /// </summary>
-    public class DailyCommunicationSystem : IEntity, IDaily
+    public class DailyCommunicationSystem : IEntity, IDaily, IExtras
     {
         public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
 
         public DateTimeOffset Date { get; set; }
 

@@ -7,9 +7,14 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// <summary>
     /// A day's Layang wellhead platform activities (CentralizedDatabaseSystem OData service entity).
     /// </summary>
-    public class DailyLWPActivity : IEntity, IDaily
+    public class DailyLWPActivity : IEntity, IDaily, IExtras
     {
         public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
 
         public DateTimeOffset Date { get; set; }
 

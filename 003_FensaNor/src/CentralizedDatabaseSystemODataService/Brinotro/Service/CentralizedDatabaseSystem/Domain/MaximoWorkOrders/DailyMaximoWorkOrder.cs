@@ -7,9 +7,14 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// <summary>
     /// A day's count of Maximo work orders of one type (CentralizedDatabaseSystem OData service entity).
     /// </summary>
-    public class DailyMaximoWorkOrder : IEntity, IDaily
+    public class DailyMaximoWorkOrder : IEntity, IDaily, IExtras
     {
         public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
 
         public DateTimeOffset Date { get; set; }
 

@@ -8,9 +8,14 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// A day's sand disposal from the TPS (V-3000) via one desander (CentralizedDatabaseSystem OData
     /// service entity).
     /// </summary>
-    public class DailySandDisposalDesander : IEntity, IDaily
+    public class DailySandDisposalDesander : IEntity, IDaily, IExtras
     {
         public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
 
         public DateTimeOffset Date { get; set; }
 

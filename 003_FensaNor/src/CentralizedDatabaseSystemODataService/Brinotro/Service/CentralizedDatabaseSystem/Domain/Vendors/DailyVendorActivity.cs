@@ -7,9 +7,14 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// <summary>
     /// A day's activity of one vendor (CentralizedDatabaseSystem OData service entity).
     /// </summary>
-    public class DailyVendorActivity : IEntity, IDaily
+    public class DailyVendorActivity : IEntity, IDaily, IExtras
     {
         public long Id { get; set; }
+
+        /// <summary>
+        /// The values of the table's custom columns (JSON).
+        /// </summary>
+        public string Extras { get; set; }
 
         public DateTimeOffset Date { get; set; }
 
