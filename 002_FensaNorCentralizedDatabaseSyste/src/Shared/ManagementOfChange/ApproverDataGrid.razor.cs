@@ -9,7 +9,6 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using Brinotro.Core.Domain.Extensions;
 using Brinotro.Core.Domain.Services;
-using Brinotro.Core.UI.Constants;
 using AntDesign;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
@@ -18,8 +17,6 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
-using FensaNor.CentralizedDatabaseSystem.Shared.Dialogs;
-using FensaNor.CentralizedDatabaseSystem.Shared.Dialogs.Operation.ManagementOfChange;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.DefaultApprovers;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges;
@@ -39,6 +36,9 @@ using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.CloseOuts;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.Identifications;
 using Message = NotificationODataService.Brinotro.Service.Notification.Domain.PersonalMessages.Message;
+using INotificationService = FensaNor.CentralizedDatabaseSystem.Domain.Notifications.INotificationService;
+using User = UserODataService.Brinotro.Service.User.Domain.Users.User;
+using UserStatus = UserODataService.Brinotro.Service.User.Domain.Users.UserStatus;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange;
 
@@ -1054,7 +1054,7 @@ public partial class ApproverDataGrid
                     item.ManagementOfChangeStatus = ManagementOfChangeStatus.Approved;
                     // Non-permanent changes get an expiry date DurationOfChange days from now, in
                     // local time; for example a duration of 30 sets the date 30 days ahead.
-                    if (Item.Identification.DetailOfChange != DetailOfChange.Permanent)
+                    if (Item.Identification.CategoriesOfChange != CategoriesOfChange.Permanent)
                     {
                         Item.Identification.ExpiryDateUI = DateTime.Now.AddDays(Item.Identification.DurationOfChange);
                     }
@@ -1240,7 +1240,7 @@ public partial class ApproverDataGrid
         {
             using var serviceScope = ServiceProvider.CreateScope();
             return await GetGenericService(serviceScope).Get()
-                .Where(x => x.Status != UserStatus.Inactive)
+                .Where(x => x.Status == UserStatus.Active)
                 .Where(x => x.Role.ToUpper() == role.ToUpper())
                 .OrderByDescending(x => x.Name)
                 .ToCollectionAsync(true);

@@ -1,4 +1,3 @@
-using FensaNor.CentralizedDatabaseSystem.Domain.Modals;
 using FensaNor.CentralizedDatabaseSystem.Domain.NotificationAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
@@ -11,6 +10,8 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using NotificationODataService.Brinotro.Service.Notification.Domain.PersonalMessages;
+using Message = NotificationODataService.Brinotro.Service.Notification.Domain.PersonalMessages.Message;
+using INotificationService = FensaNor.CentralizedDatabaseSystem.Domain.Notifications.INotificationService;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange
 {

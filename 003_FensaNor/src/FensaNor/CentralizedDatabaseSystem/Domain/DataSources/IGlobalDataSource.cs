@@ -5,7 +5,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 
 /// <summary>
 /// State the whole client shares: the top menu's global date filter and login display, the last
-/// chosen filter date, the exceptions caught so far, and the daily grids' change signal.
+/// chosen filter date, the exceptions caught so far, the signed-in user, and the daily grids' change
+/// signal. One for the whole client (a singleton), so MediatR handlers, which run in scopes of their
+/// own, see the same.
 /// </summary>
 public interface IGlobalDataSource
 {
@@ -16,6 +18,11 @@ public interface IGlobalDataSource
     DateTime? GlobalFilterDateTime { get; set; }
 
     ICollection<Exception> Exceptions { get; }
+
+    /// <summary>
+    /// The signed-in user's record in the user service; set when the user's permissions are read.
+    /// </summary>
+    UserODataService.Brinotro.Service.User.Domain.Users.User User { get; set; }
 
     event DailyDataGridDataChangedHandler DailyDataGridDataChanged;
 
@@ -31,6 +38,8 @@ public class GlobalDataSource : IGlobalDataSource
     public DateTime? GlobalFilterDateTime { get; set; }
 
     public ICollection<Exception> Exceptions { get; } = new List<Exception>();
+
+    public UserODataService.Brinotro.Service.User.Domain.Users.User User { get; set; }
 
     public event DailyDataGridDataChangedHandler DailyDataGridDataChanged;
 

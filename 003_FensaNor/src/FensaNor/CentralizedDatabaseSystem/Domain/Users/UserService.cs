@@ -1,5 +1,6 @@
 using System.Security.Claims;
 using Brinotro.Core.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using Microsoft.AspNetCore.Components.Authorization;
 using IUserServiceClient = OpenAPI.UserService.IUserServiceClient;
 using Person = OpenAPI.UserService.Person;
@@ -10,19 +11,22 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
 {
     /// <summary>
     /// Answers permission questions from the user service: the user record found by the account's
-    /// e-mail, and the permissions of its role.
+    /// e-mail, and the permissions of its role. The record read is kept as the global data source's
+    /// User.
     /// </summary>
     public class UserService : IUserService
     {
         private readonly IUserUnitOfWork userUnitOfWork;
         private readonly AuthenticationStateProvider authenticationStateProvider;
         private readonly IUserServiceClient userServiceClient;
+        private readonly IGlobalDataSource globalDataSource;
 
-        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IUserServiceClient userServiceClient)
+        public UserService(IUserUnitOfWork userUnitOfWork, AuthenticationStateProvider authenticationStateProvider, IUserServiceClient userServiceClient, IGlobalDataSource globalDataSource)
         {
             this.userUnitOfWork = userUnitOfWork;
             this.authenticationStateProvider = authenticationStateProvider;
             this.userServiceClient = userServiceClient;
+            this.globalDataSource = globalDataSource;
         }
 
         public Task<Person> GetPersonAsync(string email) => userServiceClient.Person_GetPersonAsync(email);
@@ -51,6 +55,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
         private async Task<Role> GetRoleAsync(ClaimsPrincipal principal)
         {
             var user = await GetUserAsync(principal);
+            globalDataSource.User = user;
             if (user?.RoleId == null)
             {
                 return null;

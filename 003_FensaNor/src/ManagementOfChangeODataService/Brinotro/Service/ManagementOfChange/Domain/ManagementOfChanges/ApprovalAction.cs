@@ -8,6 +8,8 @@ namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Dom
         Undefined,
         Submit,
         Approve,
-        Reject 
+        Reject,
+        Approved = Approve,
+        ApprovedRejected,
     }
 }

@@ -7,6 +7,9 @@ namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Dom
     {
         Pending,
         Approved,
-        Rejected
+        Rejected,
+        // The names the approval dialog uses for the same answers.
+        Approve = Approved,
+        Reject = Rejected,
     }
 }

@@ -16,6 +16,20 @@ namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Dom
         ExtensionPendingForApproval,
         CloseOutSubmitForApproval,
         CloseoutPendingForApproval,
-        Completed
+        Completed,
+        // The names the approval components use for the same steps.
+        Create = InitialCreation,
+        Endorsement = EndorsementSubmitForApproval,
+        EndorsementApproval = EndorsementPendingForApproval,
+        Endoresement = EndorsementPendingForApproval,
+        Authorisation = AuthorisationAndApprovalSubmitForApproval,
+        AuthorisationApproval = AuthorisationAndApprovalPendingForApproval,
+        AuthorizeApprove = AuthorisationAndApprovalPendingForApproval,
+        Extension = ExtensionSubmitForApproval,
+        ExtensionRequest = ExtensionSubmitForApproval,
+        ExtensionApproval = ExtensionPendingForApproval,
+        CloseOut = CloseOutSubmitForApproval,
+        CloseOutRequest = CloseOutSubmitForApproval,
+        CloseOutApproval = CloseoutPendingForApproval,
     }
 }

@@ -1,3 +1,8 @@
+using System.Collections.ObjectModel;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.CloseOuts;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.Extensions;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.Identifications;
+
 namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges
 {
     /// <summary>
@@ -5,6 +10,34 @@ namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Dom
     /// </summary>
     public class ManagementOfChangeRecord
     {
-        public Guid Id { get; set; }
+        public long Id { get; set; }
+
+        public string RecordNumber { get; set; }
+
+        public bool HasManualRecordNumber { get; set; }
+
+        public string ManualRecordNumber { get; set; }
+
+        public string TitleOfChange { get; set; }
+
+        public ManagementOfChangeField ManagementOfChangeField { get; set; }
+
+        public ManagementOfChangeCurrentStep ManagementOfChangeCurrentStep { get; set; }
+
+        public ManagementOfChangeStatus ManagementOfChangeStatus { get; set; }
+
+        public string CreatedBy { get; set; }
+
+        public Identification Identification { get; set; } = new();
+
+        public RiskEvaluation RiskEvaluation { get; set; } = new();
+
+        public Approval Endorsement { get; set; } = new();
+
+        public Approval AuthorisationAndApproval { get; set; } = new();
+
+        public Collection<Extension> Extensions { get; set; } = new();
+
+        public CloseOut CloseOut { get; set; } = new();
     }
 }

@@ -16,6 +16,10 @@ namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Dom
         PendingForCloseOut,
         PendingForAuthorityApproval,
         PendingForLineManagerApproval,
-        Draft
+        Draft,
+        InProgress,
+        Extended,
+        PendingReview,
+        Closed,
     }
 }

@@ -10,5 +10,10 @@ namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Dom
         MediumRisk,
         HighRisk,
         VeryHighRisk,
+        // The names the approval components use for the same levels.
+        Low = LowRisk,
+        Medium = MediumRisk,
+        Moderate = MediumRisk,
+        High = HighRisk,
     }
 }

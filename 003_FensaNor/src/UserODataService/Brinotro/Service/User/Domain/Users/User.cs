@@ -19,5 +19,7 @@ namespace UserODataService.Brinotro.Service.User.Domain.Users
         public UserStatus Status { get; set; }
 
         public Guid? RoleId { get; set; }
+
+        public string Role { get; set; }
     }
 }

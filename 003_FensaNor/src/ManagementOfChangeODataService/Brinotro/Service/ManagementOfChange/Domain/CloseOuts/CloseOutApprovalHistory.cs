@@ -1,0 +1,9 @@
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges;
+
+namespace ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.CloseOuts
+{
+    public class CloseOutApprovalHistory : ApprovalHistory
+    {
+        public CloseOutState CloseOutState { get; set; }
+    }
+}
