@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -18,6 +19,8 @@ using Brinotro.Core.Domain.Services;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange
 {
+    [Authorize(Policy = "ManagementOfChangeApprover.Read")]
+    [Route("/operation/approvalmanagementpage")]
     public class DefaultApproverPage : ComponentBase
     {
         /// <summary>
