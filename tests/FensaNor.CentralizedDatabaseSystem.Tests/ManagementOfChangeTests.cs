@@ -1,0 +1,101 @@
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text.Json;
+using Brinotro.Core.Domain.Services;
+using Bunit;
+using FensaNor.CentralizedDatabaseSystem.Domain.ManagementOfChanges;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges;
+using Microsoft.AspNetCore.Components;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+/// <summary>Management-of-change records opened by Id, filled, submitted and answered through their pages.</summary>
+[Collection(nameof(GatewayCollection))]
+public class ManagementOfChangeTests : ProgramContext
+{
+    public ManagementOfChangeTests(GatewayFixture gateway) : base(gateway)
+    {
+        // AntDesign's TextArea measures itself in the browser (an internal answer type): a blank one stands for it.
+        var info = typeof(AntDesign.TextArea).GetNestedType("TextAreaInfo", System.Reflection.BindingFlags.NonPublic)!;
+        GetType().GetMethod(nameof(AnswerBlank), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.MakeGenericMethod(info).Invoke(this, null);
+    }
+
+    private void AnswerBlank<T>() => JSInterop.Setup<T>(_ => true).SetResult((T)Activator.CreateInstance(typeof(T), true)!);
+
+    private const string Originator = "originator@example.com";
+
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+
+    private IRenderedComponent<App> Open(string path)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(path);
+        return Render<App>();
+    }
+
+    private Approver SignedIn => new() { Email = "standin.user@example.com", Name = "Stand-in User" };
+
+    private Task<ManagementOfChangeRecord> InsertAsync(ManagementOfChangeRecord record)
+        => Services.GetRequiredService<IUnitGenericService<ManagementOfChangeRecord, IManagementOfChangeUnitOfWork>>().InsertAsync(record);
+
+    /// <summary>The stored record once it passes the check (the page saves in the background).</summary>
+    private async Task<ManagementOfChangeRecord> ReadWhenAsync(long id, Func<ManagementOfChangeRecord, bool> check)
+    {
+        var service = Services.GetRequiredService<IUnitGenericService<ManagementOfChangeRecord, IManagementOfChangeUnitOfWork>>();
+        for (var tries = 0; ; tries++)
+        {
+            var record = (await service.GetByIdAsync(id))!;
+            if (check(record) || tries == 50) return record;
+            await Task.Delay(200);
+        }
+    }
+
+    private async Task<JsonElement[]> MailsToAsync(string recipient)
+    {
+        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+        var mails = await http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email");
+        return mails!.Where(mail => mail.GetProperty("receipient").GetString() == recipient).ToArray();
+    }
+
+    private static void Click(IRenderedComponent<App> app, string text)
+    {
+        app.WaitForAssertion(() => Assert.Contains(app.FindAll("button"), button => button.TextContent.Trim().EndsWith(text)), Wait);
+        app.FindAll("button").First(button => button.TextContent.Trim().EndsWith(text)).Click();
+    }
+
+    [Fact]
+    public async Task RecordIsFilledSubmittedAndEndorsedByItsApprover()
+    {
+        var record = await InsertAsync(new ManagementOfChangeRecord
+        {
+            CreatedBy = Originator,
+            Endorsement = new Approval { ManagerApprovals = [new ManagerApproval { Approver = SignedIn }] },
+        });
+        var app = Open($"/operation/managementofchange/{record.Id}");
+
+        app.WaitForElement("input[name=TitleOfChange]", Wait).Change("Bypass PSV-101");
+        Click(app, "Save");
+        Click(app, "Submit For Approval");
+        await ReadWhenAsync(record.Id, x => x.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.EndorsementApproval);
+
+        app.WaitForElement(".rz-data-row .rz-chkbox-box", Wait).Click();
+        Click(app, "Fill Approval Info");
+        Click(app, "Approve");
+        Click(app, "Yes");
+
+        var stored = await ReadWhenAsync(record.Id, x => x.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.Authorisation);
+        Assert.Equal(ManagementOfChangeCurrentStep.Authorisation, stored.ManagementOfChangeCurrentStep);
+        Assert.Equal("Bypass PSV-101", stored.TitleOfChange);
+        Assert.Equal(ApprovalStatus.Approved, Assert.Single(stored.Endorsement.ManagerApprovals).Approver.ApprovalStatus);
+        Assert.Single(await MailsToAsync(SignedIn.Email), mail => mail.GetProperty("subject").GetString()!.Contains("Endorsement Approval Request"));
+        Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString()!.Contains("Approval"));
+    }
+
+    [Fact]
+    public void UnknownIdShowsTheNotFoundResult()
+    {
+        var app = Open("/operation/managementofchange/987654");
+
+        app.WaitForAssertion(() => Assert.Contains("Sorry, the record you visited does not exist.", app.Find("main").TextContent), Wait);
+    }
+}
