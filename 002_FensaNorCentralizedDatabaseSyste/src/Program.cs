@@ -60,7 +60,7 @@ public class Program
 
         services.AddMediatR(options => options.RegisterServicesFromAssembly(typeof(IScopedMediator).Assembly));
         services.AddScoped<IScopedMediator, ScopedMediator>();
-        services.AddScoped<IGlobalDataSource, GlobalDataSource>();
+        services.AddSingleton<IGlobalDataSource, GlobalDataSource>();
         services.AddScoped<BrinotroNotificationService>();
 
         services.AddTransient<FixedUrlHandler>();

@@ -92,6 +92,33 @@ public class ManagementOfChangeTests : ProgramContext
     }
 
     [Fact]
+    public async Task ApprovedRecordIsRejectedBackToItsInitialStateAndThePreviewShowsWhatWasEntered()
+    {
+        var record = await InsertAsync(new ManagementOfChangeRecord
+        {
+            TitleOfChange = "Temporary bypass of PSV-102",
+            CreatedBy = Originator,
+            ManagementOfChangeCurrentStep = ManagementOfChangeCurrentStep.CloseOut,
+            ManagementOfChangeStatus = ManagementOfChangeStatus.Approved,
+            AuthorisationAndApproval = new Approval { ManagerApprovals = [new ManagerApproval { Approver = new Approver { Email = "authority@example.com", Name = "Authority", ApprovalStatus = ApprovalStatus.Approved } }] },
+        });
+        var app = Open($"/operation/managementofchange/{record.Id}");
+
+        Click(app, "Reject Approved Record");
+        app.WaitForElement(".rz-dialog textarea", Wait).Change("Approved in error");
+        app.Find(".rz-dialog button.rz-warning").Click();
+        app.WaitForElement(".ant-modal-confirm-btns button.ant-btn-primary", Wait).Click();
+
+        var stored = await ReadWhenAsync(record.Id, x => x.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.Endorsement);
+        Assert.Equal((ManagementOfChangeCurrentStep.Endorsement, ManagementOfChangeStatus.InProgress), (stored.ManagementOfChangeCurrentStep, stored.ManagementOfChangeStatus));
+        Assert.Contains(stored.AuthorisationAndApproval.ManagerApprovals, row => row.Approver.ApprovalStatus == ApprovalStatus.Rejected && row.Approver.Comment == "Approved in error");
+        Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString()!.EndsWith("Rejected"));
+
+        Click(app, "Preview");
+        app.WaitForAssertion(() => Assert.Contains("Temporary bypass of PSV-102", app.Find(".rz-dialog").InnerHtml), Wait);
+    }
+
+    [Fact]
     public void UnknownIdShowsTheNotFoundResult()
     {
         var app = Open("/operation/managementofchange/987654");
