@@ -5,6 +5,7 @@ using Brinotro.Core.Domain.Services;
 using Bunit;
 using FensaNor.CentralizedDatabaseSystem.Domain.ManagementOfChanges;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.OperationInstructions;
 using Microsoft.AspNetCore.Components;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
@@ -57,11 +58,9 @@ public class ManagementOfChangeTests : ProgramContext
         return mails!.Where(mail => mail.GetProperty("receipient").GetString() == recipient).ToArray();
     }
 
+    /// <summary>Clicks the button once it is there (and again if the page re-rendered under it).</summary>
     private static void Click(IRenderedComponent<App> app, string text)
-    {
-        app.WaitForAssertion(() => Assert.Contains(app.FindAll("button"), button => button.TextContent.Trim().EndsWith(text)), Wait);
-        app.FindAll("button").First(button => button.TextContent.Trim().EndsWith(text)).Click();
-    }
+        => app.WaitForAssertion(() => app.FindAll("button").First(button => button.TextContent.Trim().EndsWith(text)).Click(), Wait);
 
     [Fact]
     public async Task RecordIsFilledSubmittedAndEndorsedByItsApprover()
@@ -116,6 +115,34 @@ public class ManagementOfChangeTests : ProgramContext
 
         Click(app, "Preview");
         app.WaitForAssertion(() => Assert.Contains("Temporary bypass of PSV-102", app.Find(".rz-dialog").InnerHtml), Wait);
+    }
+
+    [Fact]
+    public async Task OperationInstructionIsSubmittedEndorsedAndApproved()
+    {
+        var service = Services.GetRequiredService<IUnitGenericService<OperationInstructionRecord, IManagementOfChangeUnitOfWork>>();
+        var record = await service.InsertAsync(new OperationInstructionRecord
+        {
+            CreatedBy = Originator,
+            Endorsement = new Approval { ManagerApprovals = [new ManagerApproval { Approver = SignedIn }] },
+            Approval = new Approval { ManagerApprovals = [new ManagerApproval { Approver = SignedIn }] },
+        });
+        var app = Open($"/operation/operationinstruction/{record.Id}");
+
+        app.WaitForElement("input[name=Title]", Wait).Change("Start-up of train B");
+        Click(app, "Submit For Endorsement");
+        foreach (var remark in new[] { "Endorsed", "Approved" })
+        {
+            Click(app, "Approve");
+            app.WaitForElement(".rz-dialog textarea", Wait).Change(remark);
+            app.Find(".rz-dialog button.rz-warning").Click();
+            app.WaitForAssertion(() => Assert.Contains(remark, app.Find(".oi-approvers").TextContent), Wait);
+        }
+
+        var stored = (await service.GetByIdAsync(record.Id))!;
+        Assert.Equal(("Start-up of train B", OperationInstructionCurrentStep.Completed, OperationInstructionStatus.Approved), (stored.Title, stored.OperationInstructionCurrentStep, stored.OperationInstructionStatus));
+        Assert.Equal(2, (await MailsToAsync(SignedIn.Email)).Count(mail => mail.GetProperty("subject").GetString()!.StartsWith($"Operation Instruction {stored.RecordNumber}")));
+        Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString() == $"Operation Instruction {stored.RecordNumber} Approved");
     }
 
     [Fact]
