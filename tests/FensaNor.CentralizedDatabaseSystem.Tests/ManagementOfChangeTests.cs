@@ -6,6 +6,10 @@ using Bunit;
 using FensaNor.CentralizedDatabaseSystem.Domain.ManagementOfChanges;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.OperationInstructions;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.DefaultApprovers;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.SCEElements;
+using Brinotro.Core.Domain.Extensions;
+using UserODataService.Brinotro.Service.User.Domain.Users;
 using Microsoft.AspNetCore.Components;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
@@ -143,6 +147,58 @@ public class ManagementOfChangeTests : ProgramContext
         Assert.Equal(("Start-up of train B", OperationInstructionCurrentStep.Completed, OperationInstructionStatus.Approved), (stored.Title, stored.OperationInstructionCurrentStep, stored.OperationInstructionStatus));
         Assert.Equal(2, (await MailsToAsync(SignedIn.Email)).Count(mail => mail.GetProperty("subject").GetString()!.StartsWith($"Operation Instruction {stored.RecordNumber}")));
         Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString() == $"Operation Instruction {stored.RecordNumber} Approved");
+    }
+
+    [Fact]
+    public async Task DesignatedApproversAreSetAndProposedOnANewRecord()
+    {
+        Gateway.Store.Add("User", new User { Name = "Lena Line", Email = "line.manager@example.com", Position = "Supervisor", Status = UserStatus.Active });
+        Gateway.Store.Add("User", new User { Name = "Oscar Authority", Email = "oim.authority@example.com", Position = "Offshore Installation Manager", Status = UserStatus.Active });
+        var page = Open("/operation/approvalmanagementpage");
+        page.WaitForAssertion(() => Assert.Contains("No user selected yet", page.Markup), Wait);
+
+        page.WaitForElement("input[placeholder='Search people, teams, or emails']", Wait).Change("Lena");
+        page.WaitForAssertion(() => page.FindAll("button").First(button => button.TextContent.Contains("line.manager@example.com")).Click(), Wait);
+        page.WaitForElement("input[placeholder='Search by name, role or email']", Wait).Change("Oscar");
+        page.WaitForAssertion(() => page.FindAll("button").First(button => button.TextContent.Contains("oim.authority@example.com")).Click(), Wait);
+        var defaults = Services.GetRequiredService<IUnitGenericService<DefaultApprover, IManagementOfChangeUnitOfWork>>();
+        page.WaitForAssertion(() => Assert.Contains("Oscar Authority", page.Markup), Wait);
+        var stored = (await defaults.Get().FirstOrDefaultAsync())!;
+        for (var tries = 0; stored.ApprovingAuthorities.Count == 0 && tries < 50; tries++, await Task.Delay(200)) stored = (await defaults.Get().FirstOrDefaultAsync())!;
+        Assert.Equal(["line.manager@example.com"], stored.LineManagers);
+        Assert.Equal(["oim.authority@example.com"], stored.ApprovingAuthorities);
+
+        var record = await InsertAsync(new ManagementOfChangeRecord { CreatedBy = Originator, ManagementOfChangeCurrentStep = ManagementOfChangeCurrentStep.Authorisation });
+        var app = Open($"/operation/managementofchange/{record.Id}");
+
+        app.WaitForAssertion(() => Assert.Contains("Oscar Authority", app.FindAll("fieldset").Single(set => set.TextContent.Contains("Authorisation Approvers")).TextContent), Wait);
+    }
+
+    [Fact]
+    public async Task SCEElementIsAddedAndEditedInItsDialogAndPickedOnARecord()
+    {
+        var elements = Services.GetRequiredService<IUnitGenericService<SCEElementRecord, IManagementOfChangeUnitOfWork>>();
+        var group = await Services.GetRequiredService<IUnitGenericService<SCEElementGroupRecord, IManagementOfChangeUnitOfWork>>().InsertAsync(new SCEElementGroupRecord { Name = "Pressure relief" });
+        var element = new SCEElementRecord();
+        foreach (var name in new[] { "Relief valves", "Relief valves and rupture discs" })
+        {
+            var dialog = Render<Shared.SCEElement.SCEElementDialog>(p => p.Add(x => x.Item, element).Add(x => x.GroupItem, new[] { group }));
+            dialog.Find("input[name=SCECode]").Change("PSV-7");
+            dialog.Find("input[name=SCEName]").Change(name);
+            dialog.Find("textarea[name=SCEDescription]").Change("Protects against overpressure");
+            dialog.FindAll("li.rz-dropdown-item").Single().Click();
+            dialog.Find("form").Submit();
+            element = element.Id == 0 ? await elements.InsertAsync(element) : await elements.UpdateAsync(element, element.Id);
+        }
+
+        var stored = Assert.Single(await elements.Get().Where(x => x.SCECode == "PSV-7").ToCollectionAsync());
+        Assert.Equal(("Relief valves and rupture discs", (long?)group.Id), (stored.SCEName, stored.SCEGroupId));
+
+        var record = await InsertAsync(new ManagementOfChangeRecord { CreatedBy = Originator });
+        var app = Open($"/operation/managementofchange/{record.Id}");
+        app.WaitForAssertion(() => app.FindAll("li.rz-dropdown-item").First(item => item.TextContent.Trim() == "PSV-7").Click(), Wait);
+        Click(app, "Save");
+        Assert.Equal("PSV-7", (await ReadWhenAsync(record.Id, x => x.Identification.SCETagNumber != null)).Identification.SCETagNumber);
     }
 
     [Fact]
