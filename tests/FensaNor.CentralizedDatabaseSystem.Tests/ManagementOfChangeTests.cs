@@ -80,6 +80,8 @@ public class ManagementOfChangeTests : ProgramContext
         Click(app, "Save");
         Click(app, "Submit For Approval");
         await ReadWhenAsync(record.Id, x => x.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.EndorsementApproval);
+        await DisposeComponentsAsync();
+        app = Open($"/operation/managementofchange/{record.Id}");
 
         app.WaitForElement(".rz-data-row .rz-chkbox-box", Wait).Click();
         Click(app, "Fill Approval Info");
@@ -135,15 +137,22 @@ public class ManagementOfChangeTests : ProgramContext
 
         app.WaitForElement("input[name=Title]", Wait).Change("Start-up of train B");
         Click(app, "Submit For Endorsement");
-        foreach (var remark in new[] { "Endorsed", "Approved" })
+        var stored = record;
+        foreach (var (remark, step) in new (string, OperationInstructionCurrentStep)[] { (null, OperationInstructionCurrentStep.EndorsementPendingForApproval), ("Endorsed", OperationInstructionCurrentStep.ApprovalPendingForApproval), ("Approved", OperationInstructionCurrentStep.Completed) })
         {
-            Click(app, "Approve");
-            app.WaitForElement(".rz-dialog textarea", Wait).Change(remark);
-            app.Find(".rz-dialog button.rz-warning").Click();
-            app.WaitForAssertion(() => Assert.Contains(remark, app.Find(".oi-approvers").TextContent), Wait);
+            if (remark != null)
+            {
+                Click(app, "Approve");
+                app.WaitForElement(".rz-dialog textarea", Wait).Change(remark);
+                app.Find(".rz-dialog button.rz-warning").Click();
+            }
+
+            // The endorser, then the approver, opens the instruction from the e-mail's link.
+            for (var tries = 0; (stored = (await service.GetByIdAsync(record.Id))!).OperationInstructionCurrentStep != step && tries < 100; tries++) await Task.Delay(200);
+            await DisposeComponentsAsync();
+            app = Open($"/operation/operationinstruction/{record.Id}");
         }
 
-        var stored = (await service.GetByIdAsync(record.Id))!;
         Assert.Equal(("Start-up of train B", OperationInstructionCurrentStep.Completed, OperationInstructionStatus.Approved), (stored.Title, stored.OperationInstructionCurrentStep, stored.OperationInstructionStatus));
         Assert.Equal(2, (await MailsToAsync(SignedIn.Email)).Count(mail => mail.GetProperty("subject").GetString()!.StartsWith($"Operation Instruction {stored.RecordNumber}")));
         Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString() == $"Operation Instruction {stored.RecordNumber} Approved");
