@@ -159,6 +159,41 @@ public class ManagementOfChangeTests : ProgramContext
     }
 
     [Fact]
+    public async Task StageWithoutApproversIsNotSubmitted()
+    {
+        var record = await InsertAsync(new ManagementOfChangeRecord { CreatedBy = Originator, ManagementOfChangeCurrentStep = ManagementOfChangeCurrentStep.Endorsement });
+        var app = Open($"/operation/managementofchange/{record.Id}");
+
+        Click(app, "Submit For Approval");
+
+        app.WaitForAssertion(() => Assert.Contains("Select at least one approver.", app.Markup), Wait);
+        Assert.Equal(ManagementOfChangeCurrentStep.Endorsement, (await ReadWhenAsync(record.Id, _ => true)).ManagementOfChangeCurrentStep);
+    }
+
+    [Fact]
+    public async Task RejectedOperationInstructionReturnsToItsCreation()
+    {
+        var service = Services.GetRequiredService<IUnitGenericService<OperationInstructionRecord, IManagementOfChangeUnitOfWork>>();
+        var record = await service.InsertAsync(new OperationInstructionRecord
+        {
+            RecordNumber = "OI-REJECT",
+            CreatedBy = Originator,
+            OperationInstructionCurrentStep = OperationInstructionCurrentStep.EndorsementPendingForApproval,
+            Endorsement = new Approval { ManagerApprovals = [new ManagerApproval { Approver = new Approver { Email = SignedIn.Email, ApprovalStatus = ApprovalStatus.Pending } }] },
+        });
+        var app = Open($"/operation/operationinstruction/{record.Id}");
+
+        Click(app, "Reject");
+        app.WaitForElement(".rz-dialog textarea", Wait).Change("Missing isolation steps");
+        app.Find(".rz-dialog button.rz-warning").Click();
+
+        var stored = record;
+        for (var tries = 0; (stored = (await service.GetByIdAsync(record.Id))!).OperationInstructionStatus != OperationInstructionStatus.Rejected && tries < 100; tries++) await Task.Delay(200);
+        Assert.Equal((OperationInstructionCurrentStep.InitialCreation, "Missing isolation steps"), (stored.OperationInstructionCurrentStep, stored.Endorsement.ManagerApprovals.Single().Approver.Comment));
+        Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString() == "Operation Instruction OI-REJECT Rejected");
+    }
+
+    [Fact]
     public async Task DesignatedApproversAreSetAndProposedOnANewRecord()
     {
         Gateway.Store.Add("User", new User { Name = "Lena Line", Email = "line.manager@example.com", Position = "Supervisor", Status = UserStatus.Active });
