@@ -187,8 +187,8 @@ public class ManagementOfChangeTests : ProgramContext
         app.WaitForElement(".rz-dialog textarea", Wait).Change("Missing isolation steps");
         app.Find(".rz-dialog button.rz-warning").Click();
 
-        var stored = record;
-        for (var tries = 0; (stored = (await service.GetByIdAsync(record.Id))!).OperationInstructionStatus != OperationInstructionStatus.Rejected && tries < 100; tries++) await Task.Delay(200);
+        app.WaitForAssertion(() => Assert.Contains("Status: Rejected", app.Find(".oi-status").TextContent), Wait);
+        var stored = (await service.GetByIdAsync(record.Id))!;
         Assert.Equal((OperationInstructionCurrentStep.InitialCreation, "Missing isolation steps"), (stored.OperationInstructionCurrentStep, stored.Endorsement.ManagerApprovals.Single().Approver.Comment));
         Assert.Contains(await MailsToAsync(Originator), mail => mail.GetProperty("subject").GetString() == "Operation Instruction OI-REJECT Rejected");
     }

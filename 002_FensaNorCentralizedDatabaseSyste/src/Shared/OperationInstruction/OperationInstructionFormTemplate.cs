@@ -332,14 +332,15 @@ public class OperationInstructionFormTemplate : ComponentBase
     {
         if (IsDraft)
         {
-            builder.OpenComponent<RadzenDropDown<IEnumerable<string>>>(0);
+            // The picked users themselves are the value (no ValueProperty, which Radzen resolves
+            // through a System.Linq.Dynamic.Core member missing from the version served here).
+            builder.OpenComponent<RadzenDropDown<IEnumerable<Approver>>>(0);
             builder.AddComponentParameter(1, "Data", users);
             builder.AddComponentParameter(2, "TextProperty", "Name");
-            builder.AddComponentParameter(3, "ValueProperty", "Email");
             builder.AddComponentParameter(4, "Multiple", true);
             builder.AddComponentParameter(5, "AllowFiltering", true);
-            builder.AddComponentParameter(6, "Value", stage.ManagerApprovals.Select(x => x.Approver.Email).ToList());
-            builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<IEnumerable<string>>(this, emails => SetApprovers(stage, emails)));
+            builder.AddComponentParameter(6, "Value", users.Where(x => stage.ManagerApprovals.Any(row => row.Approver.Email == x.Email)).ToList());
+            builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<IEnumerable<Approver>>(this, picked => SetApprovers(stage, picked.Select(x => x.Email))));
             builder.AddComponentParameter(8, "Style", "width: 100%;");
             builder.CloseComponent();
         }
