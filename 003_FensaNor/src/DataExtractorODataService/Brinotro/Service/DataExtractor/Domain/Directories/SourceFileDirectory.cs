@@ -6,5 +6,11 @@ namespace DataExtractorODataService.Brinotro.Service.DataExtractor.Domain.Direct
     public class SourceFileDirectory
     {
         public long Id { get; set; }
+
+        public string Section { get; set; }
+
+        public string Folder { get; set; }
+
+        public string BackupFolder { get; set; }
     }
 }
