@@ -133,5 +133,8 @@ public class Program
             }
         });
         services.AddScoped<Domain.TemplateManagements.IExtraColumnService, Domain.TemplateManagements.ExtraColumnService>();
+        services.Configure<Domain.Notifications.PersonalMessageNotificationServiceConfigurations>(configuration.GetSection("PersonalMessageNotificationService"));
+        services.AddScoped<Domain.Notifications.IPersonalMessageNotificationService, Domain.Notifications.PersonalMessageNotificationService>();
+        services.AddScoped<Domain.Notifications.IPersonalMessageService, Domain.Notifications.PersonalMessageService>();
     }
 }

@@ -28,6 +28,7 @@ public static class GatewayApp
         builder.Services.AddSingleton<WorkspaceFiles>();
         builder.Services.AddSingleton<Mailbox>();
         builder.Services.AddSignalR();
+        builder.Services.AddPersonalMessages();
         configure?.Invoke(builder);
 
         var app = builder.Build();
@@ -47,6 +48,7 @@ public static class GatewayApp
         app.MapWells();
         app.MapHub<ContentUpdateHub>("/hubs/contentupdate");
         app.MapHIPFiscalMeteringReports();
+        app.MapHub<PersonalMessageHub>("/hubs/personalmessage");
         app.MapControllers().RequireAuthorization(); // the OData services, and any other controller of the gateway
         app.MapFallbackToFile("index.html");
         return app;

@@ -25,7 +25,7 @@ public abstract class ProgramContext : BunitContext
         JSInterop.Setup<AntDesign.JsInterop.DomRect>(_ => true).SetResult(new AntDesign.JsInterop.DomRect());
         var configuration = new ConfigurationBuilder()
             .AddJsonFile("client.appsettings.json")
-            .AddInMemoryCollection(new Dictionary<string, string?> { ["Gateway:Url"] = gateway.Url, ["ContentUpdateNotificationService:Url"] = gateway.Url + "/hubs/contentupdate" })
+            .AddInMemoryCollection(new Dictionary<string, string?> { ["Gateway:Url"] = gateway.Url, ["ContentUpdateNotificationService:Url"] = gateway.Url + "/hubs/contentupdate", ["PersonalMessageNotificationService:Url"] = gateway.Url + "/hubs/personalmessage" })
             .Build();
         Program.AddServices(Services, configuration);
         // bUnit puts a placeholder in front of the program's authorization service: put it back.

@@ -13,7 +13,7 @@ public class RejectApprovedRecordConfirmationDialog : ComponentBase
     private DialogService DialogService { get; set; }
 
     [Inject]
-    private Notifications.BrinotroNotificationService BrinotroNotificationService { get; set; }
+    private global::FensaNor.CentralizedDatabaseSystem.Notifications.BrinotroNotificationService BrinotroNotificationService { get; set; }
 
     [Parameter]
     public string ConfirmationText { get; set; } = "Are you sure?";

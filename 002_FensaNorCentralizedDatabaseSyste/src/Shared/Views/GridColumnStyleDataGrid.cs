@@ -30,7 +30,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
         [Inject]
         IServiceProvider ServiceProvider { get; set; }
         [Inject]
-        Notifications.BrinotroNotificationService BrinotroNotificationService { get; set; }
+        global::FensaNor.CentralizedDatabaseSystem.Notifications.BrinotroNotificationService BrinotroNotificationService { get; set; }
         [Inject]
         DialogService DialogService { get; set; }
         [Inject]

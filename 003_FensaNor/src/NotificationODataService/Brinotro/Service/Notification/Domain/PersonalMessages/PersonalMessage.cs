@@ -6,5 +6,13 @@ namespace NotificationODataService.Brinotro.Service.Notification.Domain.Personal
     public class PersonalMessage
     {
         public Guid Id { get; set; }
+
+        public PersonalMessageStatus Status { get; set; }
+
+        public DateTimeOffset? ReadDateTime { get; set; }
+
+        public DateTimeOffset CreatedDateTime { get; set; }
+
+        public Message Message { get; set; }
     }
 }

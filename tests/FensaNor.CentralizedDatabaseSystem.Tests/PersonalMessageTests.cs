@@ -1,0 +1,33 @@
+using System.Collections.ObjectModel;
+using Brinotro.Core.Domain.Services;
+using Bunit;
+using FensaNor.CentralizedDatabaseSystem.Domain.Notifications;
+using FensaNor.CentralizedDatabaseSystem.Shared.Notifications;
+using NotificationODataService.Brinotro.Service.Notification.Domain.PersonalMessages;
+
+namespace FensaNor.CentralizedDatabaseSystem.Tests;
+
+[Collection(nameof(GatewayCollection))]
+public class PersonalMessageTests(GatewayFixture gateway) : ProgramContext(gateway)
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    [Fact]
+    public async Task PushedMessageIsListedAndMarkedAsRead()
+    {
+        var view = Render<PersonalMessageListView>();
+        var list = view.FindComponent<PersonalMessageList>();
+        view.WaitForAssertion(() => Assert.NotNull(list.Instance), Wait);
+        var unread = list.Instance.Count;
+        var subject = "MOC-" + Guid.NewGuid();
+
+        await Services.GetRequiredService<IUnitGenericService<Message, INotificationUnitOfWork>>().InsertAsync(
+            new Message { Subject = subject, Content = "Your management of change has been rejected!", Users = new Collection<string> { "standin.user@example.com" } });
+
+        view.WaitForAssertion(() => Assert.Equal(unread + 1, list.Instance.Count), Wait);
+        view.FindAll("li.personal-message").Single(item => item.TextContent.Contains(subject)).Click();
+        view.WaitForAssertion(() => Assert.Equal(PersonalMessageStatus.Read,
+            Gateway.Store.All<PersonalMessage>("Notification").Single(x => x.Message.Subject == subject).Status), Wait);
+        Assert.Equal(unread, list.Instance.Count);
+    }
+}
