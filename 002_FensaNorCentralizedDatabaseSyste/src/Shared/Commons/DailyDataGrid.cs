@@ -28,6 +28,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 /// menu (or the button of an empty grid) adds, edits, deletes or views a record with TDialog, which
 /// gets Item, MenuAction and CustomColumns.
 /// </summary>
+[CascadingTypeParameter(nameof(TItem))]
 public class DailyDataGrid<TItem, TDialog> : ComponentBase
     where TItem : class, IExtras, new()
     where TDialog : ComponentBase, IDailyDialog<TItem>

@@ -3,8 +3,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 using FensaNor.CentralizedDatabaseSystem.Models;
-using FensaNor.CentralizedDatabaseSystem.ViewModels.Queries.GetGasCondensateExportSamplerAndExportLineAdvanceFilter;
-using FensaNor.CentralizedDatabaseSystem.ViewModels.Queries.GetGasCondensateExportSamplerAndExportLines;
 using Radzen;
 using Radzen.Blazor;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.GasCondensateExportSamplerAndExportLines;

@@ -1,5 +1,4 @@
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Uniformances;
-using FensaNor.CentralizedDatabaseSystem.Domain.Enums;
 using FensaNor.CentralizedDatabaseSystem.Domain.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -5,7 +5,6 @@ using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemService
 using FensaNor.CentralizedDatabaseSystem.Domain.Grids;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
-using FensaNor.CentralizedDatabaseSystem.Shared.Tables.Wells;
 using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
