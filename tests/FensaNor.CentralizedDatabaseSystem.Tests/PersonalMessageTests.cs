@@ -1,7 +1,9 @@
 using System.Collections.ObjectModel;
 using Brinotro.Core.Domain.Services;
 using Bunit;
+using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Notifications;
+using FensaNor.CentralizedDatabaseSystem.Domain.Notifications.Commands;
 using FensaNor.CentralizedDatabaseSystem.Shared.Notifications;
 using NotificationODataService.Brinotro.Service.Notification.Domain.PersonalMessages;
 
@@ -27,7 +29,19 @@ public class PersonalMessageTests(GatewayFixture gateway) : ProgramContext(gatew
         view.WaitForAssertion(() => Assert.Equal(unread + 1, list.Instance.Count), Wait);
         view.FindAll("li.personal-message").Single(item => item.TextContent.Contains(subject)).Click();
         view.WaitForAssertion(() => Assert.Equal(PersonalMessageStatus.Read,
-            Gateway.Store.All<PersonalMessage>("Notification").Single(x => x.Message.Subject == subject).Status), Wait);
+            Gateway.Store.All<PersonalMessage>("Notification").Single(x => x.Message?.Subject == subject).Status), Wait);
         Assert.Equal(unread, list.Instance.Count);
+    }
+
+    [Fact]
+    public async Task MessageAlreadyReadKeepsItsFirstReadTime()
+    {
+        var firstRead = new DateTimeOffset(2026, 1, 2, 3, 4, 5, TimeSpan.Zero);
+        var personalMessage = new PersonalMessage { Status = PersonalMessageStatus.Read, ReadDateTime = firstRead };
+        Gateway.Store.Add("Notification", personalMessage);
+
+        await Services.GetRequiredService<IScopedMediator>().SendAsync(new PersonalMessageMarkAsReadCommand { PersonalMessage = personalMessage });
+
+        Assert.Equal(firstRead, Gateway.Store.All<PersonalMessage>("Notification").Single(x => x.Id == personalMessage.Id).ReadDateTime);
     }
 }
