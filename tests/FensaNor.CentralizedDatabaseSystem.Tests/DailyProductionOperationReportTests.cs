@@ -86,7 +86,7 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         app.WaitForAssertion(() =>
         {
             var mails = http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
-                .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()!.Contains(fileName)).ToList();
+                .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()?.Contains(fileName) == true).ToList();
             // One sent on approval, one sent from the card.
             Assert.Equal(2, mails.Count);
             Assert.All(mails, x => Assert.Equal("standin.user@example.com", x.GetProperty("receipient").GetString()));

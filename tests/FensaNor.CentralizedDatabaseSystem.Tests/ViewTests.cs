@@ -71,7 +71,13 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
 
         OpenMenu(designer, 0, "Add");
         designer.WaitForAssertion(() => Assert.Single(Gateway.Store.All<Row>("View"), x => x.ViewName == "Deferment wells"), Wait);
-        designer.WaitForAssertion(() => Assert.Single(designer.FindAll("a"), x => x.TextContent == "No records to display."), Wait);
+        // The row grid closes its menu only once it has reloaded (and the view has taken its new row):
+        // a menu opened before that would be closed, or see the view without the row.
+        designer.WaitForAssertion(() =>
+        {
+            Assert.NotEmpty(designer.FindComponent<RowDataGrid>().FindAll(".rz-data-row"));
+            Assert.Empty(designer.FindAll(".rz-navigation-item-text"));
+        }, Wait);
         OpenMenu(designer, ^1, "Add Grid ...");
         designer.WaitForAssertion(() => designer.Find(".rz-dialog input[name=Title]"), Wait);
         var rows = designer.FindComponent<RadzenDropDown<Row>>();
