@@ -42,9 +42,10 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
         // A custom column of the table gets a field in the dialog and a column in the grid.
         Gateway.Store.Add("View", new CustomColumn { Table = "DailyLWPActivity", Title = "Crew On Board", PropertyName = "CrewOnBoard", Type = "integer" });
         var app = Open("/LWPActivity");
+        // The grid reads the custom columns after it first shows; the dialog gets them only then.
+        Wait(app, () => Assert.Contains("Crew On Board", app.Find(".rz-data-grid thead").TextContent));
         Add(app, ("#Remark", "Wireline on LY-2"), ("input[name=CrewOnBoard]", "14"));
         Wait(app, () => Assert.Contains("14", app.Find(".rz-data-grid tbody tr").TextContent));
-        Assert.Contains("Crew On Board", app.Find(".rz-data-grid thead").TextContent);
         Cycle(app, "Wireline on LY-2", "Wireline done");
     }
 
