@@ -69,7 +69,7 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
         Click(designer, "button", "Save");
         designer.WaitForAssertion(() => Assert.Equal(2, designer.FindComponents<RadzenDataGrid<Row>>().Count + designer.FindComponents<RadzenDataGrid<Column>>().Count), Wait);
 
-        OpenMenu(designer, 0, "Add");
+        OpenMenu<RowDataGrid>(designer, "Add");
         designer.WaitForAssertion(() => Assert.Single(Gateway.Store.All<Row>("View"), x => x.ViewName == "Deferment wells"), Wait);
         // The row grid closes its menu only once it has reloaded (and the view has taken its new row):
         // a menu opened before that would be closed, or see the view without the row.
@@ -78,14 +78,14 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
             Assert.NotEmpty(designer.FindComponent<RowDataGrid>().FindAll(".rz-data-row"));
             Assert.Empty(designer.FindAll(".rz-navigation-item-text"));
         }, Wait);
-        OpenMenu(designer, ^1, "Add Grid ...");
+        OpenMenu<ColumnDataGrid>(designer, "Add Grid ...");
         designer.WaitForAssertion(() => designer.Find(".rz-dialog input[name=Title]"), Wait);
         var rows = designer.FindComponent<RadzenDropDown<Row>>();
         await designer.InvokeAsync(() => rows.Instance.Change.InvokeAsync(rows.Instance.Data.Cast<Row>().Single()));
         await Choose(designer, "Type", nameof(WellProductionCalculation));
         designer.Find(".rz-dialog input[name=Title]").Change("Wells");
         Click(designer, ".rz-dialog button", "Next");
-        OpenMenu(designer, 0, "Add ...");
+        OpenMenu<GridColumnDataGrid>(designer, "Add ...");
         designer.WaitForAssertion(() => Assert.Contains(designer.FindComponents<RadzenDropDown<string>>(), x => x.Instance.Name == "Property"), Wait);
         await Choose(designer, "Property", "WellName");
         Click(designer, ".rz-dialog button", "Save");
@@ -185,10 +185,10 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
     private static void Click(IRenderedComponent<ContainerFragment> component, string selector, string text)
         => component.WaitForAssertion(() => component.FindAll(selector).Last(x => x.TextContent.Trim().EndsWith(text)).Click(), Wait);
 
-    /// <summary>Right-clicks the empty grid at <paramref name="grid"/> among the empty ones and picks the menu item.</summary>
-    private static void OpenMenu(IRenderedComponent<ContainerFragment> component, Index grid, string item)
+    /// <summary>Right-clicks the empty grid of <typeparamref name="TGrid"/> (once it has loaded) and picks the menu item.</summary>
+    private static void OpenMenu<TGrid>(IRenderedComponent<ContainerFragment> component, string item) where TGrid : IComponent
     {
-        component.WaitForAssertion(() => component.FindAll("a").Where(x => x.TextContent == "No records to display.").ElementAt(grid).ParentElement!.ContextMenu(), Wait);
+        component.WaitForAssertion(() => component.FindComponent<TGrid>().FindAll("a").Single(x => x.TextContent == "No records to display.").ParentElement!.ContextMenu(), Wait);
         Click(component, ".rz-navigation-item-text", item);
     }
 
