@@ -31,7 +31,7 @@ public class AvailabilityAndReliabilityTests : ProgramContext
     {
         var app = Open("AvailabilityAndReliabilityReportManagement");
         // Add: from the empty grid's menu, or a row's when other tests left records.
-        OpenMenu(app, ".no-record-to-display, .rz-data-row td", "Add");
+        OpenMenu(app, ".no-record-to-display, .rz-data-row td:not(.rz-col-icon)", "Add");
         app.WaitForElement("form");
         foreach (var (name, value) in new[] { ("EquipmentType", "Managed Compressor"), ("EquipmentID", "MC-1"), ("EquipmentDescription", "Export gas compressor"), ("Uptime", "28"), ("Downtime", "1"), ("Standby", "1"), ("Maintenance", "1") })
         {
@@ -51,7 +51,7 @@ public class AvailabilityAndReliabilityTests : ProgramContext
         await WaitForRecordAsync(x => x.Uptime == 27 && x.Id == added.Id);
 
         // Delete, after the confirmation.
-        app.WaitForAssertion(() => Assert.Contains("27", app.Find(ManagedRowCell).ParentElement!.TextContent));
+        app.WaitForAssertion(() => Assert.Contains("27", app.Find(ManagedRowCell).Closest("tr")!.TextContent));
         OpenMenu(app, ManagedRowCell, "Delete ...");
         app.WaitForElement(".rz-dialog button");
         app.InvokeAsync(() => app.FindAll(".rz-dialog button").First(x => x.TextContent.Contains("Yes")).Click());
@@ -68,9 +68,9 @@ public class AvailabilityAndReliabilityTests : ProgramContext
         var app = reader.Open();
 
         // Past the grid's policy check (the page's check has passed), then open the menu afresh.
-        OpenMenu(app, ".no-record-to-display, .rz-data-row td", "Refresh");
+        OpenMenu(app, ".no-record-to-display, .rz-data-row td:not(.rz-col-icon)", "Refresh");
         Thread.Sleep(1000);
-        app.InvokeAsync(() => app.Find(".no-record-to-display, .rz-data-row td").ContextMenu());
+        app.InvokeAsync(() => app.Find(".no-record-to-display, .rz-data-row td:not(.rz-col-icon)").ContextMenu());
 
         // View is there too when the menu opens on a row.
         app.WaitForAssertion(() => Assert.Equal(["Refresh"], app.FindAll(".rz-navigation-item-text").Select(x => x.TextContent.Trim()).Where(x => x != "View ...")));
@@ -162,9 +162,10 @@ public class AvailabilityAndReliabilityTests : ProgramContext
     }
 
     /// <summary>
-    /// The grid is ordered by date, and the managed figures are dated before the other tests'.
+    /// The grid groups its rows by equipment type, so the managed row is found by its equipment ID
+    /// (the menu opens from the cell around it).
     /// </summary>
-    private const string ManagedRowCell = ".rz-data-row td:first-child";
+    private const string ManagedRowCell = ".rz-data-row span[title='MC-1']";
 
     private static void OpenMenu(IRenderedComponent<App> app, string target, string item)
     {

@@ -85,7 +85,7 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
     {
         Services.GetRequiredService<NavigationManager>().NavigateTo(page);
         var app = Render<App>();
-        Wait(app, () => app.Find(".rz-data-grid button"));
+        Wait(app, () => app.Find(".rz-data-grid .rz-button"));
         return app;
     }
 
@@ -94,7 +94,7 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
     /// </summary>
     private static void Add(IRenderedComponent<App> app, params (string Selector, string Value)[] fields)
     {
-        app.Find(".rz-data-grid button").Click();
+        app.Find(".rz-data-grid .rz-button").Click();
         Wait(app, () => app.Find(".rz-dialog form"));
         foreach (var (selector, value) in fields)
         {
@@ -107,7 +107,10 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
         Save(app);
     }
 
-    private static void Fill(IRenderedComponent<App> app, string selector, string value) => app.Find($".rz-dialog {selector}").Change(value);
+    /// <summary>
+    /// The dialog may render again just after it opens; the field is then typed into anew.
+    /// </summary>
+    private static void Fill(IRenderedComponent<App> app, string selector, string value) => Wait(app, () => app.Find($".rz-dialog {selector}").Change(value));
 
     private static void Save(IRenderedComponent<App> app) => app.Find(".rz-dialog form").Submit();
 
@@ -150,7 +153,7 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
     private void SetDate(IRenderedComponent<App> app, DateTime date)
     {
         JSInterop.Setup<string>("Radzen.getInputValue", _ => true).SetResult(date.ToString("d"));
-        app.Find(".rz-card .rz-calendar input").Change(date.ToString("d"));
+        app.Find(".rz-card .rz-datepicker > input").Change(date.ToString("d"));
     }
 
     private static void Menu(IRenderedComponent<App> app, string item)

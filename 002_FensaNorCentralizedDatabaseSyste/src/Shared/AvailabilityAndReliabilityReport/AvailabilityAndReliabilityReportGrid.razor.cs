@@ -40,12 +40,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
         [Inject] private IAuthorizationService AuthorizationService { get; set; }
         [CascadingParameter] private Task<AuthenticationState> AuthenticationState { get; set; }
 
-        /// <summary>
-        /// Off for now: Radzen 4.32.7 groups through a System.Linq.Dynamic.Core 1.3 member that
-        /// 1.7.4 no longer has (MissingMethodException in Radzen's DynamicLinqCustomTypeProvider),
-        /// so any grid with a group and rows fails. On again once the two packages match.
-        /// </summary>
-        private const bool GroupByEquipmentType = false;
         private bool isLoading;
         private bool canWrite;
         private RadzenDataGrid<DailyAvailabilityAndReliability> grid;
@@ -203,7 +197,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
         {
             // The default grouping by equipment type is added only once. On later renders it would
             // be added again, and it would also undo groups the user changed.
-            if (args.FirstRender && GroupByEquipmentType)
+            if (args.FirstRender)
             {
                 args.Grid.Groups.Add(new()
                 {
