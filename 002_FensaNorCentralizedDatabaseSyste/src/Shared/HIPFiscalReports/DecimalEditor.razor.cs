@@ -164,13 +164,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
         // four unchanged.
         switch (Section)
         {
-          case HIPFiscalMeteringReportSection.DailyGasMeterings:
+          case HIPFiscalMeteringReportSection.DailyGasMetering:
             dailyHIPFiscalMeteringReport.DailyGasMetering.LastModifiedDateUI = DateTime.Now;
             break;
-          case HIPFiscalMeteringReportSection.DailyMassComponentDatas:
+          case HIPFiscalMeteringReportSection.DailyMassComponentData:
             dailyHIPFiscalMeteringReport.DailyMassComponentData.LastModifiedDateUI = DateTime.Now;
             break;
-          case HIPFiscalMeteringReportSection.DailyOilMeterings:
+          case HIPFiscalMeteringReportSection.DailyOilMetering:
             dailyHIPFiscalMeteringReport.DailyOilMetering.LastModifiedDateUI = DateTime.Now;
             break;
           case HIPFiscalMeteringReportSection.DailyGasChromatographyAnalysis:

@@ -39,7 +39,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
         /// matches the md:grid-cols-3 layout. A change to ScreenInfo changes the row-to-report
         /// mapping, so loaded rows are only consistent after a refresh.
         /// </summary>
-        private int chunkSize => ScreenInfo?.Variant >= Models.Variant.Lg ? 3 : 1;
+        private int chunkSize => ScreenInfo?.Variant >= Models.ScreenVariant.Lg ? 3 : 1;
 
         [CascadingParameter]
         private Models.ScreenInfo ScreenInfo { get; set; }

@@ -1,4 +1,3 @@
-using FensaNor.CentralizedDatabaseSystem.Domain.Entities.Views;
 using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using Microsoft.AspNetCore.Components;
 using Microsoft.OData.Edm;

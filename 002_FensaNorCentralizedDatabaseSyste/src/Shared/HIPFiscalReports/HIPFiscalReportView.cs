@@ -1,16 +1,14 @@
 using Append.Blazor.Notifications;
 using Brinotro.Core.Domain.Enums;
-using Brinotro.Core.UI.BlazorWASM.Components;
-using Brinotro.Core.UI.BlazorWASM.Components.MapControl;
+using SortOrder = Brinotro.Core.Domain.Enums.SortOrder;
+using Acknowledgement = CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements.AcknowledgementStatus;
 using Radzen;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
-using FensaNor.CentralizedDatabaseSystem.Domain.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI;
 using FensaNor.CentralizedDatabaseSystem.Domain.Reports;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
-using FensaNor.CentralizedDatabaseSystem.Documents.Shared.Media;
 using FensaNor.CentralizedDatabaseSystem.Models;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.Common;
@@ -28,9 +26,17 @@ using Microsoft.OData.Edm;
 using Brinotro.Core.Domain.Services;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Approvals;
 using Microsoft.OData.Client;
+using Task = System.Threading.Tasks.Task;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.HIPLabReports;
-using Brinotro.Core.UI.BlazorWASM.Components.ComponentInfo;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CondensateEscapes;
 using UserODataService.Brinotro.Service.User.Domain.Roles;
+
+using AntDesign;
+using Brinotro.Core.Domain.Extensions;
+using FensaNor.CentralizedDatabaseSystem.Domain;
+using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Queries;
+using FensaNor.CentralizedDatabaseSystem.Domain.Results;
+using OneOf.Types;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports;
 
@@ -615,19 +621,19 @@ public partial class HIPFiscalReportView : ComponentBase
                     {
                         case RevertToOriginal:
                             await centralizedDatabaseSystemService.RevertDataToOriginalValueAsync(
-                                date: new DateTimeOffset(Data.Date.Year, Data.Date.Month, Data.Date.Day, 0, 0, 0, offset: default),
+                                reportDate: new DateTimeOffset(Data.Date.Year, Data.Date.Month, Data.Date.Day, 0, 0, 0, offset: default),
                                 section: section);
                             break;
 
                         case TransferToStation:
                             await centralizedDatabaseSystemService.TransferCalculatedStationDataToStationAsync(
-                                date: new DateTimeOffset(Data.Date.Year, Data.Date.Month, Data.Date.Day, 0, 0, 0, offset: default),
+                                reportDate: new DateTimeOffset(Data.Date.Year, Data.Date.Month, Data.Date.Day, 0, 0, 0, offset: default),
                                 section: section);
                             break;
 
                         case Zerorize:
                             await centralizedDatabaseSystemService.ZerorizeValueAsync(
-                                date: new DateTimeOffset(Data.Date.Year, Data.Date.Month, Data.Date.Day, 0, 0, 0, offset: default),
+                                reportDate: new DateTimeOffset(Data.Date.Year, Data.Date.Month, Data.Date.Day, 0, 0, 0, offset: default),
                                 section: section);
                             break;
 
@@ -691,5 +697,91 @@ public partial class HIPFiscalReportView : ComponentBase
         {
             serviceScope.Dispose();
         }
+    }
+
+
+    /// <summary>
+    /// Property types treated as required; names listed in NotRequiredPropertyNames are exempt, and
+    /// that set starts empty.
+    /// </summary>
+    private static readonly HashSet<Type> RequiredTypes =
+    [
+        typeof(string), typeof(DateTimeOffset), typeof(DateTimeOffset?),
+        typeof(decimal), typeof(decimal?), typeof(int), typeof(int?),
+        typeof(long), typeof(long?)
+    ];
+    private static readonly HashSet<string> NotRequiredPropertyNames = [];
+
+    private async Task<int> GetAcknowledgedEventCount(Date reportDate)
+    {
+        // Counts the day's events that are neither Hidden nor Deleted, so every other
+        // acknowledgement state is included.
+        var query = new CondensateMeteringEventCountQuery(x => x.Date == reportDate && x.Acknowledgement != Acknowledgement.Hidden && x.Acknowledgement != Acknowledgement.Deleted);
+        var totalCount = await Mediator.SendAsync(query);
+        return totalCount.Data;
+    }
+
+    /// <summary>
+    /// Returns null when nothing matches or when the query throws; the exception is reported to the
+    /// user rather than rethrown, so callers must handle null.
+    /// </summary>
+    private async Task<HIPLabReport?> GetAcknowledgedHIPLabReport()
+    {
+        try
+        {
+            // Each lookup gets its own DI scope so the scoped service is disposed when the method
+            // returns.
+            using var scope = ServiceProvider.CreateScope();
+
+            var service = GetHIPLabReportGenericService(scope);
+            // With no approved lab report recorded, falls back to the latest-revision report dated
+            // on or before the report day, newest first; once an approval id exists, only that
+            // exact report is used, even if newer revisions follow.
+            if (Data.ApprovedHIPLabReportId is null)
+            {
+                return await service
+                    .Get()
+                    .Where(x => x.IsLatest)
+                    .Where(x => Data.Date >= x.Date)
+                    .OrderByDescending(x => x.Date)
+                    .FirstOrDefaultAsync();
+            }
+
+            return await service
+                .Get()
+                .Where(x => x.Id == Data.ApprovedHIPLabReportId)
+                .FirstOrDefaultAsync();
+        }
+        catch (Exception ex)
+        {
+            BrinotroNotificationService.NotifyException(ex);
+        }
+
+        return null;
+    }
+
+    private async Task<HIPLabReport?> GetHIPLabReport()
+    {
+        try
+        {
+            using var scope = ServiceProvider.CreateScope();
+
+            var service = GetHIPLabReportGenericService(scope);
+
+            // Matches the previous revision of the loaded lab report on the same calendar day; the
+            // date is rebuilt from year, month and day so any time part is dropped. Revision 0
+            // looks for revision -1, which yields null.
+            return await service.Get()
+                .Where(x => x.Date == new Date(HIPLabReport.Date.Year, HIPLabReport.Date.Month, HIPLabReport.Date.Day))
+                .Where(x => x.Revision == HIPLabReport.Revision - 1)
+                .FirstOrDefaultAsync();
+
+        }
+        catch (Exception ex)
+        {
+            BrinotroNotificationService.NotifyException(ex);
+        }
+
+        return null;
     }
 }

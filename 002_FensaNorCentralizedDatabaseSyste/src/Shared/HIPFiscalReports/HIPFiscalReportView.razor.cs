@@ -1,18 +1,10 @@
 using Brinotro.Core.Domain.Extensions;
 using Brinotro.Core.Domain.Predicates;
-using Brinotro.Core.Infrastructure.OData.UI;
-using CentralizedDatabaseSystem.Infrastructure.Services.CentralizedDatabaseSystem;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyHIPFiscalMeteringReports;
-using FensaNor.CentralizedDatabaseSystem.Brinotro.Domain.Files;
-using FensaNor.CentralizedDatabaseSystem.Brinotro.Service.Domain.Files.DataServices;
-using FensaNor.CentralizedDatabaseSystem.Infrastructure.Files.Services;
-using FensaNor.CentralizedDatabaseSystem.Shared.Files;
 using MediatR;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.OData.Edm;
-using static FensaNor.CentralizedDatabaseSystem.Infrastructure.Services.Authentications.CentralizedDatabaseSystemClaimValues;
-using static FensaNor.CentralizedDatabaseSystem.Infrastructure.Services.Authentications.CentralizedDatabaseSystemPermissions;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
 {

@@ -6,7 +6,6 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Connected_Services.CentralizedDa
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
-using FensaNor.CentralizedDatabaseSystem.Shared.MasterDatas.Plants;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.HillpieceFiscalMeteringStation;
 
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Connected_Services.CentralizedDatabaseSystemODataService
 {
@@ -11,7 +10,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Connected_Services.Centraliz
         DailyGasMetering = 1,
         DailyMassComponentData = 2,
         DailyOilMetering = 3,
-        DailyGasChromatographyAnalysisData = 4,
+        DailyGasChromatographyAnalysis = 4,
         HIPLabReport = 5
     }
 }

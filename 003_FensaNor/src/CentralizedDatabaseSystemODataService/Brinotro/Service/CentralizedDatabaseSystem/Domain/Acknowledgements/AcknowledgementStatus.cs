@@ -8,6 +8,8 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
         Undefined,
         None,
         Acknowledged,
-        Rejected
+        Rejected,
+        Hidden,
+        Deleted
     }
 }

@@ -17,3 +17,28 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
         public Guid ReportReferenceId { get; set; }
     }
 }
+
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Approvals
+{
+    /// <summary>
+    /// The reviewers of a record and their remarks, one entry per revision.
+    /// </summary>
+    public class Evaluation
+    {
+        public System.Collections.ObjectModel.Collection<RevisionRemark> Remark { get; set; } = new();
+
+        public System.Collections.ObjectModel.Collection<string> ReviewedBy { get; set; } = new();
+
+        public DateTimeOffset LastEvaluateDateTime { get; set; }
+    }
+
+    /// <summary>
+    /// The remarks made on one revision.
+    /// </summary>
+    public class RevisionRemark
+    {
+        public int Revision { get; set; }
+
+        public System.Collections.ObjectModel.Collection<string> Remarks { get; set; } = new();
+    }
+}
