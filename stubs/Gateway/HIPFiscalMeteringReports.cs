@@ -10,7 +10,8 @@ public static class HIPFiscalMeteringReportEndpoints
     /// Maps POST /centralizeddatabasesystemapi/api/DailyHIPFiscalMeteringReport/{action}?reportDate=&amp;section=,
     /// the calls of the central database API client. The action applies to the section (the report's
     /// property of that name, or the HIPLabReport rows) of the latest stored reports of the date, one
-    /// copy per row as the OData updates do: ZerorizeValue sets each number to 0; RevertDataToOriginalValue
+    /// copy per row as the OData updates do: ZerorizeValue sets each measured value to 0
+    /// (not the OriginalX and CalculatedX it is checked against); RevertDataToOriginalValue
     /// puts each value X back from its OriginalX; TransferCalculatedStationDataToStation copies each
     /// CalculatedStationX into StationX. Answers the state of the finished task.
     /// </summary>
@@ -20,7 +21,7 @@ public static class HIPFiscalMeteringReportEndpoints
         {
             Action<object> change = action switch
             {
-                "ZerorizeValue" => values => Apply(values, p => IsNumber(p.PropertyType) ? p : null, p => Convert.ChangeType(0, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType)),
+                "ZerorizeValue" => values => Apply(values, p => IsNumber(p.PropertyType) && !p.Name.StartsWith("Original") && !p.Name.StartsWith("Calculated") ? p : null, p => Convert.ChangeType(0, Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType)),
                 "RevertDataToOriginalValue" => values => Apply(values, p => p.Name.StartsWith("Original") ? null : values.GetType().GetProperty("Original" + p.Name), null),
                 "TransferCalculatedStationDataToStation" => values => Apply(values, p => p.Name.StartsWith("Station") ? values.GetType().GetProperty("Calculated" + p.Name) : null, null),
                 _ => null,
@@ -62,8 +63,9 @@ public static class HIPFiscalMeteringReportEndpoints
                 property.SetValue(values, value is null ? from.GetValue(values) : value(property));
     }
 
+    /// <summary>A measured value (the rows' counters, revision and sequence, are whole numbers and stay).</summary>
     static bool IsNumber(Type type) => (Nullable.GetUnderlyingType(type) ?? type) is var t
-        && (t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(int) || t == typeof(long));
+        && (t == typeof(decimal) || t == typeof(double) || t == typeof(float));
 
     /// <summary>The row's date is a point in time (the report date itself) or a calendar date (that of the report date).</summary>
     static bool IsOfDate(object value, DateTimeOffset date) => value switch

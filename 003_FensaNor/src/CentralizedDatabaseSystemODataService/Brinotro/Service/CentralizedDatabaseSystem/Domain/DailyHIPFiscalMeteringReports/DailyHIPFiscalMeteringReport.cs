@@ -71,7 +71,16 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
     /// A metering section's value as the station measured it (Station), as first received
     /// (OriginalStation) and as calculated from the other readings (CalculatedStation).
     /// </summary>
-    public abstract class HIPFiscalMeteringSection
+    public interface IHIPFiscalMeteringSection
+    {
+        decimal? StationValue { get; set; }
+
+        decimal? OriginalStationValue { get; set; }
+
+        decimal? CalculatedStationValue { get; set; }
+    }
+
+    public class DailyGasMetering : IHIPFiscalMeteringSection
     {
         public decimal? StationValue { get; set; }
 
@@ -79,22 +88,39 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
 
         public decimal? CalculatedStationValue { get; set; }
 
-        public DateTime? LastModifiedDateUI { get; set; }
+        public DateTimeOffset? LastModifiedDateUI { get; set; }
     }
 
-    public class DailyGasMetering : HIPFiscalMeteringSection
+    public class DailyOilMetering : IHIPFiscalMeteringSection
     {
+        public decimal? StationValue { get; set; }
+
+        public decimal? OriginalStationValue { get; set; }
+
+        public decimal? CalculatedStationValue { get; set; }
+
+        public DateTimeOffset? LastModifiedDateUI { get; set; }
     }
 
-    public class DailyOilMetering : HIPFiscalMeteringSection
+    public class DailyMassComponentData : IHIPFiscalMeteringSection
     {
+        public decimal? StationValue { get; set; }
+
+        public decimal? OriginalStationValue { get; set; }
+
+        public decimal? CalculatedStationValue { get; set; }
+
+        public DateTimeOffset? LastModifiedDateUI { get; set; }
     }
 
-    public class DailyMassComponentData : HIPFiscalMeteringSection
+    public class DailyGasChromatographyAnalysis : IHIPFiscalMeteringSection
     {
-    }
+        public decimal? StationValue { get; set; }
 
-    public class DailyGasChromatographyAnalysis : HIPFiscalMeteringSection
-    {
+        public decimal? OriginalStationValue { get; set; }
+
+        public decimal? CalculatedStationValue { get; set; }
+
+        public DateTimeOffset? LastModifiedDateUI { get; set; }
     }
 }
