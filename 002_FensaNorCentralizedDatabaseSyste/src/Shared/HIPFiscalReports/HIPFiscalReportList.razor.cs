@@ -119,7 +119,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
                 var query = GetGenericService(serviceScope)
                     .Get();
 
-                if (Filter.Status is not null)
+                if (Filter?.Status is not null)
                 {
                     // The only exact status match is Approved; any other non-null filter value
                     // selects every report that is not approved.
@@ -130,7 +130,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
 
                 // Only Start is checked, but End is dereferenced on the next lines, so a range
                 // with a start and no end throws here and surfaces through the catch.
-                if (Filter.DateRange?.Start is not null)
+                if (Filter?.DateRange?.Start is not null)
                 {
                     // The time of day is stripped and both bounds are rebuilt as Date values, so
                     // the range is inclusive on whole days at both ends.

@@ -35,7 +35,7 @@ namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedData
 
         public DateTimeOffset LastUpdatedDateTime { get; set; }
 
-        public uint xmin { get; set; }
+        public long xmin { get; set; }
 
         public DailyGasMetering DailyGasMetering { get; set; }
 
