@@ -7,7 +7,7 @@ namespace Gateway;
 public static class HIPFiscalMeteringReportEndpoints
 {
     /// <summary>
-    /// Maps POST /centralizeddatabasesystemapi/api/DailyHIPFiscalMeteringReport/{action}?reportDate=&amp;section=,
+    /// Maps POST /centralizeddatabasesystem/api/DailyHIPFiscalMeteringReport/{action}?reportDate=&amp;section=,
     /// the calls of the central database API client. The action applies to the section (the report's
     /// property of that name, or the HIPLabReport rows) of the latest stored reports of the date, one
     /// copy per row as the OData updates do: ZerorizeValue sets each measured value to 0
@@ -17,7 +17,7 @@ public static class HIPFiscalMeteringReportEndpoints
     /// </summary>
     public static void MapHIPFiscalMeteringReports(this WebApplication app)
     {
-        app.MapPost("/centralizeddatabasesystemapi/api/DailyHIPFiscalMeteringReport/{action}", (string action, string reportDate, string section, ODataStore store) =>
+        app.MapPost("/centralizeddatabasesystem/api/DailyHIPFiscalMeteringReport/{action}", (string action, string reportDate, string section, ODataStore store) =>
         {
             Action<object> change = action switch
             {

@@ -30,7 +30,7 @@ public class HIPFiscalReportTests(GatewayFixture gateway) : ProgramContext(gatew
         app.WaitForAssertion(() => app.FindAll("button").First(button => button.TextContent.Trim() == "View").Click(), TimeSpan.FromSeconds(10));
         app.WaitForAssertion(() => app.Find("#DailyGasMetering div[style*='cursor:pointer']").Click(), TimeSpan.FromSeconds(10));
         app.WaitForAssertion(() => app.Find("#DailyGasMetering input").Change("12"), TimeSpan.FromSeconds(10));
-        try { app.WaitForAssertion(() => Assert.Equal(12, Stored().DailyGasMetering.StationValue), TimeSpan.FromSeconds(10)); } finally { File.WriteAllText("/tmp/i10b.html", app.Markup + string.Join("\n", Services.GetRequiredService<FensaNor.CentralizedDatabaseSystem.Domain.DataSources.IGlobalDataSource>().Exceptions)); }
+        app.WaitForAssertion(() => Assert.Equal(12, Stored().DailyGasMetering.StationValue), TimeSpan.FromSeconds(10));
         Assert.Contains("|DailyGasMetering|StationValue|12", Stored().Evaluation.Remark.Single().Remarks.Single());
 
         Act(app, "#revertBtn");
@@ -47,6 +47,6 @@ public class HIPFiscalReportTests(GatewayFixture gateway) : ProgramContext(gatew
     private static void Act(IRenderedComponent<App> app, string button)
     {
         app.WaitForAssertion(() => app.Find("#DailyGasMetering " + button).Click(), TimeSpan.FromSeconds(10));
-        app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Trim() == "Yes").Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Trim().EndsWith("Yes")).Click(), TimeSpan.FromSeconds(10));
     }
 }

@@ -92,9 +92,9 @@ public partial class HIPFiscalReportView
         {
             builder.OpenElement(9, "div");
             builder.AddAttribute(10, "class", "grid grid-cols-3 gap-2");
-            builder.AddContent(11, "Station");
-            builder.AddContent(12, "Original");
-            builder.AddContent(13, "Calculated");
+            Cell(builder, 11, "Station");
+            Cell(builder, 12, "Original");
+            Cell(builder, 13, "Calculated");
             builder.OpenComponent<DecimalEditor<DailyHIPFiscalMeteringReport>>(14);
             builder.AddComponentParameter(15, nameof(DecimalEditor<DailyHIPFiscalMeteringReport>.Value), values.StationValue);
             builder.AddComponentParameter(16, nameof(DecimalEditor<DailyHIPFiscalMeteringReport>.ValueChanged), EventCallback.Factory.Create<decimal?>(this, value => values.StationValue = value));
@@ -106,12 +106,19 @@ public partial class HIPFiscalReportView
             builder.AddComponentParameter(22, nameof(DecimalEditor<DailyHIPFiscalMeteringReport>.PreviousRevisionValue), previousValues?.StationValue);
             builder.AddComponentParameter(23, nameof(DecimalEditor<DailyHIPFiscalMeteringReport>.DataChanged), EventCallback.Factory.Create<DailyHIPFiscalMeteringReport>(this, OnDataChangedAsync));
             builder.CloseComponent();
-            builder.AddContent(24, values.OriginalStationValue);
-            builder.AddContent(25, values.CalculatedStationValue);
+            Cell(builder, 24, values.OriginalStationValue);
+            Cell(builder, 25, values.CalculatedStationValue);
             builder.CloseElement();
         }
         builder.CloseElement();
         builder.CloseRegion();
+    }
+
+    private static void Cell(RenderTreeBuilder builder, int sequence, object content)
+    {
+        builder.OpenElement(sequence, "div");
+        builder.AddContent(sequence, content);
+        builder.CloseElement();
     }
 
     private void Button(RenderTreeBuilder builder, int sequence, string id, string text, Func<Task> onClick)
