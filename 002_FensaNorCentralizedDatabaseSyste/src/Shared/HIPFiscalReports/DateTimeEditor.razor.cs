@@ -38,7 +38,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
         [Parameter] public DailyHIPFiscalMeteringReport HIPFiscalMeteringReport { get; set; }
 
         [Inject] private IServiceProvider ServiceProvider { get; set; }
-        [Inject] private Notifications.BrinotroNotificationService BrinotroNotificationService { get; set; }
+        [Inject] private global::FensaNor.CentralizedDatabaseSystem.Notifications.BrinotroNotificationService BrinotroNotificationService { get; set; }
         [Inject] private IUserService UserService { get; set; }
         [Inject] private DialogService DialogService { get; set; }
 

@@ -39,7 +39,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
         /// matches the md:grid-cols-3 layout. A change to ScreenInfo changes the row-to-report
         /// mapping, so loaded rows are only consistent after a refresh.
         /// </summary>
-        private int chunkSize => ScreenInfo?.Variant >= Models.Variant.Lg ? 3 : 1;
+        private int chunkSize => ScreenInfo?.Variant >= Models.ScreenVariant.Lg ? 3 : 1;
 
         [CascadingParameter]
         private Models.ScreenInfo ScreenInfo { get; set; }
@@ -119,7 +119,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
                 var query = GetGenericService(serviceScope)
                     .Get();
 
-                if (Filter.Status is not null)
+                if (Filter?.Status is not null)
                 {
                     // The only exact status match is Approved; any other non-null filter value
                     // selects every report that is not approved.
@@ -130,7 +130,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
 
                 // Only Start is checked, but End is dereferenced on the next lines, so a range
                 // with a start and no end throws here and surfaces through the catch.
-                if (Filter.DateRange?.Start is not null)
+                if (Filter?.DateRange?.Start is not null)
                 {
                     // The time of day is stripped and both bounds are rebuilt as Date values, so
                     // the range is inclusive on whole days at both ends.
