@@ -14,7 +14,6 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Connected_Services.CentralizedDatabaseSystemODataService;
 
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Deferments;
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Staffs;
 using Microsoft.Extensions.DependencyInjection;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
 using System.Text.Json;
@@ -36,6 +35,16 @@ public class GasDefermentDetailGrid : ComponentBase
     [Inject] private DialogService DialogService { get; set; }
     [Inject] private ContextMenuService ContextMenuService { get; set; }
     [Inject] private IStringLocalizer<ResourceFiles.Resource> stringLocalizer { get; set; }
+    [Inject] private Microsoft.AspNetCore.Authorization.IAuthorizationService AuthorizationService { get; set; }
+    [CascadingParameter] private Task<AuthenticationState> AuthenticationState { get; set; }
+    private bool canWrite;
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Checked once here: an AuthorizeView inside the context menu checks again on every
+        // render of the menu and so re-renders it without end.
+        canWrite = (await AuthorizationService.AuthorizeAsync((await AuthenticationState).User, "Deferment.ReadWrite")).Succeeded;
+    }
 
 
     public int Count { get; set; }
@@ -310,17 +319,15 @@ public class GasDefermentDetailGrid : ComponentBase
             {
                 // Add, Edit and Delete appear only for users meeting the "Deferment.ReadWrite"
                 // policy. View and Refresh are shown to everyone.
-                menuBuilder.OpenComponent<AuthorizeView>(0);
-                menuBuilder.AddAttribute(1, "Policy", "Deferment.ReadWrite");
-                menuBuilder.AddAttribute(2, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
+                if (canWrite)
                 {
+                    var authorizedBuilder = menuBuilder;
                     // The menu value passed here is the action code that OnMenuItemClickAsync and
                     // ShowDialogAsync switch on: 0 Add, 1 Edit, 2 Delete, 3 View, 4 Refresh.
                     BuildMenuItem(authorizedBuilder, 0, "Add", 0, "note_add");
                     BuildMenuItem(authorizedBuilder, 1, "Edit ...", 1, "description", hasRowData);
                     BuildMenuItem(authorizedBuilder, 2, "Delete ...", 2, "delete", hasRowData);
-                }));
-                menuBuilder.CloseComponent();
+                }
                 BuildMenuItem(menuBuilder, 3, "View ...", 3, "launch", hasRowData);
                 BuildMenuItem(menuBuilder, 4, "Refresh", 4, "refresh");
             }));

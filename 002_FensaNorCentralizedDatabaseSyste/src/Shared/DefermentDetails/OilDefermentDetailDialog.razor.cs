@@ -506,7 +506,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
             builder.OpenElement(3, "div");
             builder.AddAttribute(4, "class", "col-md-12 d-flex align-items-end justify-content-center");
             builder.OpenComponent<RadzenButton>(5);
-            builder.AddComponentParameter(6, "ButtonType", ButtonType.Submit);
+            builder.AddComponentParameter(6, "ButtonType", Radzen.ButtonType.Submit);
             builder.AddComponentParameter(7, "Icon", "save");
             builder.AddComponentParameter(8, "Text", "Save");
             builder.AddComponentParameter(9, "Disabled", isViewing);

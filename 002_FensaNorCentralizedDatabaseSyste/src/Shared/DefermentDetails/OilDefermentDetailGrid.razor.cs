@@ -38,6 +38,16 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
         [Inject] DialogService DialogService { get; set; } = default!;
         [Inject] ContextMenuService ContextMenuService { get; set; } = default!;
         [Inject] IStringLocalizer<Resource> stringLocalizer { get; set; } = default!;
+        [Inject] Microsoft.AspNetCore.Authorization.IAuthorizationService AuthorizationService { get; set; }
+        [CascadingParameter] Task<AuthenticationState> AuthenticationState { get; set; }
+        bool canWrite;
+
+        protected override async Task OnInitializedAsync()
+        {
+            // Checked once here: an AuthorizeView inside the context menu checks again on every
+            // render of the menu and so re-renders it without end.
+            canWrite = (await AuthorizationService.AuthorizeAsync((await AuthenticationState).User, "Deferment.ReadWrite")).Succeeded;
+        }
 
         public string? OilDefermentDetailFilter { get; set; }
 
@@ -164,7 +174,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                 queryable = queryable.Where(x => x.Status == DefermentDetailStatus.Open);
 			} else if (OilDefermentDetailFilter == "Closed")
 			{
-                queryable = queryable.Where(x => x.Status == DefermentDetailStatus.Close);
+                queryable = queryable.Where(x => x.Status == DefermentDetailStatus.Closed);
             }
 
             // The StartDate ordering is applied first, and the grid's filters, sorts and paging
@@ -329,10 +339,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                 {
                     // Only users meeting the Deferment.ReadWrite policy see Add, Edit and Delete.
                     // View and Refresh below are shown to everyone.
-                    itemsBuilder.OpenComponent<AuthorizeView>(3);
-                    itemsBuilder.AddAttribute(4, "Policy", "Deferment.ReadWrite");
-                    itemsBuilder.AddAttribute(5, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
+                    if (canWrite)
                     {
+                        var authorizedBuilder = itemsBuilder;
                         authorizedBuilder.OpenComponent<RadzenMenuItem>(6);
                         authorizedBuilder.AddAttribute(7, "Text", "Add");
                         // These boxed int values are read back by OnMenuItemClickAsync and must
@@ -352,8 +361,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                         authorizedBuilder.AddAttribute(18, "Icon", "delete");
                         authorizedBuilder.AddAttribute(19, "Visible", hasRowData);
                         authorizedBuilder.CloseComponent();
-                    }));
-                    itemsBuilder.CloseComponent();
+                    }
 
                     itemsBuilder.OpenComponent<RadzenMenuItem>(20);
                     itemsBuilder.AddAttribute(21, "Text", "View ...");

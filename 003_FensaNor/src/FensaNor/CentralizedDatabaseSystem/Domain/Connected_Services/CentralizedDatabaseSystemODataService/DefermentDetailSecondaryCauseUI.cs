@@ -1,4 +1,3 @@
-using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DeferredProductionAllocation;
 using System.ComponentModel.DataAnnotations;
 
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Connected_Services.CentralizedDatabaseSystemODataService

@@ -1,0 +1,8 @@
+namespace CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Deferments
+{
+    public enum DefermentDetailStatus
+    {
+        Open,
+        Closed,
+    }
+}
