@@ -198,6 +198,15 @@ public class GasDefermentDetailGrid : ComponentBase
         builder.AddAttribute(21, "AllowPaging", true);
         builder.AddAttribute(22, "PageSize", 60);
         builder.AddAttribute(23, "Columns", (RenderFragment)BuildColumns);
+        // An empty grid has no data cell: the menu opens from the empty message (Add and Refresh).
+        builder.AddAttribute(23, "EmptyTemplate", (RenderFragment)(empty =>
+        {
+            empty.OpenElement(0, "div");
+            empty.AddAttribute(1, "oncontextmenu", EventCallback.Factory.Create<MouseEventArgs>(this, OnCellContextMenu));
+            empty.AddEventPreventDefaultAttribute(2, "oncontextmenu", true);
+            empty.AddMarkupContent(3, "<p class=\"no-record-to-display\">No records to display.</p>");
+            empty.CloseElement();
+        }));
         // The captured reference is used by ReloadAsync and ShowDialogAsync, so those are only
         // valid after the first render.
         builder.AddComponentReferenceCapture(24, component => grid = (RadzenDataGrid<GasDefermentDetail>)component);

@@ -274,6 +274,15 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                 AddColumn(columns, "TotalDays", "Total Days", "100px",
                     headerMarkup: "<div>Total<br>Days</div>");
             }));
+            // An empty grid has no data cell: the menu opens from the empty message (Add and Refresh).
+            builder.AddAttribute(22, "EmptyTemplate", (RenderFragment)(empty =>
+            {
+                empty.OpenElement(0, "div");
+                empty.AddAttribute(1, "oncontextmenu", EventCallback.Factory.Create<MouseEventArgs>(this, OnCellContextMenu));
+                empty.AddEventPreventDefaultAttribute(2, "oncontextmenu", true);
+                empty.AddMarkupContent(3, "<p class=\"no-record-to-display\">No records to display.</p>");
+                empty.CloseElement();
+            }));
             // The grid field is set only after the first render. ReloadAsync, ShowDialogAsync and
             // the Refresh item all call through it, so they depend on the grid having rendered
             // first.
