@@ -76,6 +76,24 @@ public partial class LayangGasTemplateReportView : ComponentBase
 	{
 		await LoadDataAsync(Convert.ToInt16(year));
 	}
+    /// <summary>
+    /// Starts as an empty report, so the view has a model before the parent binds one.
+    /// </summary>
+    [Parameter]
+    public LayangGasTemplateReport ViewModel { get; set; } = new();
+
+    /// <summary>
+    /// Stays 0 when the parent does not supply a flare.
+    /// </summary>
+    [Parameter]
+    public int FlareId { get; set; } = 0;
+
+    [Parameter]
+    public bool BulkEntryIsAdded { get; set; } = false;
+
+	protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
+		=> TemplateReportTable.Render(builder, this, "Layang Gas", YearList, Items, OnMenuItemSelectAsync, ExportAsync);
+
 	private async Task ExportAsync()
 	{
 		await JSRuntime.InvokeVoidAsync("ExportToExcel", "tableId", "Layang Gas.xlsx", "Layang Gas");

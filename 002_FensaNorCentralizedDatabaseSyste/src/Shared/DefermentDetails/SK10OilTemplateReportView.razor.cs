@@ -2,7 +2,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
 {
     #region Usings
 
-    using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Constants;
     using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Deferments;
     using FensaNor.CentralizedDatabaseSystem.Domain;
     using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
@@ -106,6 +105,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
             }
         }
         #endregion
+
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
+            => TemplateReportTable.Render(builder, this, "SK10 Oil", YearList, Items, OnMenuItemSelectAsync, ExportAsync);
 
         #region Export
         private async Task ExportAsync()

@@ -1,8 +1,0 @@
-using Microsoft.AspNetCore.Components;
-
-namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
-{
-    public partial class SK10OilTemplateReportView : ComponentBase
-    {
-    }
-}
