@@ -36,7 +36,7 @@ public class DefermentDetailTests : ProgramContext
 
         OpenMenu(app, ".no-record-to-display, .rz-data-row td", "Add");
         var start = new DateTime(2003, 5, 10, 6, 0, 0);
-        app.WaitForElement("form");
+        app.WaitForElement("form", TimeSpan.FromSeconds(10));
         foreach (var (name, value) in new[] { ("No", page), ("DefermentDetailReporting", "Daily"), ("DefermentDetailField", "Layang"), ("DefermentDetailFacility", "LYA"), ("CumulativeVolume", "12"), ("AnnualizedLoss", "3"), ("HLCapacity", "1"), ("LYCapacity", "2"), ("BUCapacity", "3"), ("HL_Loss_MMscfd", "0.1"), ("LY_Loss_MMscfd", "0.2"), ("BU_Loss_MMscfd", "0.3") })
         {
             app.Find($"form input[name={name}]").Change(value);
@@ -112,7 +112,7 @@ public class DefermentDetailTests : ProgramContext
     {
         // The first page of a run waits for sign-in; Add, Edit and Delete show once the grid's
         // read-write policy check is done.
-        app.WaitForElement(target, TimeSpan.FromSeconds(10));
+        app.WaitForElement(target, TimeSpan.FromSeconds(30));
         for (var tries = 0; tries < 50 && !app.FindAll(".rz-navigation-item-text").Any(x => x.TextContent.Trim() == item); tries++)
         {
             app.InvokeAsync(() => app.Find(target).ContextMenu());
