@@ -26,3 +26,19 @@ window.downloadFileFromStream = async (fileName, streamRef) => {
     anchor.remove();
     URL.revokeObjectURL(url);
 };
+
+// Writes the rows of the table with the given id to an Excel file (ExcelJS) and downloads it
+// (the template report views and ExportToExcelService).
+window.ExportToExcel = async (tableId, fileName, sheetName) => {
+    const workbook = new ExcelJS.Workbook();
+    const sheet = workbook.addWorksheet(sheetName);
+    for (const row of document.getElementById(tableId).rows) {
+        sheet.addRow(Array.from(row.cells, cell => cell.innerText));
+    }
+    const url = URL.createObjectURL(new Blob([await workbook.xlsx.writeBuffer()]));
+    const anchor = document.createElement('a');
+    anchor.href = url;
+    anchor.download = fileName;
+    anchor.click();
+    URL.revokeObjectURL(url);
+};
