@@ -19,8 +19,9 @@ public class PersonalMessageTests(GatewayFixture gateway) : ProgramContext(gatew
     {
         var view = Render<PersonalMessageListView>();
         var list = view.FindComponent<PersonalMessageList>();
-        view.WaitForAssertion(() => Assert.NotNull(list.Instance), Wait);
-        var unread = list.Instance.Count;
+        // The first load is done once the list counts the unread messages the gateway holds.
+        var unread = Gateway.Store.All<PersonalMessage>("Notification").Count(x => x.Status == PersonalMessageStatus.Unread);
+        view.WaitForAssertion(() => Assert.Equal(unread, list.Instance.Count), Wait);
         var subject = "MOC-" + Guid.NewGuid();
 
         await Services.GetRequiredService<IUnitGenericService<Message, INotificationUnitOfWork>>().InsertAsync(
