@@ -1,3 +1,4 @@
+using FensaNor.CentralizedDatabaseSystem.Domain.ReportAPI;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Results;
@@ -68,6 +69,14 @@ public class WellTests(GatewayFixture gateway) : ProgramContext(gateway)
 
         var accepted = Assert.Single((await Mediator.SendAsync(new AcceptedWellTestValidationQuery { FromDate = day, ToDate = day })).Data);
         Assert.Equal(("HM-1", 5m, StatusEnum.AcceptedForAllocation), (accepted.WellName, accepted.GasTestRate, accepted.Status));
+
+        // Exported to the well test database and to the summary: each answers the id of the file the report API made.
+        var toDatabase = await Mediator.SendAsync(new AcceptedWellTestValidationExportToDatabaseCommand { ExportToDatabaseQuery = new ExportToDatabaseQuery { WellName = "HM-1", StartDate = day, EndDate = day } });
+        var toSummary = await Mediator.SendAsync(new AcceptedWellTestValidationExportToSummaryCommand { AcceptedWellTestReportQuery = new AcceptedWellTestReportQuery { StartDate = day, EndDate = day } });
+        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+        http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Gateway.Token);
+        Assert.Contains("HM-1", await http.GetStringAsync($"workspace/api/WorkspaceFile/{toDatabase.Data}"));
+        Assert.StartsWith("AcceptedWellTestReport Generate", await http.GetStringAsync($"workspace/api/WorkspaceFile/{toSummary.Data}"));
     }
 
     [Fact]
