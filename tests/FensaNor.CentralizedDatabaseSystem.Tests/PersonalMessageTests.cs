@@ -17,14 +17,16 @@ public class PersonalMessageTests(GatewayFixture gateway) : ProgramContext(gatew
     [Fact]
     public async Task PushedMessageIsListedAndMarkedAsRead()
     {
+        var messages = Services.GetRequiredService<IUnitGenericService<Message, INotificationUnitOfWork>>();
+        await messages.InsertAsync(new Message { Subject = "Earlier", Content = "Held before the list opens", Users = new Collection<string> { "standin.user@example.com" } });
         var view = Render<PersonalMessageListView>();
         var list = view.FindComponent<PersonalMessageList>();
-        // The first load is done once the list counts the unread messages the gateway holds.
+        // The list subscribes before its first load, so once it counts the unread messages held it hears new ones.
         var unread = Gateway.Store.All<PersonalMessage>("Notification").Count(x => x.Status == PersonalMessageStatus.Unread);
         view.WaitForAssertion(() => Assert.Equal(unread, list.Instance.Count), Wait);
         var subject = "MOC-" + Guid.NewGuid();
 
-        await Services.GetRequiredService<IUnitGenericService<Message, INotificationUnitOfWork>>().InsertAsync(
+        await messages.InsertAsync(
             new Message { Subject = subject, Content = "Your management of change has been rejected!", Users = new Collection<string> { "standin.user@example.com" } });
 
         view.WaitForAssertion(() => Assert.Equal(unread + 1, list.Instance.Count), Wait);
