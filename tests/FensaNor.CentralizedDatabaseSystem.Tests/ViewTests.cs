@@ -1,13 +1,10 @@
 using System.Text.Json;
-using Brinotro.Core.Domain.Extensions;
-using Brinotro.Core.Domain.Services;
 using Bunit;
 using Bunit.Rendering;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellProductionCalculations;
 using FensaNor.CentralizedDatabaseSystem.Domain.Charts;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
 using FensaNor.CentralizedDatabaseSystem.Domain.Grids;
-using FensaNor.CentralizedDatabaseSystem.Domain.Views;
 using FensaNor.CentralizedDatabaseSystem.Pages;
 using FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement;
 using FensaNor.CentralizedDatabaseSystem.Shared.Views;
@@ -127,16 +124,15 @@ public class ViewTests(GatewayFixture gateway) : ProgramContext(gateway)
         Click(templates, ".rz-dialog button", "Save");
         templates.WaitForAssertion(() => Assert.Equal("Remark", Assert.Single(Gateway.Store.All<CustomColumn>("View"), x => x.Table == "Logistic").Title), Wait);
 
-        // The grid's context menu opens Edit and Delete the same way.
-        var customColumns = Services.GetRequiredService<IUnitGenericService<CustomColumn, IViewUnitOfWork>>();
-        var item = await customColumns.Get().Where(x => x.Table == "Logistic").FirstOrDefaultAsync();
-        _ = templates.InvokeAsync(() => grid.Instance.ShowDialogAsync(item, 1, "Edit"));
+        // The grid's context menu opens Edit and Delete.
+        templates.WaitForAssertion(() => templates.FindAll("td").First(x => x.TextContent.Contains("Remark")).ContextMenu(), Wait);
+        Click(templates, ".rz-navigation-item-text", "Edit ...");
         templates.WaitForAssertion(() => templates.Find(".rz-dialog input[name=Title]").Change("Remarks"), Wait);
         Click(templates, ".rz-dialog button", "Save");
         templates.WaitForAssertion(() => Assert.Equal("Remarks", Assert.Single(Gateway.Store.All<CustomColumn>("View"), x => x.Table == "Logistic").Title), Wait);
 
-        item = await customColumns.Get().Where(x => x.Table == "Logistic").FirstOrDefaultAsync();
-        _ = templates.InvokeAsync(() => grid.Instance.ShowDialogAsync(item, 2, "Delete"));
+        templates.WaitForAssertion(() => templates.FindAll("td").First(x => x.TextContent.Contains("Remarks")).ContextMenu(), Wait);
+        Click(templates, ".rz-navigation-item-text", "Delete ...");
         Click(templates, ".rz-dialog button", "Yes");
         templates.WaitForAssertion(() => Assert.DoesNotContain(Gateway.Store.All<CustomColumn>("View"), x => x.Table == "Logistic"), Wait);
     }

@@ -6,6 +6,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -22,6 +23,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
     {
         private readonly DateRange dateRange = new();
         private bool isLoading;
+        private bool canWrite;
         private int count;
         private IEnumerable<GasChromatographyAnomalyEvent>? data;
         private RadzenDataGrid<GasChromatographyAnomalyEvent>? grid;
@@ -44,6 +46,10 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         private BrinotroNotificationService BrinotroNotificationService { get; set; } = default!;
         [Inject]
         private ICommonHelper CommonHelper { get; set; } = default!;
+        [Inject]
+        private AuthenticationStateProvider AuthenticationStateProvider { get; set; } = default!;
+        [Inject]
+        private IAuthorizationService AuthorizationService { get; set; } = default!;
 
         protected override void OnInitialized()
         {
@@ -55,6 +61,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                 // the following midnight.
                 dateRange.End = DateTime.Value.AddDays(1).AddMilliseconds(-1);
             }
+        }
+        protected override async Task OnInitializedAsync()
+        {
+            // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
         }
         protected override void OnAfterRender(bool firstRender)
         {
@@ -357,11 +369,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                 menuBuilder.AddAttribute(105, "Click", EventCallback.Factory.Create<MenuItemEventArgs>(this, e => OnMenuItemClickAsync(args as DataGridCellMouseEventArgs<GasChromatographyAnomalyEvent>, e)));
                 menuBuilder.AddAttribute(106, "ChildContent", (RenderFragment)(itemsBuilder =>
                 {
-                    itemsBuilder.OpenComponent<AuthorizeView>(107);
+                    if (canWrite)
+                    {
                     // The policy gates only Acknowledge and Chart. Refresh and History sit outside
                     // the AuthorizeView, so every user sees them.
-                    itemsBuilder.AddAttribute(108, "Policy", "FaultDetection.ReadWrite");
-                    itemsBuilder.AddAttribute(109, "ChildContent", (RenderFragment<AuthenticationState>)(authenticationState => authorizedBuilder =>
+                    itemsBuilder.AddContent(109, (RenderFragment<AuthenticationState>)(authenticationState => authorizedBuilder =>
                     {
                         authorizedBuilder.OpenComponent<RadzenMenuItem>(110);
                         authorizedBuilder.AddAttribute(111, "Text", "Acknowledge ...");
@@ -378,8 +390,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                         authorizedBuilder.AddAttribute(119, "Icon", "assessment");
                         authorizedBuilder.AddAttribute(120, "Visible", hasRowData);
                         authorizedBuilder.CloseComponent();
-                    }));
-                    itemsBuilder.CloseComponent();
+                    }), null);
+                    }
 
                     itemsBuilder.OpenComponent<RadzenMenuItem>(122);
                     itemsBuilder.AddAttribute(123, "Text", "Refresh");

@@ -5,6 +5,7 @@ using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
 using MediatR;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -30,9 +31,12 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
     [Inject] private ContextMenuService ContextMenuService { get; set; } = default!;
     [Inject] private BrinotroNotificationService BrinotroNotificationService { get; set; } = default!;
     [Inject] private ICommonHelper CommonHelper { get; set; } = default!;
+    [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; } = default!;
+    [Inject] private IAuthorizationService AuthorizationService { get; set; } = default!;
 
     private DateRange dateRange = new DateRange();
     private bool isLoading;
+    private bool canWrite;
 
     protected override void OnInitialized()
     {
@@ -44,6 +48,13 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
             // 23:59:59.999 on the same day, so one whole day is covered without reaching the next.
             dateRange.End = DateTime.Value.AddDays(1).AddMilliseconds(-1);
         }
+    }
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
+        var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+        canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
     }
 
     protected override void OnAfterRender(bool firstRender)
@@ -311,9 +322,9 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
                 // Acknowledge and Chart are shown only to users who meet the
                 // FaultDetection.ReadWrite policy. Refresh and History are added outside this view
                 // and are shown to everyone.
-                itemsBuilder.OpenComponent<AuthorizeView>(3);
-                itemsBuilder.AddAttribute(4, "Policy", "FaultDetection.ReadWrite");
-                itemsBuilder.AddAttribute(5, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
+                if (canWrite)
+                {
+                itemsBuilder.AddContent(5, (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
                 {
                     authorizedBuilder.OpenComponent<RadzenMenuItem>(6);
                     authorizedBuilder.AddAttribute(7, "Text", "Acknowledge ...");
@@ -331,8 +342,8 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
                     authorizedBuilder.AddAttribute(14, "Icon", "assessment");
                     authorizedBuilder.AddAttribute(15, "Visible", hasRowData);
                     authorizedBuilder.CloseComponent();
-                }));
-                itemsBuilder.CloseComponent();
+                }), null);
+                }
 
                 itemsBuilder.OpenComponent<RadzenMenuItem>(16);
                 itemsBuilder.AddAttribute(17, "Text", "Refresh");

@@ -6,6 +6,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -26,9 +27,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         [Inject] private ContextMenuService ContextMenuService { get; set; }
         [Inject] private BrinotroNotificationService BrinotroNotificationService { get; set; }
         [Inject] private ICommonHelper CommonHelper { get; set; }
+        [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+        [Inject] private IAuthorizationService AuthorizationService { get; set; }
         private DateRange dateRange = new DateRange();
 
         private bool isLoading;
+        private bool canWrite;
         private int count;
         private IEnumerable<Core.Domain.FaultDetections.StreamDensitometerEvent> data;
         private RadzenDataGrid<Core.Domain.FaultDetections.StreamDensitometerEvent> grid;
@@ -43,6 +47,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                 // an inclusive upper bound does not pick up events at the next midnight.
                 dateRange.End = dateRange.Start.Value.AddDays(1).AddMilliseconds(-1);
             }
+        }
+
+        protected override async Task OnInitializedAsync()
+        {
+            // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
         }
 
         protected override void OnAfterRender(bool firstRender)
@@ -234,9 +245,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                     // Acknowledge and Chart only render for users who meet the
                     // FaultDetection.ReadWrite policy. Refresh and History sit outside the
                     // AuthorizeView and are shown to everyone.
-                    itemsBuilder.OpenComponent<AuthorizeView>(76);
-                    itemsBuilder.AddAttribute(77, "Policy", "FaultDetection.ReadWrite");
-                    itemsBuilder.AddAttribute(78, "ChildContent", (RenderFragment<AuthenticationState>)(authenticationState => authorizedBuilder =>
+                    if (canWrite)
+                    {
+                    itemsBuilder.AddContent(78, (RenderFragment<AuthenticationState>)(authenticationState => authorizedBuilder =>
                     {
                         authorizedBuilder.OpenComponent<RadzenMenuItem>(79);
                         authorizedBuilder.AddAttribute(80, "Text", "Acknowledge ...");
@@ -256,8 +267,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                         authorizedBuilder.AddAttribute(88, "Icon", "assessment");
                         authorizedBuilder.AddAttribute(89, "Visible", hasRowData);
                         authorizedBuilder.CloseComponent();
-                    }));
-                    itemsBuilder.CloseComponent();
+                    }), null);
+                    }
 
                     itemsBuilder.OpenComponent<RadzenMenuItem>(91);
                     itemsBuilder.AddAttribute(92, "Text", "Refresh");

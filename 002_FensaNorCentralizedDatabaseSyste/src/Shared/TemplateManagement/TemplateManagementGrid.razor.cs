@@ -47,6 +47,10 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
         ContextMenuService ContextMenuService { get; set; }
         [Inject]
         private IUserService UserService { get; set; }
+        [Inject]
+        private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+        [Inject]
+        private IAuthorizationService AuthorizationService { get; set; }
 
         private bool isLoading { get; set; }
         #endregion Properties
@@ -55,6 +59,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
         private IEnumerable<CustomColumn> items = new List<CustomColumn>();
         RadzenDataGrid<CustomColumn> grid;
         private bool isUserHavePermission;
+        private bool canWrite;
         public CommonFilter CommonFilter { get; set; }
         public int Count { get; set; }
         #endregion Variables & Constructors
@@ -66,6 +71,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
         /// </summary>
         /// <returns></returns>
         public Task ReloadAsync() => grid.FirstPage(true);
+
+        protected override async Task OnInitializedAsync()
+        {
+            // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "Administration.ReadWrite")).Succeeded;
+        }
 
         /// <summary>
         /// Called by the grid whenever it needs data: first render, paging, sorting or Reload.
@@ -327,9 +339,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
                     // Add, Edit and Delete are shown only to users meeting the
                     // Administration.ReadWrite policy; View and Refresh are outside it and shown
                     // to everyone.
-                    builder2.OpenComponent<AuthorizeView>(3);
-                    builder2.AddComponentParameter(4, "Policy", "Administration.ReadWrite");
-                    builder2.AddComponentParameter(5, "ChildContent", (RenderFragment<AuthenticationState>)(context =>
+                    if (canWrite)
+                    {
+                    builder2.AddContent(5, (RenderFragment<AuthenticationState>)(context =>
                     {
                         return (__builder3) =>
                         {
@@ -355,8 +367,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
                             __builder3.AddComponentParameter(15, "Visible", hasRowData);
                             __builder3.CloseComponent();
                         };
-                    }));
-                    builder2.CloseComponent();
+                    }), null);
+                    }
 
                     builder2.AddMarkupContent(6, "\n                ");
                     builder2.OpenComponent<RadzenMenuItem>(7);
