@@ -58,4 +58,22 @@ public class WellPageTests(GatewayFixture gateway) : ProgramContext(gateway)
 
         page.WaitForAssertion(() => Assert.Contains("Raw page test", page.Markup), TimeSpan.FromSeconds(10));
     }
+
+    [Fact]
+    public async Task RawWellTestMenuShowsTheReadWriteItems()
+    {
+        await Services.GetRequiredService<IScopedMediator>().SendAsync(new UpsertDailyRawWellTestCommand
+        {
+            DailyRawWellTest = new DailyRawWellTest { WellName = "BU-3", WellTestName = "Raw menu test", DateUI = DateTime.Today, RawWellTestType = RawWellTestTypeEnum.Surface, TestStartTime = TimeSpan.FromHours(6), TestEndTime = TimeSpan.FromHours(7) },
+        });
+        var page = Open("/wellallocation/rawwelltest");
+        page.WaitForAssertion(() => Assert.Contains("Raw menu test", page.Markup), TimeSpan.FromSeconds(10));
+        // The header's Add button stands behind the same policy, so it shows once the check is answered.
+        page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), button => button.TextContent.Contains("Add")), TimeSpan.FromSeconds(10));
+
+        await page.InvokeAsync(() => page.Find(".rz-data-grid tbody td").ContextMenu());
+
+        page.WaitForAssertion(() => Assert.Contains("Edit ...", page.Find(".rz-context-menu").TextContent), TimeSpan.FromSeconds(10));
+        Assert.Contains("Delete ...", page.Find(".rz-context-menu").TextContent);
+    }
 }

@@ -8,6 +8,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Queries;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Radzen;
@@ -73,6 +74,22 @@ public class AcceptedWellTestValidationDataGrid : ComponentBase, IDisposable
 
     [Inject]
     private Domain.CommonHelpers.ICommonHelper CommonHelper { get; set; }
+
+    [Inject]
+    private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+
+    [Inject]
+    private IAuthorizationService AuthorizationService { get; set; }
+
+    private bool canWrite;
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Checked once here: an AuthorizeView inside the context menu checks again on every
+        // render of the menu and so re-renders it without end.
+        var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+        canWrite = (await AuthorizationService.AuthorizeAsync(user, "WellAllocation.ReadWrite")).Succeeded;
+    }
 
     private bool isEditable = true;    
 
@@ -345,17 +362,12 @@ public class AcceptedWellTestValidationDataGrid : ComponentBase, IDisposable
                         // The export and Prosper items are shown only to users who satisfy the
                         // WellAllocation.ReadWrite policy. View, Refresh and History are always
                         // listed.
-                        items.OpenComponent<AuthorizeView>(3);
-                        items.AddComponentParameter(4, "Policy", "WellAllocation.ReadWrite");
-                        // Sequence numbers restart at 0 because this fragment is a separate render
-                        // tree.
-                        items.AddComponentParameter(5, "ChildContent", (RenderFragment<AuthenticationState>)(edit => editItems =>
+                        if (canWrite)
                         {
-                            AddMenuItem(editItems, 0, "Export to Well Test Summary ...", 1, "assessment", hasRowData);
-                            AddMenuItem(editItems, 1, "Export to Well Test Database ...", 2, "assignment", hasRowData);
-                            AddMenuItem(editItems, 2, "Update Prosper Data ...", 6, "backup", hasRowData);
-                        }));
-                        items.CloseComponent();
+                            AddMenuItem(items, 0, "Export to Well Test Summary ...", 1, "assessment", hasRowData);
+                            AddMenuItem(items, 1, "Export to Well Test Database ...", 2, "assignment", hasRowData);
+                            AddMenuItem(items, 2, "Update Prosper Data ...", 6, "backup", hasRowData);
+                        }
                         AddMenuItem(items, 6, "View ...", 3, "launch", hasRowData);
                         AddMenuItem(items, 7, "Refresh", 4, "refresh");
                         AddMenuItem(items, 8, "History...", 5, "history", hasRowData);

@@ -6,6 +6,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Queries;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -74,6 +75,22 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
 
         [Inject]
         private IScopedMediator Mediator { get; set; }
+
+        [Inject]
+        private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+
+        [Inject]
+        private IAuthorizationService AuthorizationService { get; set; }
+
+        private bool canWrite;
+
+        protected override async Task OnInitializedAsync()
+        {
+            // Checked once here: an AuthorizeView inside the context menu checks again on every
+            // render of the menu and so re-renders it without end.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "WellAllocation.ReadWrite")).Succeeded;
+        }
 
         public async Task ReloadAsync(string wellName)
         {
@@ -608,15 +625,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
             {
                 ContextMenuService.Open(args, ds => menu => BuildMenu(menu, args, items =>
                 {
-                    items.OpenComponent<AuthorizeView>(0);
-                    items.AddAttribute(1, "Policy", "WellAllocation.ReadWrite");
-                    items.AddAttribute(2, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorized =>
+                    if (canWrite)
                     {
-                        AddMenuItem(authorized, 0, "Add ...", 0, "note_add");
-                        AddMenuItem(authorized, 1, "Edit ...", 1, "description", hasRowData);
-                        AddMenuItem(authorized, 2, "Delete ...", 2, "delete", hasRowData);
-                    }));
-                    items.CloseComponent();
+                        AddMenuItem(items, 0, "Add ...", 0, "note_add");
+                        AddMenuItem(items, 1, "Edit ...", 1, "description", hasRowData);
+                        AddMenuItem(items, 2, "Delete ...", 2, "delete", hasRowData);
+                    }
 
                     AddMenuItem(items, 3, "View ...", 3, "launch", hasRowData);
                     AddMenuItem(items, 4, "Refresh", 4, "refresh");

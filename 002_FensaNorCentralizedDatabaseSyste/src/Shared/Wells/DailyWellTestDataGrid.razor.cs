@@ -10,6 +10,7 @@ using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -49,6 +50,22 @@ public class DailyWellTestDataGrid : ComponentBase, IDisposable
 
     [Inject]
     private IScopedMediator Mediator { get; set; }
+
+    [Inject]
+    private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+
+    [Inject]
+    private IAuthorizationService AuthorizationService { get; set; }
+
+    private bool canWrite;
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Checked once here: an AuthorizeView inside the context menu checks again on every
+        // render of the menu and so re-renders it without end.
+        var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+        canWrite = (await AuthorizationService.AuthorizeAsync(user, "WellAllocation.ReadWrite")).Succeeded;
+    }
 
     private int count;
     private bool isLoading;
@@ -485,24 +502,21 @@ public class DailyWellTestDataGrid : ComponentBase, IDisposable
                 menuBuilder.AddComponentParameter(1, "Click", EventCallback.Factory.Create<MenuItemEventArgs>(this, new Func<MenuItemEventArgs, Task>(e => OnMenuItemClickAsync(arg, e))));
                 menuBuilder.AddAttribute(2, "ChildContent", (RenderFragment)(itemsBuilder =>
                 {
-                    itemsBuilder.OpenComponent<AuthorizeView>(3);
-                    itemsBuilder.AddComponentParameter(4, "Policy", "WellAllocation.ReadWrite");
-                    itemsBuilder.AddAttribute(5, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
+                    if (canWrite)
                     {
-                        authorizedBuilder.OpenComponent<RadzenMenuItem>(6);
-                        authorizedBuilder.AddComponentParameter(7, "Text", "Validate ...");
-                        authorizedBuilder.AddComponentParameter(8, "Value", 6);
-                        authorizedBuilder.AddComponentParameter(9, "Icon", "assessment");
-                        authorizedBuilder.AddComponentParameter(10, "Visible", hasRowData);
-                        authorizedBuilder.CloseComponent();
-                        authorizedBuilder.OpenComponent<RadzenMenuItem>(11);
-                        authorizedBuilder.AddComponentParameter(12, "Text", "Delete ...");
-                        authorizedBuilder.AddComponentParameter(13, "Value", 2);
-                        authorizedBuilder.AddComponentParameter(14, "Icon", "delete");
-                        authorizedBuilder.AddComponentParameter(15, "Visible", hasRowData);
-                        authorizedBuilder.CloseComponent();
-                    }));
-                    itemsBuilder.CloseComponent();
+                        itemsBuilder.OpenComponent<RadzenMenuItem>(6);
+                        itemsBuilder.AddComponentParameter(7, "Text", "Validate ...");
+                        itemsBuilder.AddComponentParameter(8, "Value", 6);
+                        itemsBuilder.AddComponentParameter(9, "Icon", "assessment");
+                        itemsBuilder.AddComponentParameter(10, "Visible", hasRowData);
+                        itemsBuilder.CloseComponent();
+                        itemsBuilder.OpenComponent<RadzenMenuItem>(11);
+                        itemsBuilder.AddComponentParameter(12, "Text", "Delete ...");
+                        itemsBuilder.AddComponentParameter(13, "Value", 2);
+                        itemsBuilder.AddComponentParameter(14, "Icon", "delete");
+                        itemsBuilder.AddComponentParameter(15, "Visible", hasRowData);
+                        itemsBuilder.CloseComponent();
+                    }
                     itemsBuilder.OpenComponent<RadzenMenuItem>(16);
                     itemsBuilder.AddComponentParameter(17, "Text", "View ...");
                     itemsBuilder.AddComponentParameter(18, "Value", 3);

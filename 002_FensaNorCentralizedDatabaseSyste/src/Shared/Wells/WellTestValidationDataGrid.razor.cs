@@ -12,6 +12,7 @@ using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
 using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -48,6 +49,20 @@ public class WellTestValidationDataGrid : ComponentBase, IDisposable
     [Inject] private IScopedMediator Mediator { get; set; }
 
     [Inject] private IStringLocalizer<Resource> StringLocalizer { get; set; }
+
+    [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; }
+
+    [Inject] private IAuthorizationService AuthorizationService { get; set; }
+
+    private bool canWrite;
+
+    protected override async Task OnInitializedAsync()
+    {
+        // Checked once here: an AuthorizeView inside the context menu checks again on every
+        // render of the menu and so re-renders it without end.
+        var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+        canWrite = (await AuthorizationService.AuthorizeAsync(user, "WellAllocation.ReadWrite")).Succeeded;
+    }
 
 
 
@@ -423,18 +438,15 @@ public class WellTestValidationDataGrid : ComponentBase, IDisposable
                     // Status changes, running the model and editing are shown only to users who
                     // pass the WellAllocation.ReadWrite policy. View, Refresh and History stay
                     // available to everyone.
-                    itemsBuilder.OpenComponent<AuthorizeView>(0);
-                    itemsBuilder.AddComponentParameter(1, "Policy", "WellAllocation.ReadWrite");
-                    itemsBuilder.AddAttribute(2, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorizedBuilder =>
+                    if (canWrite)
                     {
-                        AddMenuItem(authorizedBuilder, "Run Model ...", 6, "compare_arrows", hasRowData);
-                        AddMenuItem(authorizedBuilder, "Chart ...", 8, "assessment");
-                        AddMenuItem(authorizedBuilder, "Edit ...", 7, "assignment", hasRowData);
-                        AddMenuItem(authorizedBuilder, "Accepted For Info ...", 0, "bookmark", hasRowData);
-                        AddMenuItem(authorizedBuilder, "Accepted For Allocation ...", 1, "assignment_turned_in", hasRowData);
-                        AddMenuItem(authorizedBuilder, "Reject ...", 2, "assignment_return", hasRowData);
-                    }));
-                    itemsBuilder.CloseComponent();
+                        AddMenuItem(itemsBuilder, "Run Model ...", 6, "compare_arrows", hasRowData);
+                        AddMenuItem(itemsBuilder, "Chart ...", 8, "assessment");
+                        AddMenuItem(itemsBuilder, "Edit ...", 7, "assignment", hasRowData);
+                        AddMenuItem(itemsBuilder, "Accepted For Info ...", 0, "bookmark", hasRowData);
+                        AddMenuItem(itemsBuilder, "Accepted For Allocation ...", 1, "assignment_turned_in", hasRowData);
+                        AddMenuItem(itemsBuilder, "Reject ...", 2, "assignment_return", hasRowData);
+                    }
                     AddMenuItem(itemsBuilder, "View ...", 3, "launch", hasRowData);
                     AddMenuItem(itemsBuilder, "Refresh", 4, "refresh");
                     AddMenuItem(itemsBuilder, "History...", 5, "history", hasRowData);
