@@ -31,10 +31,17 @@ public class DailyRecordPermissionTests(GatewayFixture gateway)
             var wait = TimeSpan.FromSeconds(30);
 
             app.WaitForAssertion(() => Assert.Contains("Radio check", app.Find(".rz-data-grid tbody").TextContent), wait);
-            DailyRecordTests.OpenCellMenu(app);
+            // A right-click that landed on a cell the grid was replacing opens no menu: click again then.
+            app.WaitForAssertion(() =>
+            {
+                if (app.FindAll(".rz-context-menu").Count == 0)
+                {
+                    DailyRecordTests.OpenCellMenu(app);
+                }
 
-            app.WaitForAssertion(() => Assert.Equal(["View ...", "Refresh"],
-                app.FindAll(".rz-context-menu .rz-navigation-item-text").Select(item => item.TextContent.Trim())), wait);
+                Assert.Equal(["View ...", "Refresh"],
+                    app.FindAll(".rz-context-menu .rz-navigation-item-text").Select(item => item.TextContent.Trim()));
+            }, wait);
         }
         finally
         {
