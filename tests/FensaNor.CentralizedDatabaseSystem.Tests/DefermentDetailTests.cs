@@ -24,8 +24,11 @@ public class DefermentDetailTests : ProgramContext
     [Fact]
     public Task GasDefermentIsAddedEditedClosedFilteredByDateAndDeleted() => RunAsync<GasDefermentDetail>("GasDefermentDetail");
 
-    [Fact(Skip = "Open: on the oil page the context menu shows only Refresh (see the issue 13 note)")]
+    [Fact]
     public Task OilDefermentIsAddedEditedClosedFilteredByDateAndDeleted() => RunAsync<OilDefermentDetail>("OilDefermentDetail");
+
+    // The oil grid's advanced column filters make each of its renders slow under bUnit.
+    private static readonly TimeSpan settle = TimeSpan.FromSeconds(10);
 
     private async Task RunAsync<T>(string page) where T : class
     {
@@ -36,19 +39,19 @@ public class DefermentDetailTests : ProgramContext
 
         OpenMenu(app, ".no-record-to-display, .rz-data-row td", "Add");
         var start = new DateTime(2003, 5, 10, 6, 0, 0);
-        app.WaitForElement("form", TimeSpan.FromSeconds(10));
+        app.WaitForElement(".rz-dialog form", settle);
         foreach (var (name, value) in new[] { ("No", page), ("DefermentDetailReporting", "Daily"), ("DefermentDetailField", "Layang"), ("DefermentDetailFacility", "LYA"), ("CumulativeVolume", "12"), ("AnnualizedLoss", "3"), ("HLCapacity", "1"), ("LYCapacity", "2"), ("BUCapacity", "3"), ("HL_Loss_MMscfd", "0.1"), ("LY_Loss_MMscfd", "0.2"), ("BU_Loss_MMscfd", "0.3") })
         {
-            app.Find($"form input[name={name}]").Change(value);
+            app.Find($".rz-dialog form input[name={name}]").Change(value);
         }
-        app.Find("form textarea[name=ProblemStatementRemark]").Change("Compressor trip");
+        app.Find(".rz-dialog form textarea[name=ProblemStatementRemark]").Change("Compressor trip");
         await ChooseAsync(app, "UPD", "Well", "W-1", "UPD 1", "Open");
         var pickers = app.FindComponents<AntDesign.DatePicker<DateTime>>();
         await app.InvokeAsync(() => pickers[0].Instance.ValueChanged.InvokeAsync(start));
         await app.InvokeAsync(() => pickers[0].Instance.OnChange.InvokeAsync(new AntDesign.DateTimeChangedEventArgs { Date = start }));
         await app.InvokeAsync(() => pickers[1].Instance.ValueChanged.InvokeAsync(start.AddHours(36)));
         await app.InvokeAsync(() => pickers[1].Instance.OnChange.InvokeAsync(new AntDesign.DateTimeChangedEventArgs { Date = start.AddHours(36) }));
-        app.Find("form").Submit();
+        app.Find(".rz-dialog form").Submit();
         dynamic added = null;
         await WaitForAsync(async () => (added = await FindAsync()) != null);
         Assert.Equal((DefermentDetailDowntimeCategory.UPD, DefermentDetailPrimaryCause.Well, DefermentDetailSecondaryCause.W1, DefermentDetailDowntimeType.UPD1, DefermentDetailStatus.Open),
@@ -56,20 +59,20 @@ public class DefermentDetailTests : ProgramContext
         Assert.Equal((start, "2003", 31, 1.5), ((DateTime)added.StartDateUI, (string)added.Year, (int)added.TotalDays, (double)added.DurationDay));
 
         // Edit: the remark and the status.
-        app.WaitForAssertion(() => Assert.Contains("Compressor trip", app.Find(".rz-data-grid").TextContent));
+        app.WaitForAssertion(() => Assert.Contains("Compressor trip", app.Find(".rz-data-grid").TextContent), settle);
         OpenMenu(app, ".rz-data-row td", "Edit ...");
-        app.WaitForElement("form textarea[name=ProblemStatementRemark]").Change("Compressor trip, restarted");
+        app.WaitForElement(".rz-dialog form textarea[name=ProblemStatementRemark]", settle).Change("Compressor trip, restarted");
         await ChooseAsync(app, status: "Closed");
-        app.Find("form").Submit();
+        app.Find(".rz-dialog form").Submit();
         await WaitForAsync(async () => (await FindAsync())?.Status == DefermentDetailStatus.Closed);
         Assert.Equal("Compressor trip, restarted", (await FindAsync()).ProblemStatement_Remark);
 
         // The status filter, then the start date column's filter.
-        app.WaitForAssertion(() => Assert.Contains("restarted", app.Find(".rz-data-grid").TextContent));
+        app.WaitForAssertion(() => Assert.Contains("restarted", app.Find(".rz-data-grid").TextContent), settle);
         await app.InvokeAsync(() => app.FindComponent<RadzenDropDown<string>>().Instance.ValueChanged.InvokeAsync("Open"));
-        app.WaitForElement(".no-record-to-display");
+        app.WaitForElement(".no-record-to-display", settle);
         await app.InvokeAsync(() => app.FindComponent<RadzenDropDown<string>>().Instance.ValueChanged.InvokeAsync("Closed"));
-        app.WaitForAssertion(() => Assert.Contains("restarted", app.Find(".rz-data-grid").TextContent));
+        app.WaitForAssertion(() => Assert.Contains("restarted", app.Find(".rz-data-grid").TextContent), settle);
         var startColumn = app.FindComponents<RadzenDataGridColumn<T>>().First(x => x.Instance.Property == "StartDate").Instance;
         await app.InvokeAsync(async () =>
         {
@@ -77,17 +80,17 @@ public class DefermentDetailTests : ProgramContext
             await startColumn.SetFilterValueAsync(start.AddDays(1));
             await app.FindComponent<RadzenDataGrid<T>>().Instance.Reload();
         });
-        app.WaitForElement(".no-record-to-display");
+        app.WaitForElement(".no-record-to-display", settle);
         await app.InvokeAsync(async () =>
         {
             await startColumn.SetFilterValueAsync(start.AddDays(-1));
             await app.FindComponent<RadzenDataGrid<T>>().Instance.Reload();
         });
-        app.WaitForAssertion(() => Assert.Contains("restarted", app.Find(".rz-data-grid").TextContent));
+        app.WaitForAssertion(() => Assert.Contains("restarted", app.Find(".rz-data-grid").TextContent), settle);
 
         // Delete, after the confirmation.
         OpenMenu(app, ".rz-data-row td", "Delete ...");
-        app.WaitForElement(".rz-dialog button");
+        app.WaitForElement(".rz-dialog button", settle);
         await app.InvokeAsync(() => app.FindAll(".rz-dialog button").First(x => x.TextContent.Contains("Yes")).Click());
         await WaitForAsync(async () => await FindAsync() == null);
     }
@@ -115,7 +118,9 @@ public class DefermentDetailTests : ProgramContext
         app.WaitForElement(target, TimeSpan.FromSeconds(30));
         for (var tries = 0; tries < 150 && !app.FindAll(".rz-navigation-item-text").Any(x => x.TextContent.Trim() == item); tries++)
         {
-            app.InvokeAsync(() => app.Find(target).ContextMenu());
+            // Awaited: on the oil page (advanced column filters) each right-click re-renders every
+            // header's filter popup, and clicks queued faster than that never let the page settle.
+            app.Find(target).ContextMenuAsync(new()).Wait();
             Thread.Sleep(200);
         }
         app.InvokeAsync(() => app.FindAll(".rz-navigation-item-text").First(x => x.TextContent.Trim() == item).Click());
