@@ -1,6 +1,6 @@
-using System.Linq.Expressions;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.ChemicalInjections;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
+using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Radzen.Blazor;
@@ -32,10 +32,10 @@ public class InowacInjectionDialog : ComponentBase, IDailyDialog<DailyInowacInje
         builder.AddComponentParameter(4, "IsViewing", isViewing);
         builder.AddComponentParameter(5, "ChildContent", (RenderFragment)(content =>
         {
-            foreach (var (property, title) in InowacInjectionDataGrid.ColumnDefinitions)
+            foreach (var (index, (property, title)) in InowacInjectionDataGrid.ColumnDefinitions.Index())
             {
                 var reading = typeof(DailyInowacInjection).GetProperty(property);
-                AddRow(content, title, fields =>
+                DialogFields.Row(content, index, title, fields =>
                 {
                     fields.OpenComponent<RadzenNumeric<decimal?>>(0);
                     fields.AddComponentParameter(1, "Name", property);
@@ -47,37 +47,8 @@ public class InowacInjectionDialog : ComponentBase, IDailyDialog<DailyInowacInje
                 });
             }
 
-            AddRow(content, "Date", fields =>
-            {
-                fields.OpenComponent<RadzenDatePicker<DateTime>>(0);
-                fields.AddComponentParameter(1, "class", "w-100");
-                fields.AddComponentParameter(2, "DateFormat", "d");
-                // A saved entry keeps its day.
-                fields.AddComponentParameter(3, "Disabled", Item.Id > 0 || isViewing);
-                fields.AddComponentParameter(4, "Value", Item.DateUI);
-                fields.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<DateTime>(this, value => Item.DateUI = value));
-                fields.AddComponentParameter(6, "ValueExpression", (Expression<Func<DateTime>>)(() => Item.DateUI));
-                fields.CloseComponent();
-            });
+            DialogFields.Day(content, 100, this, Item, Item.Id, isViewing);
         }));
         builder.CloseComponent();
-    }
-
-    private static void AddRow(RenderTreeBuilder builder, string label, RenderFragment content)
-    {
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "row py-2");
-        builder.OpenElement(2, "div");
-        builder.AddAttribute(3, "class", "col-4 align-items-center d-flex");
-        builder.OpenComponent<RadzenLabel>(4);
-        builder.AddComponentParameter(5, "class", "dialogTextSize");
-        builder.AddComponentParameter(6, "Text", label);
-        builder.CloseComponent();
-        builder.CloseElement();
-        builder.OpenElement(7, "div");
-        builder.AddAttribute(8, "class", "col-8");
-        builder.AddContent(9, content);
-        builder.CloseElement();
-        builder.CloseElement();
     }
 }

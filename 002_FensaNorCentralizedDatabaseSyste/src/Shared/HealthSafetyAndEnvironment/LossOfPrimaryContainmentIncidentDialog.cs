@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.HealthSafetyEnvironments;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
+using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Radzen.Blazor;
@@ -47,29 +48,15 @@ public class LossOfPrimaryContainmentIncidentDialog : ComponentBase, IDailyDialo
     private void AddRow<TInput, TValue>(RenderTreeBuilder builder, int sequence, string label, string name, TValue value, Action<TValue> setValue,
         Expression<Func<TValue>> valueExpression, bool locked = false)
         where TInput : IComponent
-    {
-        builder.OpenRegion(sequence);
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "row py-2");
-        builder.OpenElement(2, "div");
-        builder.AddAttribute(3, "class", "col-4 align-items-center d-flex");
-        builder.OpenComponent<RadzenLabel>(4);
-        builder.AddComponentParameter(5, "class", "dialogTextSize");
-        builder.AddComponentParameter(6, "Text", label);
-        builder.CloseComponent();
-        builder.CloseElement();
-        builder.OpenElement(7, "div");
-        builder.AddAttribute(8, "class", "col-8");
-        builder.OpenComponent<TInput>(9);
-        builder.AddComponentParameter(10, "Name", name);
-        builder.AddComponentParameter(11, "class", "w-100");
-        builder.AddComponentParameter(12, "Disabled", locked || isViewing);
-        builder.AddComponentParameter(13, "Value", value);
-        builder.AddComponentParameter(14, "ValueChanged", EventCallback.Factory.Create(this, setValue));
-        builder.AddComponentParameter(15, "ValueExpression", valueExpression);
-        builder.CloseComponent();
-        builder.CloseElement();
-        builder.CloseElement();
-        builder.CloseRegion();
-    }
+        => DialogFields.Row(builder, sequence, label, input =>
+        {
+            input.OpenComponent<TInput>(0);
+            input.AddComponentParameter(1, "Name", name);
+            input.AddComponentParameter(2, "class", "w-100");
+            input.AddComponentParameter(3, "Disabled", locked || isViewing);
+            input.AddComponentParameter(4, "Value", value);
+            input.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create(this, setValue));
+            input.AddComponentParameter(6, "ValueExpression", valueExpression);
+            input.CloseComponent();
+        });
 }

@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.MaximoWorkOrders;
 using FensaNor.CentralizedDatabaseSystem.Shared.Commons;
+using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Radzen.Blazor;
@@ -34,54 +35,23 @@ public class MaximoWorkOrderDialog : ComponentBase, IDailyDialog<DailyMaximoWork
         builder.AddComponentParameter(4, "IsViewing", isViewing);
         builder.AddComponentParameter(5, "ChildContent", (RenderFragment)(content =>
         {
-            AddRow(content, 0, "Name", fields =>
+            DialogFields.Row(content, 0, "Name", fields =>
             {
                 AddText<RadzenTextBox>(fields, "WorkOrderTypeName", "Enter work order type name...", Item.WorkOrderTypeName, value => Item.WorkOrderTypeName = value, () => Item.WorkOrderTypeName);
                 AddRequiredValidator(fields, "WorkOrderTypeName", "Name is required");
             });
-            AddRow(content, 1, "Period", fields =>
+            DialogFields.Row(content, 1, "Period", fields =>
                 AddText<RadzenTextBox>(fields, "Period", "Enter period...", Item.Period, value => Item.Period = value, () => Item.Period));
-            AddRow(content, 2, "PM", fields => AddNumeric(fields, "PM", Item.PM, value => Item.PM = value, () => Item.PM));
-            AddRow(content, 3, "CM", fields => AddNumeric(fields, "CM", Item.CM, value => Item.CM = value, () => Item.CM));
-            AddRow(content, 4, "CB", fields => AddNumeric(fields, "CB", Item.CB, value => Item.CB = value, () => Item.CB));
-            AddRow(content, 5, "MO", fields => AddNumeric(fields, "MO", Item.MO, value => Item.MO = value, () => Item.MO));
-            AddRow(content, 6, "Total", fields => AddNumeric(fields, "Total", Item.Total, value => Item.Total = value, () => Item.Total));
-            AddRow(content, 7, "Remarks", fields =>
+            DialogFields.Row(content, 2, "PM", fields => AddNumeric(fields, "PM", Item.PM, value => Item.PM = value, () => Item.PM));
+            DialogFields.Row(content, 3, "CM", fields => AddNumeric(fields, "CM", Item.CM, value => Item.CM = value, () => Item.CM));
+            DialogFields.Row(content, 4, "CB", fields => AddNumeric(fields, "CB", Item.CB, value => Item.CB = value, () => Item.CB));
+            DialogFields.Row(content, 5, "MO", fields => AddNumeric(fields, "MO", Item.MO, value => Item.MO = value, () => Item.MO));
+            DialogFields.Row(content, 6, "Total", fields => AddNumeric(fields, "Total", Item.Total, value => Item.Total = value, () => Item.Total));
+            DialogFields.Row(content, 7, "Remarks", fields =>
                 AddText<RadzenTextArea>(fields, "Remark", "Enter remark...", Item.Remark, value => Item.Remark = value, () => Item.Remark));
-            AddRow(content, 8, "Date", fields =>
-            {
-                fields.OpenComponent<RadzenDatePicker<DateTime>>(0);
-                fields.AddComponentParameter(1, "class", "w-100");
-                fields.AddComponentParameter(2, "DateFormat", "d");
-                // A saved entry keeps its day.
-                fields.AddComponentParameter(3, "Disabled", Item.Id > 0 || isViewing);
-                fields.AddComponentParameter(4, "Value", Item.DateUI);
-                fields.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<DateTime>(this, value => Item.DateUI = value));
-                fields.AddComponentParameter(6, "ValueExpression", (Expression<Func<DateTime>>)(() => Item.DateUI));
-                fields.CloseComponent();
-            });
+            DialogFields.Day(content, 8, this, Item, Item.Id, isViewing);
         }));
         builder.CloseComponent();
-    }
-
-    private static void AddRow(RenderTreeBuilder builder, int sequence, string label, RenderFragment content)
-    {
-        builder.OpenRegion(sequence);
-        builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "row py-2");
-        builder.OpenElement(2, "div");
-        builder.AddAttribute(3, "class", "col-4 align-items-center d-flex");
-        builder.OpenComponent<RadzenLabel>(4);
-        builder.AddComponentParameter(5, "class", "dialogTextSize");
-        builder.AddComponentParameter(6, "Text", label);
-        builder.CloseComponent();
-        builder.CloseElement();
-        builder.OpenElement(7, "div");
-        builder.AddAttribute(8, "class", "col-8");
-        builder.AddContent(9, content);
-        builder.CloseElement();
-        builder.CloseElement();
-        builder.CloseRegion();
     }
 
     private void AddText<TInput>(RenderTreeBuilder builder, string name, string placeholder, string value, Action<string> setValue, Expression<Func<string>> valueExpression)

@@ -1,4 +1,5 @@
 using System.Linq.Expressions;
+using FensaNor.CentralizedDatabaseSystem.Domain.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -8,9 +9,9 @@ using Radzen.Blazor;
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Views;
 
 /// <summary>
-/// The labelled input rows of the view designer's dialogs ("row py-2", label in col-4, input in
-/// col-8, as the razor dialogs lay them out). Each row is its own region, so callers may number
-/// them freely.
+/// The labelled input rows of the dialogs written in code, the view designer's and the daily
+/// records' ("row py-2", label in col-4, input in col-8, as the razor dialogs lay them out). Each
+/// row is its own region, so callers may number them freely.
 /// </summary>
 internal static class DialogFields
 {
@@ -59,8 +60,10 @@ internal static class DialogFields
         builder.CloseRegion();
     }
 
-    private static void Input<TInput, T>(RenderTreeBuilder builder, int sequence, string label, T value, Action<T> set, bool disabled, Action<RenderTreeBuilder> more = null)
-        where TInput : IComponent
+    /// <summary>
+    /// A labelled row around any input.
+    /// </summary>
+    public static void Row(RenderTreeBuilder builder, int sequence, string label, RenderFragment input)
     {
         builder.OpenRegion(sequence);
         builder.OpenElement(0, "div");
@@ -74,16 +77,39 @@ internal static class DialogFields
         builder.CloseElement();
         builder.OpenElement(7, "div");
         builder.AddAttribute(8, "class", "col-8");
-        builder.OpenComponent<TInput>(9);
-        builder.AddComponentParameter(10, "class", "w-100");
-        builder.AddComponentParameter(11, "Name", label);
-        builder.AddComponentParameter(12, "Disabled", disabled);
-        builder.AddComponentParameter(13, "Value", value);
-        builder.AddComponentParameter(14, "ValueChanged", EventCallback.Factory.Create<T>(new object(), set));
-        more?.Invoke(builder);
-        builder.CloseComponent();
+        builder.AddContent(9, input);
         builder.CloseElement();
         builder.CloseElement();
         builder.CloseRegion();
     }
+
+    /// <summary>
+    /// The day of a daily record; a saved record (Id above 0) keeps its day.
+    /// </summary>
+    public static void Day(RenderTreeBuilder builder, int sequence, object receiver, IDaily item, long id, bool viewing)
+        => Row(builder, sequence, "Date", input =>
+        {
+            input.OpenComponent<RadzenDatePicker<DateTime>>(0);
+            input.AddComponentParameter(1, "class", "w-100");
+            input.AddComponentParameter(2, "DateFormat", "d");
+            input.AddComponentParameter(3, "Disabled", id > 0 || viewing);
+            input.AddComponentParameter(4, "Value", item.DateUI);
+            input.AddComponentParameter(5, "ValueChanged", EventCallback.Factory.Create<DateTime>(receiver, value => item.DateUI = value));
+            input.AddComponentParameter(6, "ValueExpression", (Expression<Func<DateTime>>)(() => item.DateUI));
+            input.CloseComponent();
+        });
+
+    private static void Input<TInput, T>(RenderTreeBuilder builder, int sequence, string label, T value, Action<T> set, bool disabled, Action<RenderTreeBuilder> more = null)
+        where TInput : IComponent
+        => Row(builder, sequence, label, input =>
+        {
+            input.OpenComponent<TInput>(10);
+            input.AddComponentParameter(11, "class", "w-100");
+            input.AddComponentParameter(12, "Name", label);
+            input.AddComponentParameter(13, "Disabled", disabled);
+            input.AddComponentParameter(14, "Value", value);
+            input.AddComponentParameter(15, "ValueChanged", EventCallback.Factory.Create<T>(new object(), set));
+            more?.Invoke(input);
+            input.CloseComponent();
+        });
 }
