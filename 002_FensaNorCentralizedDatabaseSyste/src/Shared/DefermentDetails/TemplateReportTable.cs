@@ -19,7 +19,8 @@ public static class TemplateReportTable
         builder.OpenComponent<Menu>(2);
         builder.AddComponentParameter(3, "Mode", MenuMode.Inline);
         builder.AddComponentParameter(4, "OnMenuItemClicked", EventCallback.Factory.Create(receiver, onYearSelected));
-        builder.AddComponentParameter(5, "ChildContent", (RenderFragment)(menu =>
+        builder.AddComponentParameter(5, "Style", "width: 12rem; flex: none");
+        builder.AddComponentParameter(6, "ChildContent", (RenderFragment)(menu =>
         {
             foreach (var year in (years ?? []).Distinct())
             {
