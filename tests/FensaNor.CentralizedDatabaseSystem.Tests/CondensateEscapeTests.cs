@@ -77,6 +77,25 @@ public class CondensateEscapeTests(GatewayFixture gateway) : ProgramContext(gate
         Assert.Equal(2, (await Query(AcknowledgementStatus.Rejected, AcknowledgementStatus.Acknowledged)).Data.Count);
     }
 
+    [Fact]
+    public async Task RowMenuAcknowledgesAnEventForAUserWithTheWritePermission()
+    {
+        var posted = Event(new DateTimeOffset(new DateTime(2021, 5, 6, 7, 0, 0)));
+        Gateway.Store.Add(Service, posted);
+        Services.GetRequiredService<NavigationManager>().NavigateTo("/Operation/condensateescape");
+        var app = Render<App>();
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("tbody tr.rz-data-row")), Wait);
+        var dateFilter = app.FindComponents<SingleDateRangeFilterComponent>().Single(x => !x.Instance.IsGlobal).FindComponent<DatePicker<DateTime?>>();
+        await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(posted.StartTime.Date));
+        app.WaitForAssertion(() => Assert.Contains("2021-05-06 07:00", Assert.Single(app.FindAll("tbody tr.rz-data-row")).TextContent), Wait);
+
+        app.WaitForAssertion(() => { DailyRecordTests.OpenCellMenu(app); app.FindAll(".rz-context-menu .rz-navigation-item").First(x => x.TextContent.Contains("Acknowledge ...")).Click(); }, Wait);
+        app.WaitForAssertion(() => app.FindAll(".rz-dialog button").First(x => x.TextContent.Contains("Yes")).Click(), Wait);
+
+        app.WaitForAssertion(() => Assert.Contains("Acknowledged", app.Find("tbody tr.rz-data-row .badge-success").TextContent), Wait);
+        Assert.Equal(AcknowledgementStatus.Acknowledged, Stored(posted).Acknowledgement);
+    }
+
     private CondensateMeteringEvent Stored(CondensateMeteringEvent posted)
         => Gateway.Store.All<CondensateMeteringEvent>(Service).Single(x => x.Id == posted.Id);
 

@@ -6,6 +6,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
@@ -21,6 +22,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CondensateEscapes;
 public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposable
 {
 	private bool isLoading;
+	private bool canWrite;
 	private int count;
 	private IEnumerable<CondensateMeteringEvent> data;
 	private RadzenDataGrid<CondensateMeteringEvent> grid;
@@ -49,6 +51,12 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 	[Inject]
 	private ICommonHelper CommonHelper { get; init; }
 
+	[Inject]
+	private AuthenticationStateProvider AuthenticationStateProvider { get; init; }
+
+	[Inject]
+	private IAuthorizationService AuthorizationService { get; init; }
+
 	private DateRange dateRange = new DateRange();
 
 	/// <summary>
@@ -71,6 +79,13 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 			// on the same day.
 			dateRange.End = dateRange.Start!.Value.AddDays(1).AddMilliseconds(-1);
 		}
+	}
+
+	protected override async Task OnInitializedAsync()
+	{
+		// Checked once here: an AuthorizeView inside the context menu re-renders it without end.
+		var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+		canWrite = (await AuthorizationService.AuthorizeAsync(user, "CondensateEscape.ReadWrite")).Succeeded;
 	}
 
 	protected override void OnAfterRender(bool firstRender)
@@ -417,9 +432,9 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 			{
 				// Acknowledge, Reject and Chart appear only for users who meet the
 				// CondensateEscape.ReadWrite policy. Refresh and History are shown to everyone.
-				items.OpenComponent<AuthorizeView>(3);
-				items.AddComponentParameter(4, "Policy", "CondensateEscape.ReadWrite");
-				items.AddAttribute(5, "ChildContent", (RenderFragment<AuthenticationState>)(context => authorized =>
+				if (canWrite)
+				{
+				items.AddContent(5, (RenderFragment<AuthenticationState>)(context => authorized =>
 				{
 					authorized.OpenComponent<RadzenMenuItem>(6);
 					authorized.AddComponentParameter(7, "Text", "Acknowledge ...");
@@ -443,8 +458,8 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 					authorized.AddComponentParameter(18, "Value", (object)1);
 					authorized.AddComponentParameter(19, "Icon", "assessment");
 					authorized.CloseComponent();
-				}));
-				items.CloseComponent();
+				}), null);
+				}
 
 				items.OpenComponent<RadzenMenuItem>(20);
 				items.AddComponentParameter(21, "Text", "Refresh");
