@@ -27,6 +27,7 @@ public static class GatewayApp
         builder.Services.AddODataServices();
         builder.Services.AddSingleton<WorkspaceFiles>();
         builder.Services.AddSingleton<Mailbox>();
+        builder.Services.AddSingleton<Historian>();
         builder.Services.AddSignalR();
         builder.Services.AddPersonalMessages();
         configure?.Invoke(builder);

@@ -14,7 +14,7 @@ public static class WellEndpoints
     /// <summary>Maps the well test calls CentralizedDatabaseSystemAPIClient makes (the daily HIP fiscal metering
     /// report actions come with that report). Prosper's match takes the posted test into validation with the
     /// model's rates equal to the tested ones; its update answers for an accepted test the store holds. The
-    /// historian holds no readings, so every tag answers none.</summary>
+    /// historian answers the readings posted to it (at Uniformance/Readings) of the tag within the window asked.</summary>
     public static void MapWells(this WebApplication app)
     {
         var group = app.MapGroup("/centralizeddatabasesystem/api").RequireAuthorization();
@@ -107,7 +107,8 @@ public static class WellEndpoints
             store.All<DailyRawWellTest>(Service).Select(x => x.WellName).Concat(store.All<DailyWellTest>(Service).Select(x => x.WellName))
                 .Where(x => !string.IsNullOrEmpty(x)).Distinct(StringComparer.OrdinalIgnoreCase).Order().ToList());
 
-        group.MapPost("Uniformance", (string tagName) => Array.Empty<Api.UniformanceResponse>());
+        group.MapPost("Uniformance", (string tagName, DateTimeOffset? startDate, DateTimeOffset? endDate, Historian historian) => historian.Read(tagName, startDate, endDate));
+        group.MapPost("Uniformance/Readings", (Api.UniformanceResponse[] readings, Historian historian) => historian.Add(readings));
     }
 
     static AcceptedWellTestValidation Accept(WellTestValidation x) => new()
@@ -119,4 +120,23 @@ public static class WellEndpoints
         FlowlinePressure = x.FlowlinePressure, FlowlineTemperature = x.FlowlineTemperature,
         TestSeparatorPressure = x.TestSeparatorPressure, TestSeparatorTemperature = x.TestSeparatorTemperature,
     };
+}
+
+/// <summary>The readings the historian recorded, as they were posted to it.</summary>
+public sealed class Historian
+{
+    readonly List<Api.UniformanceResponse> readings = new();
+
+    public void Add(IEnumerable<Api.UniformanceResponse> recorded)
+    {
+        lock (readings) readings.AddRange(recorded);
+    }
+
+    /// <summary>The tag's readings from start to end (both included; an open end is unbounded), oldest first.</summary>
+    public List<Api.UniformanceResponse> Read(string tagName, DateTimeOffset? start, DateTimeOffset? end)
+    {
+        lock (readings)
+            return readings.Where(x => string.Equals(x.TagName, tagName, StringComparison.OrdinalIgnoreCase) && !(x.Timestamp < start) && !(x.Timestamp > end))
+                .OrderBy(x => x.Timestamp).ToList();
+    }
 }

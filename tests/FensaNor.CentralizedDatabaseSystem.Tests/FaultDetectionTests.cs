@@ -4,6 +4,8 @@ using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabase
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.FaultDetections;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Domain.Uniformances;
+using System.Net.Http.Json;
 using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.OData.Edm;
@@ -63,6 +65,31 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
         app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]").Change(9);
         app.Find(".rz-dialog form").Submit();
         app.WaitForAssertion(() => Assert.Equal(9, Assert.Single(Gateway.Store.All<FaultDetectionUserConfiguration>(Service)).FaultDetectionSetting.ThresholdValueForRunningStreamCheck), Wait);
+    }
+
+    [Fact]
+    public async Task DensitometerChartShowsTheReadingsPostedToTheHistorian()
+    {
+        // The browser's answer for the chart's size.
+        JSInterop.Setup<Radzen.Blazor.Rendering.Rect>("Radzen.createChart", _ => true).SetResult(new Radzen.Blazor.Rendering.Rect { Width = 800, Height = 300 });
+        var time = new DateTimeOffset(2024, 2, 3, 10, 0, 0, TimeSpan.Zero);
+        Gateway.Store.Add(Service, new StreamDensitometerEvent { Date = Day(time), EventTime = time, StreamDensitometerEventDetail = new() });
+        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+        http.DefaultRequestHeaders.Authorization = new("Bearer", Gateway.Token);
+        (await http.PostAsJsonAsync("centralizeddatabasesystem/api/Uniformance/Readings", new[] { (-5, 41.5), (5, 42.5), (30, 99) }
+            .Select(x => new { TagName = "FI2611", Timestamp = time.AddMinutes(x.Item1), Value = x.Item2 }))).EnsureSuccessStatusCode();
+        Services.GetRequiredService<NavigationManager>().NavigateTo(Page);
+        var app = Render<App>();
+        app.WaitForAssertion(() => Assert.Equal(3, app.FindAll(".rz-data-grid").Count), Wait);
+        var dateFilter = app.FindComponents<SingleDateRangeFilterComponent>().Single(x => !x.Instance.IsGlobal).FindComponent<DatePicker<DateTime?>>();
+        await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(time.LocalDateTime.Date));
+        app.WaitForAssertion(() => Assert.Single(app.FindAll("tbody tr.rz-data-row")), Wait);
+
+        app.WaitForAssertion(() => { DailyRecordTests.OpenCellMenu(app); app.FindAll(".rz-context-menu .rz-navigation-item").First(x => x.TextContent.Contains("Chart ...")).Click(); }, Wait);
+
+        app.WaitForAssertion(() => Assert.True(app.Find(".rz-dialog progress").HasAttribute("hidden")), Wait);
+        var trainA = app.FindComponents<Radzen.Blazor.RadzenLineSeries<UniformanceData>>().First(x => x.Instance.Title == "Train A").Instance;
+        Assert.Equal([41.5, 42.5], trainA.Data.Select(x => x.Value));
     }
 
     private static AngleSharp.Dom.IElement OpenConfiguration(IRenderedComponent<App> app)
