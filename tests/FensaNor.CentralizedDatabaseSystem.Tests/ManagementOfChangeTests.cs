@@ -246,6 +246,29 @@ public class ManagementOfChangeTests : ProgramContext
     }
 
     [Fact]
+    public async Task RecordOpensWithAnEmptyDesignatedLineManagerList()
+    {
+        Gateway.Store.Add("User", new User { Name = "Erin Authority", Email = "erin.authority@example.com", Position = "Offshore Installation Manager", Status = UserStatus.Active });
+        // The designated approver record (the first one) is given an empty line manager list for this test only.
+        var defaults = Gateway.Store.List("ManagementOfChange", typeof(DefaultApprover));
+        var kept = defaults.Snapshot().FirstOrDefault() as DefaultApprover ?? new DefaultApprover();
+        defaults.Add(kept);
+        defaults.Replace(kept.Id, new DefaultApprover { ApprovingAuthorities = ["erin.authority@example.com"] });
+        try
+        {
+            var record = await InsertAsync(new ManagementOfChangeRecord { CreatedBy = Originator, ManagementOfChangeCurrentStep = ManagementOfChangeCurrentStep.Authorisation });
+            var app = Open($"/operation/managementofchange/{record.Id}");
+
+            app.WaitForAssertion(() => Assert.Contains("Erin Authority", app.FindAll("fieldset").Single(set => set.TextContent.Contains("Authorisation Approvers")).TextContent), Wait);
+            Assert.NotNull(app.Find("input[name=TitleOfChange]"));
+        }
+        finally
+        {
+            defaults.Replace(kept.Id, kept);
+        }
+    }
+
+    [Fact]
     public void UnknownIdShowsTheNotFoundResult()
     {
         var app = Open("/operation/managementofchange/987654");
