@@ -1,6 +1,7 @@
 using System.Text;
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyHIPFiscalMeteringReports;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Recipients;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -46,6 +47,41 @@ public class ReportRecipientAndTemplateTests(GatewayFixture gateway) : ProgramCo
 
         DailyHIPFiscalMeteringReportNotificationRecipient Stored() =>
             Gateway.Store.All<DailyHIPFiscalMeteringReportNotificationRecipient>("CentralizedDatabaseSystem").Single(x => x.Id == recipients.Id);
+    }
+
+    [Theory]
+    [InlineData("/Operation/DailyProductionOperationReportRecipientList")]
+    [InlineData("/Operation/CombinedDailyReportRecipientList")]
+    [InlineData("/operation/HIPFiscalReportRecipientList")]
+    public async Task RecipientEditedThenAnotherAddedAreBothKeptAsEntered(string page)
+    {
+        var app = Open(page);
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("tbody tr")), TimeSpan.FromSeconds(10));
+        await AddRecipient(app, "entered.first@example.com");
+        app.WaitForAssertion(() => app.FindAll("tr").Single(x => x.TextContent.Contains("entered.first@example.com"))
+            .QuerySelectorAll("button").First(x => x.TextContent.Trim() == "edit").Click(), TimeSpan.FromSeconds(10));
+        await PickAndSave(app, "edited.first@example.com");
+        await AddRecipient(app, "added.second@example.com");
+
+        app.WaitForAssertion(() => Assert.Contains(Stored(), emails => emails.TakeLast(2).SequenceEqual(["edited.first@example.com", "added.second@example.com"])), TimeSpan.FromSeconds(10));
+
+        IEnumerable<IEnumerable<string>> Stored() => page.Contains("DailyProduction")
+            ? Gateway.Store.All<DailyProductionOperationsReportRecipient>("CentralizedDatabaseSystem").Select(x => x.RecipientEmails)
+            : page.Contains("Combined") ? Gateway.Store.All<Recipient>("CentralizedDatabaseSystem").Select(x => x.RecipientEmails)
+            : Gateway.Store.All<DailyHIPFiscalMeteringReportNotificationRecipient>("CentralizedDatabaseSystem").Select(x => x.RecipientEmails);
+    }
+
+    private static async Task AddRecipient(IRenderedComponent<App> app, string email)
+    {
+        app.WaitForAssertion(() => app.FindAll("button:not([disabled])").Single(x => x.TextContent.Contains("Add Recipient")).Click(), TimeSpan.FromSeconds(10));
+        await PickAndSave(app, email);
+    }
+
+    private static async Task PickAndSave(IRenderedComponent<App> app, string email)
+    {
+        var dropDown = app.WaitForComponent<RadzenDropDown<string>>(TimeSpan.FromSeconds(10));
+        await app.InvokeAsync(() => dropDown.Instance.ValueChanged.InvokeAsync(email));
+        app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Trim() == "check").Click(), TimeSpan.FromSeconds(10));
     }
 
     [Theory]

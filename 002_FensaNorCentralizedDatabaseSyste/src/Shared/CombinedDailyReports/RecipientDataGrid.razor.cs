@@ -163,6 +163,7 @@ public class RecipientDataGrid : ComponentBase
         }
 
         itemToUpdate = null!;
+        itemBeforeString = null!;
 
         await recipientdatasGrid.Reload();
     }
@@ -198,8 +199,8 @@ public class RecipientDataGrid : ComponentBase
     }
 
     /// <summary>
-    /// Also called from OnCreateRow just after a new row is added. There itemBeforeString may still
-    /// hold an older snapshot, which would then overwrite the new row's Email.
+    /// Also called from OnCreateRow just after a new row is added; OnUpdateRow has dropped the
+    /// snapshot of an earlier saved edit, so the new row keeps its Email.
     /// </summary>
     private void CancelEdit(RecipientData item)
     {

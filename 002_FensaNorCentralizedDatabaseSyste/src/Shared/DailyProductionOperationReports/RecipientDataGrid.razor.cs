@@ -121,6 +121,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
             }
 
             itemToUpdate = null;
+            itemBeforeString = null;
 
             await recipientsGrid.Reload();
         }

@@ -321,6 +321,7 @@ public partial class RecipientDataGrid : ComponentBase
         }
 
         itemToUpdate = null;
+        itemBeforeString = null;
 
         await recipientsGrid.Reload();
     }
