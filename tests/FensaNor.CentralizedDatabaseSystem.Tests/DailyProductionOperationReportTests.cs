@@ -6,6 +6,7 @@ using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabase
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using ReportODataService.Brinotro.Service.Report.Domain.Reports;
+using UserODataService.Brinotro.Service.User.Domain.Users;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
 
@@ -53,8 +54,35 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
 
         ClickApprove(app);
         app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
-        app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Completed, Stored(report).Status), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
         Assert.Equal("Stand-in User", Stored(report).LastReportCompletion.CompletedBy);
+    }
+
+    [Fact]
+    public void DayReportApprovedInItsViewIsMailedToEachRecipient()
+    {
+        Gateway.Store.Add("User", new User { Name = "Dora Recipient", Email = "dora.recipient@example.com", Status = UserStatus.Active });
+        var recipients = Gateway.Store.All<DailyProductionOperationsReportRecipient>(Service).FirstOrDefault();
+        if (recipients == null)
+        {
+            Gateway.Store.Add(Service, recipients = new DailyProductionOperationsReportRecipient());
+        }
+        recipients.RecipientEmails.Add("standin.user@example.com");
+        recipients.RecipientEmails.Add("dora.recipient@example.com");
+        var report = Report(new DateTime(2026, 6, 15));
+        var app = Open("/Operation/DailyProductionOperationReport/2026-06-15");
+
+        ClickApprove(app);
+        app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
+        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+        app.WaitForAssertion(() => Assert.Equal(["dora.recipient@example.com", "standin.user@example.com"],
+            http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
+                .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()?.Contains("260615_SK10") == true)
+                .Select(x => x.GetProperty("receipient").GetString()).Order()), TimeSpan.FromSeconds(10));
+        // The other tests of this gateway mail the stand-in user only.
+        recipients.RecipientEmails.Remove("dora.recipient@example.com");
     }
 
     [Fact]

@@ -275,7 +275,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 			using IServiceScope scope = ServiceProvider.CreateScope();
 			var genericService = GetGenericService(scope);
 
-            dpor.Status = DailyProductionOperationsReportStatus.Completed;
+            dpor.Status = DailyProductionOperationsReportStatus.Approved;
             // Revision goes up only when an earlier completion exists. The first approval keeps
             // revision 0, and each later approval adds 1.
             if (dpor.LastReportCompletion is not null)
