@@ -44,6 +44,20 @@ public class HIPFiscalReportTests(GatewayFixture gateway) : ProgramContext(gatew
         DailyHIPFiscalMeteringReport Stored() => Gateway.Store.All<DailyHIPFiscalMeteringReport>("CentralizedDatabaseSystem").Single(x => x.Id == report.Id);
     }
 
+    [Fact]
+    public void PageAtADateShowsThatDaysReport()
+    {
+        Gateway.Store.Add("CentralizedDatabaseSystem", new DailyHIPFiscalMeteringReport
+        {
+            Date = new Date(2024, 11, 7), IsLatest = true, Revision = 3, LastUpdatedDateTime = DateTimeOffset.Now,
+            DailyGasMetering = new(), DailyOilMetering = new(), DailyMassComponentData = new(), DailyGasChromatographyAnalysis = new(),
+        });
+        Services.GetRequiredService<NavigationManager>().NavigateTo("/Operation/HIPFiscalReport/2024-11-07");
+        var app = Render<App>();
+
+        app.WaitForAssertion(() => Assert.Contains("HIP Metering Report 2024-11-07 Revision 3", app.Find(".rz-dialog").TextContent), TimeSpan.FromSeconds(10));
+    }
+
     private static void Act(IRenderedComponent<App> app, string button)
     {
         app.WaitForAssertion(() => app.Find("#DailyGasMetering " + button).Click(), TimeSpan.FromSeconds(10));

@@ -7,12 +7,15 @@ namespace FensaNor.CentralizedDatabaseSystem.Pages.Operation
 {
     /// <summary>
     /// The top menu's "HIP Fiscal Report" link: the month's HIP fiscal metering reports, each
-    /// opened full-screen.
+    /// opened full-screen; a date segment (a card's "New Tab") opens that day's report.
     /// </summary>
     [Authorize(Policy = "HIPFiscalReport.Read")]
-    [Route("/operation/hipfiscalreport")]
+    [Route("/operation/hipfiscalreport/{ReportDate:datetime?}")]
     public class HIPFiscalReport : ComponentBase
     {
+        [Parameter]
+        public DateTime? ReportDate { get; set; }
+
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {
             __builder.OpenComponent<PageTitle>(0);
@@ -20,6 +23,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Pages.Operation
             __builder.CloseComponent();
             __builder.AddMarkupContent(3, "\n");
             __builder.OpenComponent<HIPFiscalReportListView>(4);
+            __builder.AddComponentParameter(5, "ReportDate", (Microsoft.OData.Edm.Date?)ReportDate);
             __builder.CloseComponent();
         }
     }
