@@ -18,6 +18,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views;
 /// The records of TType page by page (newest first) in the GridColumns of a "Grid" view column,
 /// each cell formatted by its column's FormatString and coloured by its ConditionalStylings.
 /// Like ChartJsComponent it follows DateFilter, and WellNameFilter narrows WellProductionCalculation.
+/// With AllowFiltering its columns offer their filters, which are sent with the query.
 /// </summary>
 public class DataGridComponent : ComponentBase, IDisposable
 {
@@ -79,6 +80,12 @@ public class DataGridComponent : ComponentBase, IDisposable
                 filters.Add($"WellName eq '{WellNameFilter.Replace("'", "''")}'");
             }
 
+            var columnFilter = grid.ColumnsCollection.ToODataFilterString();
+            if (!string.IsNullOrEmpty(columnFilter))
+            {
+                filters.Add(columnFilter);
+            }
+
             if (filters.Count > 0)
             {
                 query = query.AddQueryOption("$filter", string.Join(" and ", filters));
@@ -128,17 +135,20 @@ public class DataGridComponent : ComponentBase, IDisposable
         builder.AddComponentParameter(7, "PageNumbersCount", PageNumbersCount);
         builder.AddComponentParameter(8, "AllowColumnResize", true);
         builder.AddComponentParameter(9, "Style", Style);
-        builder.AddAttribute(10, "Columns", (RenderFragment)(columns =>
+        builder.AddComponentParameter(10, "AllowFiltering", AllowFiltering);
+        builder.AddAttribute(11, "Columns", (RenderFragment)(columns =>
         {
             foreach (var column in GridColumns ?? [])
             {
-                columns.OpenComponent<RadzenDataGridColumn<IDaily>>(11);
-                columns.AddComponentParameter(12, "Title", column.Title);
-                columns.AddComponentParameter(13, "Width", column.Width);
-                columns.AddComponentParameter(14, "Frozen", column.Frozen);
-                columns.AddComponentParameter(15, "Sortable", false);
-                columns.AddComponentParameter(16, "Filterable", false);
-                columns.AddComponentParameter(17, "Template", (RenderFragment<IDaily>)(item => cell =>
+                columns.OpenComponent<RadzenDataGridColumn<IDaily>>(12);
+                columns.AddComponentParameter(13, "Title", column.Title);
+                columns.AddComponentParameter(14, "Width", column.Width);
+                columns.AddComponentParameter(15, "Frozen", column.Frozen);
+                columns.AddComponentParameter(16, "Sortable", false);
+                columns.AddComponentParameter(17, "Filterable", AllowFiltering);
+                columns.AddComponentParameter(18, "Property", column.Property);
+                columns.AddComponentParameter(19, "Type", PropertyAccess.GetPropertyType(Type.GetType(TType), column.Property));
+                columns.AddComponentParameter(20, "Template", (RenderFragment<IDaily>)(item => cell =>
                 {
                     var text = Format(column, ViewService.GetPropValue(item, column.Property));
                     cell.OpenElement(0, "span");
@@ -149,7 +159,7 @@ public class DataGridComponent : ComponentBase, IDisposable
                 columns.CloseComponent();
             }
         }));
-        builder.AddComponentReferenceCapture(18, value => grid = (RadzenDataGrid<IDaily>)value);
+        builder.AddComponentReferenceCapture(21, value => grid = (RadzenDataGrid<IDaily>)value);
         builder.CloseComponent();
     }
 
