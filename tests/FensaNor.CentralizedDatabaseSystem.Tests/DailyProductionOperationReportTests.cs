@@ -71,18 +71,25 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         recipients.RecipientEmails.Add("dora.recipient@example.com");
         var report = Report(new DateTime(2026, 6, 15));
         var app = Open("/Operation/DailyProductionOperationReport/2026-06-15");
+        app.WaitForAssertion(() => Assert.Contains("15 June 2026", app.Find(".rz-dialog .cdr-title").TextContent), TimeSpan.FromSeconds(10));
 
-        ClickApprove(app);
-        app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
-        app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
-        app.WaitForAssertion(() => Assert.Equal(["dora.recipient@example.com", "standin.user@example.com"],
-            http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
-                .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()?.Contains("260615_SK10") == true)
-                .Select(x => x.GetProperty("receipient").GetString()).Order()), TimeSpan.FromSeconds(10));
-        // The other tests of this gateway mail the stand-in user only.
-        recipients.RecipientEmails.Remove("dora.recipient@example.com");
+        try
+        {
+            ClickApprove(app);
+            app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
+            app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
+            using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+            app.WaitForAssertion(() => Assert.Equal(["dora.recipient@example.com", "standin.user@example.com"],
+                http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
+                    .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()?.Contains("260615_SK10") == true)
+                    .Select(x => x.GetProperty("receipient").GetString()).Order()), TimeSpan.FromSeconds(10));
+        }
+        finally
+        {
+            // The other tests of this gateway mail the stand-in user only.
+            recipients.RecipientEmails.Remove("dora.recipient@example.com");
+        }
     }
 
     [Fact]

@@ -50,10 +50,10 @@ public class ReportRecipientAndTemplateTests(GatewayFixture gateway) : ProgramCo
     }
 
     [Theory]
-    [InlineData("/Operation/DailyProductionOperationReportRecipientList")]
-    [InlineData("/Operation/CombinedDailyReportRecipientList")]
-    [InlineData("/operation/HIPFiscalReportRecipientList")]
-    public async Task RecipientEditedThenAnotherAddedAreBothKeptAsEntered(string page)
+    [InlineData("/Operation/DailyProductionOperationReportRecipientList", typeof(DailyProductionOperationsReportRecipient))]
+    [InlineData("/Operation/CombinedDailyReportRecipientList", typeof(Recipient))]
+    [InlineData("/operation/HIPFiscalReportRecipientList", typeof(DailyHIPFiscalMeteringReportNotificationRecipient))]
+    public async Task RecipientEditedThenAnotherAddedAreBothKeptAsEntered(string page, Type recipientType)
     {
         var app = Open(page);
         app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("tbody tr")), TimeSpan.FromSeconds(10));
@@ -63,12 +63,14 @@ public class ReportRecipientAndTemplateTests(GatewayFixture gateway) : ProgramCo
         await PickAndSave(app, "edited.first@example.com");
         await AddRecipient(app, "added.second@example.com");
 
-        app.WaitForAssertion(() => Assert.Contains(Stored(), emails => emails.TakeLast(2).SequenceEqual(["edited.first@example.com", "added.second@example.com"])), TimeSpan.FromSeconds(10));
-
-        IEnumerable<IEnumerable<string>> Stored() => page.Contains("DailyProduction")
-            ? Gateway.Store.All<DailyProductionOperationsReportRecipient>("CentralizedDatabaseSystem").Select(x => x.RecipientEmails)
-            : page.Contains("Combined") ? Gateway.Store.All<Recipient>("CentralizedDatabaseSystem").Select(x => x.RecipientEmails)
-            : Gateway.Store.All<DailyHIPFiscalMeteringReportNotificationRecipient>("CentralizedDatabaseSystem").Select(x => x.RecipientEmails);
+        var stored = Gateway.Store.List("CentralizedDatabaseSystem", recipientType);
+        app.WaitForAssertion(() => Assert.Contains(stored.Snapshot(), x => ((IEnumerable<string>)recipientType.GetProperty("RecipientEmails")!.GetValue(x)!)
+            .TakeLast(2).SequenceEqual(["edited.first@example.com", "added.second@example.com"])), TimeSpan.FromSeconds(10));
+        // The other tests of these lists store their own record, which the page reads only when it is the first.
+        foreach (var x in stored.Snapshot())
+        {
+            stored.Remove(recipientType.GetProperty("Id")!.GetValue(x)!);
+        }
     }
 
     private static async Task AddRecipient(IRenderedComponent<App> app, string email)
