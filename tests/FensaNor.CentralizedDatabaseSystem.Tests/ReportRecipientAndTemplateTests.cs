@@ -1,6 +1,7 @@
 using System.Text;
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyHIPFiscalMeteringReports;
+using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Recipients;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -46,6 +47,43 @@ public class ReportRecipientAndTemplateTests(GatewayFixture gateway) : ProgramCo
 
         DailyHIPFiscalMeteringReportNotificationRecipient Stored() =>
             Gateway.Store.All<DailyHIPFiscalMeteringReportNotificationRecipient>("CentralizedDatabaseSystem").Single(x => x.Id == recipients.Id);
+    }
+
+    [Theory]
+    [InlineData("/Operation/DailyProductionOperationReportRecipientList", typeof(DailyProductionOperationsReportRecipient))]
+    [InlineData("/Operation/CombinedDailyReportRecipientList", typeof(Recipient))]
+    [InlineData("/operation/HIPFiscalReportRecipientList", typeof(DailyHIPFiscalMeteringReportNotificationRecipient))]
+    public async Task RecipientEditedThenAnotherAddedAreBothKeptAsEntered(string page, Type recipientType)
+    {
+        var app = Open(page);
+        app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("tbody tr")), TimeSpan.FromSeconds(10));
+        await AddRecipient(app, "entered.first@example.com");
+        app.WaitForAssertion(() => app.FindAll("tr").Single(x => x.TextContent.Contains("entered.first@example.com"))
+            .QuerySelectorAll("button").First(x => x.TextContent.Trim() == "edit").Click(), TimeSpan.FromSeconds(10));
+        await PickAndSave(app, "edited.first@example.com");
+        await AddRecipient(app, "added.second@example.com");
+
+        var stored = Gateway.Store.List("CentralizedDatabaseSystem", recipientType);
+        app.WaitForAssertion(() => Assert.Contains(stored.Snapshot(), x => ((IEnumerable<string>)recipientType.GetProperty("RecipientEmails")!.GetValue(x)!)
+            .TakeLast(2).SequenceEqual(["edited.first@example.com", "added.second@example.com"])), TimeSpan.FromSeconds(10));
+        // The other tests of these lists store their own record, which the page reads only when it is the first.
+        foreach (var x in stored.Snapshot())
+        {
+            stored.Remove(recipientType.GetProperty("Id")!.GetValue(x)!);
+        }
+    }
+
+    private static async Task AddRecipient(IRenderedComponent<App> app, string email)
+    {
+        app.WaitForAssertion(() => app.FindAll("button:not([disabled])").Single(x => x.TextContent.Contains("Add Recipient")).Click(), TimeSpan.FromSeconds(10));
+        await PickAndSave(app, email);
+    }
+
+    private static async Task PickAndSave(IRenderedComponent<App> app, string email)
+    {
+        var dropDown = app.WaitForComponent<RadzenDropDown<string>>(TimeSpan.FromSeconds(10));
+        await app.InvokeAsync(() => dropDown.Instance.ValueChanged.InvokeAsync(email));
+        app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Trim() == "check").Click(), TimeSpan.FromSeconds(10));
     }
 
     [Theory]
