@@ -5,6 +5,7 @@ using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabase
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Commands;
 using Microsoft.AspNetCore.Components;
+using Radzen.Blazor;
 
 namespace FensaNor.CentralizedDatabaseSystem.Tests;
 
@@ -75,5 +76,40 @@ public class WellPageTests(GatewayFixture gateway) : ProgramContext(gateway)
 
         page.WaitForAssertion(() => Assert.Contains("Edit ...", page.Find(".rz-context-menu").TextContent), TimeSpan.FromSeconds(10));
         Assert.Contains("Delete ...", page.Find(".rz-context-menu").TextContent);
+    }
+
+    [Fact]
+    public void RawWellTestGridCountsEveryTestOfTheMonthNotOnlyTheLoadedPage()
+    {
+        // Hourly readings of five days: more than the first page the grid asks for (106 rows without a browser's viewport).
+        for (var i = 0; i < 120; i++)
+            Gateway.Store.Add("CentralizedDatabaseSystem", new DailyRawWellTest { WellName = "BU-1ST1", WellTestName = "Hourly", DateUI = new DateTime(DateTime.Today.Year, 1, 1 + i / 24), RawWellTestType = RawWellTestTypeEnum.Surface, TestStartTime = TimeSpan.FromHours(i % 24), TestEndTime = TimeSpan.FromHours(i % 24 + 0.5) });
+
+        var page = Open("/wellallocation/rawwelltest");
+        page.WaitForAssertion(() => page.FindAll(".month-year-picker button").First(x => x.TextContent == "Jan").Click(), TimeSpan.FromSeconds(10));
+
+        page.WaitForAssertion(() => Assert.Equal(120, page.FindComponent<RadzenDataGrid<DailyRawWellTest>>().Instance.Count), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
+    public void ValidateOpensWithTheTestsReadings()
+    {
+        var day = DateTime.Today;
+        Gateway.Store.Add("CentralizedDatabaseSystem", new DailyWellTest { WellName = "LA-2RD", WellTestName = "Validate test", DateUI = day, RawWellTestType = RawWellTestTypeEnum.MPFM, Status = StatusEnum.Opened });
+        foreach (var hour in new[] { 6, 7, 8 })
+            Gateway.Store.Add("CentralizedDatabaseSystem", new DailyRawWellTest { WellName = "LA-2RD", WellTestName = "Validate test", DateUI = day, RawWellTestType = RawWellTestTypeEnum.MPFM, TestStartTime = TimeSpan.FromHours(hour), TestEndTime = TimeSpan.FromHours(hour + 1) });
+        var page = Open("/wellallocation/welltestvalidation");
+
+        // Validate shows once the grid's read-write policy check is answered.
+        page.WaitForElement("input[value='Validate test']", TimeSpan.FromSeconds(10));
+        for (var tries = 0; tries < 50 && !page.FindAll(".rz-navigation-item-text").Any(x => x.TextContent.Trim() == "Validate ..."); tries++)
+        {
+            page.InvokeAsync(() => page.Find("input[value='Validate test']").Closest("td")!.ContextMenu());
+            Thread.Sleep(200);
+        }
+        page.InvokeAsync(() => page.FindAll(".rz-navigation-item-text").First(x => x.TextContent.Trim() == "Validate ...").Click());
+
+        page.WaitForAssertion(() => Assert.Equal(3, page.FindAll(".rz-dialog .rz-data-row").Count), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("03:00", page.Find(".rz-dialog .ant-descriptions").TextContent));
     }
 }

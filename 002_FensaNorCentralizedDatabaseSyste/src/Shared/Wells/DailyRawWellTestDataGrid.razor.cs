@@ -27,6 +27,7 @@ using Double = System.Double;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using AuditTrailAction = CentralizedDatabaseSystemODataService.Brinotro.Core.Domain.AuditTrails.Action;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
+using Brinotro.Core.Domain.Results;
 
 namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
 {
@@ -247,7 +248,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
                     ToDate = dateRange?.End
                 });
 
-                count = result.Data.Count;
+                count = (int)((CountedCollection<DailyRawWellTest>)result.Data).TotalCount.GetValueOrDefault();
                 data = result.Data.Where(x => x is not null).ToList();
                 isLoading = false;
             }
@@ -281,7 +282,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            if (IsCalculateWellTest)
+            // Drawn once the readings are there: the start time and duration come from them, and the
+            // descriptions lay out only the items they hold at their first render.
+            if (IsCalculateWellTest && data?.Any() == true)
             {
                 builder.OpenComponent<AntDesign.Descriptions>(0);
                 builder.AddAttribute(1, "Bordered", true);
@@ -812,7 +815,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
             {
                 Date = DateTime.Now.Date,
                 TestStartDate = DateTime.Now.Date,
-                TestEndDate = DateTime.Now.Date
+                TestEndDate = DateTime.Now.Date,
+                RawWellTestType = RawWellTestTypeEnum.Surface
             }, 0, "Add");
         }
 
