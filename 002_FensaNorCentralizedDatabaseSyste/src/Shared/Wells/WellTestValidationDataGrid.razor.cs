@@ -307,7 +307,7 @@ public class WellTestValidationDataGrid : ComponentBase, IDisposable
     private void BuildColumns(RenderTreeBuilder columns)
     {
         AddColumn<WellTestValidation>(columns, "WellName", "Well", "70px", frozen: true);
-        AddColumn<WellTestValidation>(columns, "Status", StringLocalizer["Status"], "70px",
+        AddColumn<WellTestValidation>(columns, "Status", StringLocalizer["Status"], "70px", editable: false,
             template: context => content => content.AddContent(0, FormatStatus(context.Status)));
         AddColumn<WellTestValidation>(columns, "Remark", "Remark", "70px");
         // The Date column starts sorted newest first. headerTitle is given so the header shows the
@@ -315,9 +315,9 @@ public class WellTestValidationDataGrid : ComponentBase, IDisposable
         AddColumn<WellTestValidation>(columns, "Date", "Date", "100px", sortOrder: SortOrder.Descending, editable: false,
             headerTitle: StringLocalizer["Date"], unit: "(DD-MM-YYYY)",
             template: context => content => content.AddContent(0, context.DateUI.ToDateString()));
-        AddColumn<AcceptedWellTestValidation>(columns, "TestStartTime", StringLocalizer["TestStartTime"], "70px", editable: false, unit: "HH:MM",
+        AddColumn<WellTestValidation>(columns, "TestStartTime", StringLocalizer["TestStartTime"], "70px", editable: false, unit: "HH:MM",
             template: context => content => content.AddContent(0, FormatTimeOfDay(context.TestStartTime)));
-        AddColumn<AcceptedWellTestValidation>(columns, "TestEndTime", StringLocalizer["TestEndTime"], "70px", editable: false, unit: "HH:MM",
+        AddColumn<WellTestValidation>(columns, "TestEndTime", StringLocalizer["TestEndTime"], "70px", editable: false, unit: "HH:MM",
             template: context => content => content.AddContent(0, FormatTimeOfDay(context.TestEndTime)));
         AddColumn<WellTestValidation>(columns, "Duration", StringLocalizer["Duration"], "70px", editable: false, unit: "HH:MM",
             template: context => content => content.AddContent(0, FormatTimeOfDay(context.Duration)));
