@@ -19,11 +19,12 @@ public static class WellEndpoints
     {
         var group = app.MapGroup("/centralizeddatabasesystem/api").RequireAuthorization();
 
-        group.MapGet("WellTestValidationData/CalculateWellTestAverageData", (string wellName, string wellTestName, DateTime date, TimeSpan startTime, TimeSpan endTime, ODataStore store) =>
+        group.MapGet("WellTestValidationData/CalculateWellTestAverageData", (string wellName, string wellTestName, DateTime date, TimeSpan startTime, TimeSpan endTime, RawWellTestTypeEnum? rawWellTestType, ODataStore store) =>
         {
             var rows = store.All<DailyRawWellTest>(Service)
                 .Where(x => string.Equals(x.WellName, wellName, StringComparison.OrdinalIgnoreCase) && x.WellTestName == wellTestName
-                    && x.DateUI == date.Date && !x.IsExcludedValidation && x.TestStartTime >= startTime && x.TestEndTime <= endTime)
+                    && x.DateUI == date.Date && !x.IsExcludedValidation && x.TestStartTime >= startTime && x.TestEndTime <= endTime
+                    && (rawWellTestType == null || x.RawWellTestType == rawWellTestType))
                 .ToList();
             if (rows.Count == 0) return Results.NotFound();
             return Results.Ok(new Api.DailyRawWellTest
