@@ -1,7 +1,4 @@
 using System.Collections;
-using System.Net.Http.Headers;
-using System.Net.Http.Json;
-using System.Text.Json;
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CombinedDailyReports;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Configurations;
@@ -35,10 +32,7 @@ public class CombinedDailyReportTests(GatewayFixture gateway) : ProgramContext(g
 
         SelectAllAndClick(app, "#emailBtn");
         app.WaitForAssertion(() => Assert.Contains("Email sent successfully.", app.Markup), TimeSpan.FromSeconds(10));
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
-        var mails = await http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email");
-        Assert.Contains(mails!, mail => mail.GetProperty("receipient").GetString() == "standin.user@example.com"
+        Assert.Contains(await Gateway.MailsAsync(), mail => mail.GetProperty("receipient").GetString() == "standin.user@example.com"
             && mail.GetProperty("subject").GetString()!.StartsWith("Combined Daily Report") && mail.GetProperty("attachment").GetString() != null);
     }
 

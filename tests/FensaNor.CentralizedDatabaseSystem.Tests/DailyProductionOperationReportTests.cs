@@ -1,6 +1,4 @@
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
-using System.Text.Json;
 using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using Microsoft.AspNetCore.Components;
@@ -78,10 +76,8 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
             ClickApprove(app);
             app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
             app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
-            using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
             app.WaitForAssertion(() => Assert.Equal(["dora.recipient@example.com", "standin.user@example.com"],
-                http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
+                Gateway.MailsAsync().Result
                     .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()?.Contains("260615_SK10") == true)
                     .Select(x => x.GetProperty("receipient").GetString()).Order()), TimeSpan.FromSeconds(10));
         }
@@ -113,14 +109,13 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         app.WaitForAssertion(() => Assert.Equal(fileName, JSInterop.Invocations["downloadFileFromStream"].Single().Arguments[0]), TimeSpan.FromSeconds(10));
         Confirm(app, card => card.QuerySelectorAll(".action-button").Single(x => x.TextContent == "Email"), 0);
 
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+        using var http = Gateway.SignedInClient();
         var id = Stored(report).LastReportCompletion.ReportReferenceId;
         Assert.Contains(Gateway.Store.All<ReportReceipt>("Report"), x => x.Id == id);
         Assert.StartsWith("DailyProductionOperationsReport Generate\ntemplate: DPORTemplate.xlsx", await http.GetStringAsync($"workspace/api/WorkspaceFile/{id}"));
         app.WaitForAssertion(() =>
         {
-            var mails = http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").Result!
+            var mails = Gateway.MailsAsync().Result
                 .Where(x => x.GetProperty("requestParameterKeyValuePair").GetString()?.Contains(fileName) == true).ToList();
             // One sent on approval, one sent from the card.
             Assert.Equal(2, mails.Count);
@@ -161,8 +156,7 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         await upload;
         app.WaitForAssertion(() => Assert.Contains("Template uploaded.", app.Markup), TimeSpan.FromSeconds(10));
 
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
+        using var http = Gateway.SignedInClient();
         var id = await http.GetFromJsonAsync<Guid>("workspace/api/WorkspaceFile/Id?workspaceName=Templates&fileName=DPORTemplate.xlsx");
         Assert.Equal("DPOR template", await http.GetStringAsync($"workspace/api/WorkspaceFile/{id}"));
         app.Find("#downloadBtn").Click();

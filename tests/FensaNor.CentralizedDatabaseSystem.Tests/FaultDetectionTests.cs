@@ -74,8 +74,7 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
         JSInterop.Setup<Radzen.Blazor.Rendering.Rect>("Radzen.createChart", _ => true).SetResult(new Radzen.Blazor.Rendering.Rect { Width = 800, Height = 300 });
         var time = new DateTimeOffset(2024, 2, 3, 10, 0, 0, TimeSpan.Zero);
         Gateway.Store.Add(Service, new StreamDensitometerEvent { Date = Day(time), EventTime = time, StreamDensitometerEventDetail = new() });
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new("Bearer", Gateway.Token);
+        using var http = Gateway.SignedInClient();
         (await http.PostAsJsonAsync("centralizeddatabasesystem/api/Uniformance/Readings", new[] { (-5, 41.5), (5, 42.5), (30, 99) }
             .Select(x => new { TagName = "FI2611", Timestamp = time.AddMinutes(x.Item1), Value = x.Item2 }))).EnsureSuccessStatusCode();
         Services.GetRequiredService<NavigationManager>().NavigateTo(Page);

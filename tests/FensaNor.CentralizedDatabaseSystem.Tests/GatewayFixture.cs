@@ -36,6 +36,16 @@ public sealed class GatewayFixture : IAsyncLifetime
         User = new ClaimsPrincipal(new ClaimsIdentity(claims, "StandIn", "name", "role"));
     }
 
+    /// <summary>An HttpClient to the gateway that sends the stand-in user's token.</summary>
+    public HttpClient SignedInClient() => new() { BaseAddress = new Uri(Url), DefaultRequestHeaders = { Authorization = new("Bearer", Token) } };
+
+    /// <summary>The mails the gateway's notification API has kept (also read blocking, from inside a bUnit wait).</summary>
+    public async Task<JsonElement[]> MailsAsync()
+    {
+        using var http = SignedInClient();
+        return (await http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email").ConfigureAwait(false))!;
+    }
+
     public async Task DisposeAsync() => await app.DisposeAsync();
 }
 

@@ -1,5 +1,3 @@
-using System.Net.Http.Headers;
-using System.Net.Http.Json;
 using System.Text.Json;
 using Brinotro.Core.Domain.Services;
 using Bunit;
@@ -55,12 +53,7 @@ public class ManagementOfChangeTests : ProgramContext
     }
 
     private async Task<JsonElement[]> MailsToAsync(string recipient)
-    {
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Gateway.Token);
-        var mails = await http.GetFromJsonAsync<JsonElement[]>("notificationapi/api/Email");
-        return mails!.Where(mail => mail.GetProperty("receipient").GetString() == recipient).ToArray();
-    }
+        => (await Gateway.MailsAsync()).Where(mail => mail.GetProperty("receipient").GetString() == recipient).ToArray();
 
     /// <summary>Clicks the button once it is there (and again if the page re-rendered under it).</summary>
     private static void Click(IRenderedComponent<App> app, string text)

@@ -73,8 +73,7 @@ public class WellTests(GatewayFixture gateway) : ProgramContext(gateway)
         // Exported to the well test database and to the summary: each answers the id of the file the report API made.
         var toDatabase = await Mediator.SendAsync(new AcceptedWellTestValidationExportToDatabaseCommand { ExportToDatabaseQuery = new ExportToDatabaseQuery { WellName = "HM-1", StartDate = day, EndDate = day } });
         var toSummary = await Mediator.SendAsync(new AcceptedWellTestValidationExportToSummaryCommand { AcceptedWellTestReportQuery = new AcceptedWellTestReportQuery { StartDate = day, EndDate = day } });
-        using var http = new HttpClient { BaseAddress = new Uri(Gateway.Url) };
-        http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Gateway.Token);
+        using var http = Gateway.SignedInClient();
         Assert.Contains("HM-1", await http.GetStringAsync($"workspace/api/WorkspaceFile/{toDatabase.Data}"));
         Assert.StartsWith("AcceptedWellTestReport Generate", await http.GetStringAsync($"workspace/api/WorkspaceFile/{toSummary.Data}"));
     }
