@@ -54,6 +54,21 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
         app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
         Assert.Equal("Stand-in User", Stored(report).LastReportCompletion.CompletedBy);
+
+        // Opened again, the approved report is not approved twice and exports its file.
+        var navigation = Services.GetRequiredService<NavigationManager>();
+        navigation.NavigateTo("/");
+        navigation.NavigateTo("/Operation/DailyProductionOperationReport/2026-04-10");
+        app.WaitForAssertion(() => Assert.Contains("10 April 2026", app.Find(".rz-dialog .cdr-title").TextContent), TimeSpan.FromSeconds(10));
+        ClickApprove(app);
+        app.WaitForAssertion(() => Assert.Contains("The report has already approved.", app.Markup));
+        Assert.Single(Stored(report).ReportCompletions);
+        // The menu opens on hover; AntDesign places it through JS, which here answers a position.
+        JSInterop.Setup<AntDesign.Core.JsInterop.Modules.Components.OverlayPosition>(_ => true).SetResult(new());
+        var menu = app.WaitForComponent<AntDesign.DropdownButton>(TimeSpan.FromSeconds(10));
+        menu.InvokeAsync(() => menu.Instance.SetVisible(true));
+        app.WaitForAssertion(() => app.FindAll(".ant-dropdown-menu-item").Single(x => x.TextContent.Contains("Export")).Click(), TimeSpan.FromSeconds(10));
+        app.WaitForAssertion(() => Assert.Equal("260410_SK10 Daily Production Operations Report.pdf", JSInterop.Invocations["downloadFileFromStream"].Single().Arguments[0]), TimeSpan.FromSeconds(10));
     }
 
     [Fact]

@@ -48,6 +48,22 @@ public class WellPageTests(GatewayFixture gateway) : ProgramContext(gateway)
     }
 
     [Fact]
+    public void ExtractedWellTestAddStoresARawTestOfTheGridsType()
+    {
+        var page = Open("/wellallocation/welltestvalidation");
+        page.WaitForAssertion(() => page.FindAll("button").First(x => x.TextContent.Contains("Add")).Click(), TimeSpan.FromSeconds(10));
+
+        page.WaitForAssertion(() => page.Find(".rz-dialog input[name=WellName]").Change("LA-9"), TimeSpan.FromSeconds(10));
+        page.Find(".rz-dialog input[name=WellTestName]").Change("Extracted add test");
+        page.FindAll(".rz-dialog .row").First(x => x.TextContent.StartsWith("Test Start Time")).QuerySelector("input")!.Change("13");
+        page.FindAll(".rz-dialog .row").First(x => x.TextContent.StartsWith("Test End Time")).QuerySelector("input")!.Change("14");
+        page.Find(".rz-dialog input[name=WHP]").Change("95.5");
+        page.Find(".rz-dialog form").Submit();
+
+        page.WaitForAssertion(() => Assert.Equal(RawWellTestTypeEnum.MPFM, Gateway.Store.All<DailyRawWellTest>("CentralizedDatabaseSystem").Single(x => x.WellTestName == "Extracted add test").RawWellTestType), TimeSpan.FromSeconds(10));
+    }
+
+    [Fact]
     public async Task RawWellTestPageListsTheRawTestsEntered()
     {
         await Services.GetRequiredService<IScopedMediator>().SendAsync(new UpsertDailyRawWellTestCommand

@@ -325,8 +325,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 		{
 			try
 			{
-				// A report that is already completed is not approved again from this button.
-				if (Data.Status == DailyProductionOperationsReportStatus.Completed)
+				// A report that is already approved is not approved again from this button.
+				if (Data.Status == DailyProductionOperationsReportStatus.Approved)
 				{
 					BrinotroNotificationService.NotifyInfo("The report has already approved.");
 				}
@@ -411,7 +411,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 			try
 			{
 				isLoading = true;
-				if (Data.Status != DailyProductionOperationsReportStatus.Completed)
+				if (Data.Status != DailyProductionOperationsReportStatus.Approved)
 				{
 					// Throwing here routes the message through the same notification as other
 					// failures. isLoading is still reset below the catch.

@@ -399,8 +399,8 @@ public class DailyWellTestDataGrid : ComponentBase, IDisposable
             {
                 Date = DateTime.Now.Date,
                 TestStartDate = DateTime.Now.Date,
-                TestEndDate = DateTime.Now.Date
-
+                TestEndDate = DateTime.Now.Date,
+                RawWellTestType = RawWellTestType
             };
 
             var returnValue = await DialogService.OpenAsync<DailyRawWellTestDialog>
