@@ -75,11 +75,7 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
     public void DayReportApprovedInItsViewIsMailedToEachRecipient()
     {
         Gateway.Store.Add("User", new User { Name = "Dora Recipient", Email = "dora.recipient@example.com", Status = UserStatus.Active });
-        var recipients = Gateway.Store.All<DailyProductionOperationsReportRecipient>(Service).FirstOrDefault();
-        if (recipients == null)
-        {
-            Gateway.Store.Add(Service, recipients = new DailyProductionOperationsReportRecipient());
-        }
+        var recipients = StoredRecipients();
         recipients.RecipientEmails.Add("standin.user@example.com");
         recipients.RecipientEmails.Add("dora.recipient@example.com");
         var report = Report(new DateTime(2026, 6, 15));
@@ -106,11 +102,7 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
     [Fact]
     public async Task ApprovedReportFileIsDownloadedAndMailedToTheRecipients()
     {
-        var recipients = Gateway.Store.All<DailyProductionOperationsReportRecipient>(Service).FirstOrDefault();
-        if (recipients == null)
-        {
-            Gateway.Store.Add(Service, recipients = new DailyProductionOperationsReportRecipient());
-        }
+        var recipients = StoredRecipients();
         recipients.RecipientEmails.Add("standin.user@example.com");
         var report = Report(new DateTime(2026, 5, 12));
         var app = Open("/Operation/DailyProductionOperationReport");
@@ -213,6 +205,17 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
     {
         app.WaitForAssertion(() => button(app.FindAll(".card")[index]).Click());
         app.WaitForAssertion(() => app.FindAll(".rz-dialog button").Single(x => x.TextContent.Contains("Yes")).Click(), TimeSpan.FromSeconds(10));
+    }
+
+    /// <summary>The recipient list the gateway holds, stored first when there is none.</summary>
+    private DailyProductionOperationsReportRecipient StoredRecipients()
+    {
+        var recipients = Gateway.Store.All<DailyProductionOperationsReportRecipient>(Service).FirstOrDefault();
+        if (recipients == null)
+        {
+            Gateway.Store.Add(Service, recipients = new DailyProductionOperationsReportRecipient());
+        }
+        return recipients;
     }
 
     private DailyProductionOperationsReport Stored(DailyProductionOperationsReport report)

@@ -446,13 +446,11 @@ public partial class ApproverDataGrid
             var approvingAuthorityArray = defaultApprover.ApprovingAuthorities.ToArray();
 
             // One query fetches every user named in either list; e-mails match the lists exactly
-            // as stored, before any trimming. An empty list takes no part (the OData client refuses
-            // Contains over one), and no query runs when both are empty.
-            Expression<Func<User, bool>> named = approvingAuthorityArray.Length == 0 ? x => lineManagerArray.Contains(x.Email)
-                : lineManagerArray.Length == 0 ? x => approvingAuthorityArray.Contains(x.Email)
-                : x => approvingAuthorityArray.Contains(x.Email) || lineManagerArray.Contains(x.Email);
-            var userList = approvingAuthorityArray.Length == 0 && lineManagerArray.Length == 0 ? Array.Empty<User>() : await GetGenericService(serviceScope).Get()
-                .Where(named)
+            // as stored, before any trimming. The OData client refuses Contains over an empty list,
+            // so the two are asked as one, and no query runs when both are empty.
+            var namedEmails = approvingAuthorityArray.Concat(lineManagerArray).ToArray();
+            var userList = namedEmails.Length == 0 ? Array.Empty<User>() : await GetGenericService(serviceScope).Get()
+                .Where(x => namedEmails.Contains(x.Email))
                 .ToCollectionAsync(false);
 
             // DistinctBy keeps the first user per e-mail so ToDictionary cannot throw on duplicate
