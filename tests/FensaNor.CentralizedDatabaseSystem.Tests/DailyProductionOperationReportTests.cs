@@ -64,9 +64,11 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         app.WaitForAssertion(() => Assert.Contains("The report has already approved.", app.Markup));
         Assert.Single(Stored(report).ReportCompletions);
         // The menu opens on hover; AntDesign places it through JS, which here answers a position.
+        // A menu set visible shows at its trigger's next render, so the trigger renders again.
         JSInterop.Setup<AntDesign.Core.JsInterop.Modules.Components.OverlayPosition>(_ => true).SetResult(new());
         var menu = app.WaitForComponent<AntDesign.DropdownButton>(TimeSpan.FromSeconds(10));
         menu.InvokeAsync(() => menu.Instance.SetVisible(true));
+        menu.Render();
         app.WaitForAssertion(() => app.FindAll(".ant-dropdown-menu-item").Single(x => x.TextContent.Contains("Export")).Click(), TimeSpan.FromSeconds(10));
         app.WaitForAssertion(() => Assert.Equal("260410_SK10 Daily Production Operations Report.pdf", JSInterop.Invocations["downloadFileFromStream"].Single().Arguments[0]), TimeSpan.FromSeconds(10));
     }

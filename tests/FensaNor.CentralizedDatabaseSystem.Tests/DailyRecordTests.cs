@@ -164,21 +164,9 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
     }
 
     /// <summary>
-    /// Right-clicks the grid's first cell. A load that ends just then renders the row anew, so the
-    /// click is tried again on the new cell.
+    /// Right-clicks the grid's first cell. The cell is found and clicked in one turn of the renderer,
+    /// so a load that ends just then cannot render the row anew between the two.
     /// </summary>
-    internal static void OpenCellMenu(IRenderedComponent<App> app)
-    {
-        for (var attempt = 1; ; attempt++)
-        {
-            try
-            {
-                app.Find(".rz-data-grid tbody td").ContextMenu();
-                return;
-            }
-            catch (Bunit.Rendering.UnknownEventHandlerIdException) when (attempt < 5)
-            {
-            }
-        }
-    }
+    internal static void OpenCellMenu(IRenderedComponent<App> app) =>
+        app.InvokeAsync(() => app.Find(".rz-data-grid tbody td").ContextMenu()).GetAwaiter().GetResult();
 }
