@@ -88,7 +88,7 @@ public class WellPageTests(GatewayFixture gateway) : ProgramContext(gateway)
         // The header's Add button stands behind the same policy, so it shows once the check is answered.
         page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), button => button.TextContent.Contains("Add")), TimeSpan.FromSeconds(10));
 
-        await page.InvokeAsync(() => page.Find(".rz-data-grid tbody td").ContextMenu());
+        DailyRecordTests.OpenCellMenu(page);
 
         page.WaitForAssertion(() => Assert.Contains("Edit ...", page.Find(".rz-context-menu").TextContent), TimeSpan.FromSeconds(10));
         Assert.Contains("Delete ...", page.Find(".rz-context-menu").TextContent);
