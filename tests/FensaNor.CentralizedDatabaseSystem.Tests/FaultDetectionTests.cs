@@ -6,6 +6,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
 using FensaNor.CentralizedDatabaseSystem.Domain.Uniformances;
 using System.Net.Http.Json;
+using FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections;
 using FensaNor.CentralizedDatabaseSystem.Shared.Views;
 using Microsoft.AspNetCore.Components;
 using Microsoft.OData.Edm;
@@ -94,7 +95,11 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
     private static AngleSharp.Dom.IElement OpenConfiguration(IRenderedComponent<App> app)
     {
         app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Contains("Configuration")).Click(), Wait);
-        return app.WaitForElement(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]", Wait);
+        // The dialog renders as it opens and again once it has loaded the saved configuration; a
+        // value typed before that is replaced.
+        var dialog = app.WaitForComponent<FaultDetectionConfigurationDialog>(Wait);
+        dialog.WaitForState(() => dialog.RenderCount > 1, Wait);
+        return app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]");
     }
 
     private T Stored<T>(T posted) where T : class

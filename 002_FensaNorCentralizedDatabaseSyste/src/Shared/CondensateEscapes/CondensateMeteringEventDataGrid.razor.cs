@@ -81,13 +81,6 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 		}
 	}
 
-	protected override async Task OnInitializedAsync()
-	{
-		// Checked once here: an AuthorizeView inside the context menu re-renders it without end.
-		var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-		canWrite = (await AuthorizationService.AuthorizeAsync(user, "CondensateEscape.ReadWrite")).Succeeded;
-	}
-
 	protected override void OnAfterRender(bool firstRender)
 	{
 		base.OnAfterRender(firstRender);
@@ -412,6 +405,10 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 
 	private async Task OnCellContextMenu(MouseEventArgs args)
 	{
+		// Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
+		// end, and a check at start re-rendered the grid before it asked for its first rows.
+		var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+		canWrite = (await AuthorizationService.AuthorizeAsync(user, "CondensateEscape.ReadWrite")).Succeeded;
 		// A row counts as present only when the event came from a grid cell and its Id is not 0. A
 		// right-click on the empty template passes plain MouseEventArgs, so hasRowData is false
 		// there.

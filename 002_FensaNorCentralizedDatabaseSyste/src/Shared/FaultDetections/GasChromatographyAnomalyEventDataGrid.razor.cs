@@ -62,12 +62,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                 dateRange.End = DateTime.Value.AddDays(1).AddMilliseconds(-1);
             }
         }
-        protected override async Task OnInitializedAsync()
-        {
-            // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
-            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
-        }
         protected override void OnAfterRender(bool firstRender)
         {
             base.OnAfterRender(firstRender);
@@ -349,6 +343,10 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
 
         async Task OnCellContextMenu(MouseEventArgs args)
         {
+            // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
+            // end, and a check at start re-rendered the grid before it asked for its first rows.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
             // A right-click on the empty-grid placeholder arrives as a plain MouseEventArgs rather
             // than a cell event, so it has no row. A row whose Id is 0 is also treated as having
             // no row data. Either way only the row-free menu items are shown.

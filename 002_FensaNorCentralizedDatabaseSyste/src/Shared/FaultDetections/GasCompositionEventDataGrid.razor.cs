@@ -50,13 +50,6 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
         }
     }
 
-    protected override async Task OnInitializedAsync()
-    {
-        // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
-        var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-        canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
-    }
-
     protected override void OnAfterRender(bool firstRender)
     {
         base.OnAfterRender(firstRender);
@@ -302,6 +295,10 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
 
     async Task OnCellContextMenu(MouseEventArgs args)
     {
+        // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
+        // end, and a check at start re-rendered the grid before it asked for its first rows.
+        var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+        canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
         // A row counts as real only when the event came from a grid cell and its Id is not 0. A
         // right-click on the empty template sends a plain MouseEventArgs, so hasRowData is false
         // there.

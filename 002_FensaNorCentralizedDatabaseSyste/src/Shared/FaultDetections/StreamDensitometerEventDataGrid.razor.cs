@@ -49,13 +49,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
             }
         }
 
-        protected override async Task OnInitializedAsync()
-        {
-            // Checked once here: an AuthorizeView inside the context menu re-renders it without end.
-            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
-        }
-
         protected override void OnAfterRender(bool firstRender)
         {
             base.OnAfterRender(firstRender);
@@ -223,6 +216,10 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
 
         private async Task OnCellContextMenu(MouseEventArgs args)
         {
+            // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
+            // end, and a check at start re-rendered the grid before it asked for its first rows.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
             var cellArgs = args as DataGridCellMouseEventArgs<Core.Domain.FaultDetections.StreamDensitometerEvent>;
             // The empty-grid template passes a plain MouseEventArgs, so the cast yields null
             // there. An Id of 0 is also treated as "no row", and only Refresh is usable in either
