@@ -55,11 +55,13 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         app.WaitForAssertion(() => Assert.Equal(DailyProductionOperationsReportStatus.Approved, Stored(report).Status), TimeSpan.FromSeconds(10));
         Assert.Equal("Stand-in User", Stored(report).LastReportCompletion.CompletedBy);
 
-        // Opened again, the approved report is not approved twice and exports its file.
+        // Opened again, the approved report shows the green Approved badge, is not approved twice
+        // and exports its file.
         var navigation = Services.GetRequiredService<NavigationManager>();
         navigation.NavigateTo("/");
         navigation.NavigateTo("/Operation/DailyProductionOperationReport/2026-04-10");
         app.WaitForAssertion(() => Assert.Contains("10 April 2026", app.Find(".rz-dialog .cdr-title").TextContent), TimeSpan.FromSeconds(10));
+        Assert.Equal("Approved", app.Find(".rz-dialog .cdr-title .badge-success").TextContent);
         ClickApprove(app);
         app.WaitForAssertion(() => Assert.Contains("The report has already approved.", app.Markup));
         Assert.Single(Stored(report).ReportCompletions);
