@@ -22,7 +22,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CondensateEscapes;
 public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposable
 {
 	private bool isLoading;
-	private bool canWrite;
 	private int count;
 	private IEnumerable<CondensateMeteringEvent> data;
 	private RadzenDataGrid<CondensateMeteringEvent> grid;
@@ -408,7 +407,7 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 		// Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
 		// end, and a check at start re-rendered the grid before it asked for its first rows.
 		var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-		canWrite = (await AuthorizationService.AuthorizeAsync(user, "CondensateEscape.ReadWrite")).Succeeded;
+		var canWrite = (await AuthorizationService.AuthorizeAsync(user, "CondensateEscape.ReadWrite")).Succeeded;
 		// A row counts as present only when the event came from a grid cell and its Id is not 0. A
 		// right-click on the empty template passes plain MouseEventArgs, so hasRowData is false
 		// there.

@@ -23,7 +23,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
     {
         private readonly DateRange dateRange = new();
         private bool isLoading;
-        private bool canWrite;
         private int count;
         private IEnumerable<GasChromatographyAnomalyEvent>? data;
         private RadzenDataGrid<GasChromatographyAnomalyEvent>? grid;
@@ -346,7 +345,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
             // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
             // end, and a check at start re-rendered the grid before it asked for its first rows.
             var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
+            var canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
             // A right-click on the empty-grid placeholder arrives as a plain MouseEventArgs rather
             // than a cell event, so it has no row. A row whose Id is 0 is also treated as having
             // no row data. Either way only the row-free menu items are shown.

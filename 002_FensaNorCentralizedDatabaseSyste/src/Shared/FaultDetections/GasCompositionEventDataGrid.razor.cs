@@ -36,7 +36,6 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
 
     private DateRange dateRange = new DateRange();
     private bool isLoading;
-    private bool canWrite;
 
     protected override void OnInitialized()
     {
@@ -298,7 +297,7 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
         // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
         // end, and a check at start re-rendered the grid before it asked for its first rows.
         var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-        canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
+        var canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
         // A row counts as real only when the event came from a grid cell and its Id is not 0. A
         // right-click on the empty template sends a plain MouseEventArgs, so hasRowData is false
         // there.

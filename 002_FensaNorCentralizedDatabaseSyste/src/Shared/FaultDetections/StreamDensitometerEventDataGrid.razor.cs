@@ -32,7 +32,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         private DateRange dateRange = new DateRange();
 
         private bool isLoading;
-        private bool canWrite;
         private int count;
         private IEnumerable<Core.Domain.FaultDetections.StreamDensitometerEvent> data;
         private RadzenDataGrid<Core.Domain.FaultDetections.StreamDensitometerEvent> grid;
@@ -219,7 +218,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
             // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
             // end, and a check at start re-rendered the grid before it asked for its first rows.
             var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-            canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
+            var canWrite = (await AuthorizationService.AuthorizeAsync(user, "FaultDetection.ReadWrite")).Succeeded;
             var cellArgs = args as DataGridCellMouseEventArgs<Core.Domain.FaultDetections.StreamDensitometerEvent>;
             // The empty-grid template passes a plain MouseEventArgs, so the cast yields null
             // there. An Id of 0 is also treated as "no row", and only Refresh is usable in either
