@@ -83,16 +83,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         [Inject]
         private IAuthorizationService AuthorizationService { get; set; }
 
-        private bool canWrite;
-
-        protected override async Task OnInitializedAsync()
-        {
-            // Checked once here: an AuthorizeView inside the context menu checks again on every
-            // render of the menu and so re-renders it without end.
-            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
-            canWrite = (await AuthorizationService.AuthorizeAsync(user, "WellAllocation.ReadWrite")).Succeeded;
-        }
-
         public async Task ReloadAsync(string wellName)
         {
             try
@@ -613,6 +603,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
 
                 return;
             }
+
+            // Checked here, as the menu opens: an AuthorizeView inside the context menu re-renders it without
+            // end, and a check at start re-rendered the grid before it asked for its first rows.
+            var user = (await AuthenticationStateProvider.GetAuthenticationStateAsync()).User;
+            var canWrite = (await AuthorizationService.AuthorizeAsync(user, "WellAllocation.ReadWrite")).Succeeded;
 
             if (!isEditable)
             {
