@@ -56,15 +56,17 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
         Services.GetRequiredService<NavigationManager>().NavigateTo(Page);
         var app = Render<App>();
 
-        OpenConfiguration(app).Change(7.5);
-        app.Find(".rz-dialog form").Submit();
+        OpenConfiguration(app);
+        // Each input and form is found and triggered in one turn of the renderer: the page behind may render the dialog again in between.
+        app.InvokeAsync(() => app.Find(Threshold).Change(7.5));
+        app.InvokeAsync(() => app.Find(".rz-dialog form").Submit());
         app.WaitForAssertion(() => Assert.Empty(app.FindAll(".rz-dialog")), Wait);
 
         OpenConfiguration(app);
-        app.WaitForAssertion(() => Assert.Equal("7.5", app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]").GetAttribute("value")), Wait);
+        app.WaitForAssertion(() => Assert.Equal("7.5", app.Find(Threshold).GetAttribute("value")), Wait);
         // Saving again updates the stored configuration rather than adding another.
-        app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]").Change(9);
-        app.Find(".rz-dialog form").Submit();
+        app.InvokeAsync(() => app.Find(Threshold).Change(9));
+        app.InvokeAsync(() => app.Find(".rz-dialog form").Submit());
         app.WaitForAssertion(() => Assert.Equal(9, Assert.Single(Gateway.Store.All<FaultDetectionUserConfiguration>(Service)).FaultDetectionSetting.ThresholdValueForRunningStreamCheck), Wait);
     }
 
@@ -85,21 +87,24 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
         await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(time.LocalDateTime.Date));
         app.WaitForAssertion(() => Assert.Single(app.FindAll("tbody tr.rz-data-row")), Wait);
 
-        app.WaitForAssertion(() => { DailyRecordTests.OpenCellMenu(app); app.FindAll(".rz-context-menu .rz-navigation-item").First(x => x.TextContent.Contains("Chart ...")).Click(); }, Wait);
+        // Right-clicked once: the menu opens after the grid's write check, and each right-click renders the grid again.
+        DailyRecordTests.OpenCellMenu(app);
+        app.WaitForAssertion(() => app.FindAll(".rz-context-menu .rz-navigation-item").First(x => x.TextContent.Contains("Chart ...")).Click(), Wait);
 
         app.WaitForAssertion(() => Assert.True(app.Find(".rz-dialog progress").HasAttribute("hidden")), Wait);
         var trainA = app.FindComponents<Radzen.Blazor.RadzenLineSeries<UniformanceData>>().First(x => x.Instance.Title == "Train A").Instance;
         Assert.Equal([41.5, 42.5], trainA.Data.Select(x => x.Value));
     }
 
-    private static AngleSharp.Dom.IElement OpenConfiguration(IRenderedComponent<App> app)
+    private const string Threshold = ".rz-dialog input[name=ThresholdValueForRunningStreamCheck]";
+
+    private static void OpenConfiguration(IRenderedComponent<App> app)
     {
         app.WaitForAssertion(() => app.FindAll("button").Single(x => x.TextContent.Contains("Configuration")).Click(), Wait);
         // The dialog renders as it opens and again once it has loaded the saved configuration; a
         // value typed before that is replaced.
         var dialog = app.WaitForComponent<FaultDetectionConfigurationDialog>(Wait);
         dialog.WaitForState(() => dialog.RenderCount > 1, Wait);
-        return app.Find(".rz-dialog input[name=ThresholdValueForRunningStreamCheck]");
     }
 
     private T Stored<T>(T posted) where T : class
