@@ -89,9 +89,7 @@ public class CondensateEscapeTests(GatewayFixture gateway) : ProgramContext(gate
         await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(posted.StartTime.Date));
         app.WaitForAssertion(() => Assert.Contains("2021-05-06 07:00", Assert.Single(app.FindAll("tbody tr.rz-data-row")).TextContent), Wait);
 
-        // Right-clicked once: the menu opens after the grid's write check, and each right-click renders the grid again.
-        DailyRecordTests.OpenCellMenu(app);
-        app.WaitForAssertion(() => app.FindAll(".rz-context-menu .rz-navigation-item").First(x => x.TextContent.Contains("Acknowledge ...")).Click(), Wait);
+        DailyRecordTests.Menu(app, "Acknowledge ...", Wait);
         app.WaitForAssertion(() => app.FindAll(".rz-dialog button").First(x => x.TextContent.Contains("Yes")).Click(), Wait);
 
         app.WaitForAssertion(() => Assert.Contains("Acknowledged", app.Find("tbody tr.rz-data-row .badge-success").TextContent), Wait);

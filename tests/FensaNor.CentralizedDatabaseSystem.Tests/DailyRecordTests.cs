@@ -157,10 +157,14 @@ public class DailyRecordTests(GatewayFixture gateway) : ProgramContext(gateway)
         app.Find(".rz-card .rz-datepicker > input").Change(date.ToString("d"));
     }
 
-    private static void Menu(IRenderedComponent<App> app, string item)
+    /// <summary>
+    /// Right-clicks the grid's first cell once and clicks the item when the menu shows it. A grid whose
+    /// menu opens after its write check renders again on each right-click, so the click is not repeated.
+    /// </summary>
+    internal static void Menu(IRenderedComponent<App> app, string item, TimeSpan? wait = null)
     {
         OpenCellMenu(app);
-        Wait(app, () => app.FindAll(".rz-context-menu .rz-navigation-item").First(element => element.TextContent.Contains(item)).Click());
+        app.WaitForAssertion(() => app.FindAll(".rz-context-menu .rz-navigation-item").First(element => element.TextContent.Contains(item)).Click(), wait ?? TimeSpan.FromSeconds(30));
     }
 
     /// <summary>

@@ -87,9 +87,7 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
         await app.InvokeAsync(() => dateFilter.Instance.ValueChanged.InvokeAsync(time.LocalDateTime.Date));
         app.WaitForAssertion(() => Assert.Single(app.FindAll("tbody tr.rz-data-row")), Wait);
 
-        // Right-clicked once: the menu opens after the grid's write check, and each right-click renders the grid again.
-        DailyRecordTests.OpenCellMenu(app);
-        app.WaitForAssertion(() => app.FindAll(".rz-context-menu .rz-navigation-item").First(x => x.TextContent.Contains("Chart ...")).Click(), Wait);
+        DailyRecordTests.Menu(app, "Chart ...", Wait);
 
         app.WaitForAssertion(() => Assert.True(app.Find(".rz-dialog progress").HasAttribute("hidden")), Wait);
         var trainA = app.FindComponents<Radzen.Blazor.RadzenLineSeries<UniformanceData>>().First(x => x.Instance.Title == "Train A").Instance;
