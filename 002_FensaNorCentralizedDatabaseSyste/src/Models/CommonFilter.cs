@@ -51,6 +51,16 @@ public class CommonFilter
             _queryValue.Add(nameof(Status), Status);
         }
 
+        if (Role is not null)
+        {
+            _queryValue.Add(nameof(Role), Role);
+        }
+
+        if (Department is not null)
+        {
+            _queryValue.Add(nameof(Department), Department);
+        }
+
         if (Date.HasValue)
         {
             // Dates go out as yyyy-MM-dd, so any time of day is lost and comes back as midnight.
