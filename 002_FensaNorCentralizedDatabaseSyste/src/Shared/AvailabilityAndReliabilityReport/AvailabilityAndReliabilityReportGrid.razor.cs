@@ -81,12 +81,19 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
                 // without a choice. Only an explicit true deletes.
                 if (result == true)
                 {
-                    // Each operation gets its own scope, so the unit of work behind the service is
-                    // disposed as soon as the call ends.
-                    using var scope = ServiceProvider.CreateScope();
-                    var availabilityAndReliabilityReportService = GetGenericService(scope);
-                    await availabilityAndReliabilityReportService.DeleteAsync(data);
-                    BrinotroNotificationService.NotifyItemDeleted();
+                    try
+                    {
+                        // Each operation gets its own scope, so the unit of work behind the service is
+                        // disposed as soon as the call ends.
+                        using var scope = ServiceProvider.CreateScope();
+                        var availabilityAndReliabilityReportService = GetGenericService(scope);
+                        await availabilityAndReliabilityReportService.DeleteAsync(data);
+                        BrinotroNotificationService.NotifyItemDeleted();
+                    }
+                    catch (Exception ex)
+                    {
+                        BrinotroNotificationService.NotifyException(ex);
+                    }
                 }
             }
             else
