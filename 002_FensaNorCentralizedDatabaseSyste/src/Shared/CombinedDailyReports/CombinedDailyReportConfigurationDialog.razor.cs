@@ -41,7 +41,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CombinedDailyReports
 
         /// <summary>
         /// Assigned in OnInitializedAsync. If the query fails or throws before assignment, it stays
-        /// null, and BuildRenderTree dereferences configuration.Settings while rendering.
+        /// null, and BuildRenderTree renders nothing until it is assigned.
         /// </summary>
         private Configuration configuration = default!;
 
@@ -128,6 +128,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CombinedDailyReports
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
+            if (configuration is null)
+            {
+                return;
+            }
+
             // Sequence numbers are fixed literals and must stay unique and stable within each
             // builder so the renderer can diff correctly. The nested RenderFragment builders
             // continue the numbering but keep their own sequence scope.
