@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.OData.Edm;
@@ -139,8 +140,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons
             builder.OpenElement(0, "input");
             builder.AddAttribute(1, "type", inputType);
             builder.AddAttribute(2, "class", cssClass);
-            // The value is typed per branch so Blazor formats it for the matching input type.
-            builder.AddAttribute(3, "value", value);
+            // The value is written in the invariant text form that the matching input type expects.
+            builder.AddAttribute(3, "value", FormatInputValue(inputType, value));
             if (step is not null)
             {
                 builder.AddAttribute(4, "step", step);
@@ -151,6 +152,18 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons
             builder.CloseElement();
         }
 
+        private static string FormatInputValue(string inputType, object value)
+        {
+            return value switch
+            {
+                System.DateTime d when inputType == "date" => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                System.DateTime d => d.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture),
+                TimeOnly t => t.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
+                IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
+                _ => value as string
+            };
+        }
+
         private async Task StopEdit(ChangeEventArgs e)
         {
             // The browser sends the input's text. Each typed branch turns empty or unparsable text
@@ -159,15 +172,15 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Commons
             object value = e.Value;
             if (ValueType == typeof(float) || ValueType == typeof(float?))
             {
-                value = float.TryParse(text, out float floatValue) ? floatValue : null;
+                value = float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float floatValue) ? floatValue : null;
             }
             else if (ValueType == typeof(double) || ValueType == typeof(double?))
             {
-                value = double.TryParse(text, out double doubleValue) ? doubleValue : null;
+                value = double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue) ? doubleValue : null;
             }
             else if (ValueType == typeof(decimal) || ValueType == typeof(decimal?))
             {
-                value = decimal.TryParse(text, out decimal decimalValue) ? decimalValue : null;
+                value = decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out decimal decimalValue) ? decimalValue : null;
             }
             else if (ValueType == typeof(int) || ValueType == typeof(int?))
             {
