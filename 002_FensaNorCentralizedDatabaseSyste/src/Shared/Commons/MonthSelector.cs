@@ -42,11 +42,15 @@ public class MonthSelector : ComponentBase
     {
         await base.OnInitializedAsync();
 
-        // A picker that cannot be cleared selects the current month at once when it starts without
-        // a Value or range start, so it always opens with a month chosen.
+        // A picker that cannot be cleared selects a month at once when it starts without a Value
+        // or range start: the month of whichever is given, else the current month, so it always
+        // opens with a month chosen.
         if (!AllowClear)
             if (Value is null || DateRange.Start is null)
-                await OnMonthFilterChangedAsync(DateTime.Now.ToLocalTime().Year, DateTime.Now.ToLocalTime().Month);
+            {
+                var initial = Value ?? DateRange.Start ?? DateTime.Now.ToLocalTime();
+                await OnMonthFilterChangedAsync(initial.Year, initial.Month);
+            }
     }
 
     private void UpdateValues(int year, int month)
