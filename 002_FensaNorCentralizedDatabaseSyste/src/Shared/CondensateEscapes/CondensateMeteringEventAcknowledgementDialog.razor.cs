@@ -245,11 +245,11 @@ public class CondensateMeteringEventAcknowledgementDialog : ComponentBase
         });
         // The confirmation dialog may close with a (bool, string) pair carrying the reject remark,
         // or with a plain bool. Any other result, including null when the dialog is dismissed,
-        // fails the cast to bool and throws, because this code sits outside the try block.
+        // counts as not confirmed.
         if (result is ValueTuple<bool, string>)
             (confirmed, rejectRemark) = ((bool, string))result;
         else
-            confirmed = (bool)result;
+            confirmed = result is bool b && b;
 
         // The reject command is sent only after an explicit confirmation. When the dialog returns
         // only a bool, the reason is sent as an empty string.
