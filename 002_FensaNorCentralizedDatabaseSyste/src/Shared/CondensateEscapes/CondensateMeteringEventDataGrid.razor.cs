@@ -387,7 +387,8 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 	{
 		// The grid reference may be unset if the component is disposed before its first render.
 		grid?.Dispose();
-		DateRangeFilter.OnDateRangeChanged -= OnDateFilterChangedAsync;
+		if (DateRangeFilter is not null)
+			DateRangeFilter.OnDateRangeChanged -= OnDateFilterChangedAsync;
 	}
 
 	private async Task OnDateFilterChangedAsync(DateRange dateRange)
@@ -453,6 +454,8 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 					authorized.AddComponentParameter(17, "Text", "Chart ...");
 					authorized.AddComponentParameter(18, "Value", (object)1);
 					authorized.AddComponentParameter(19, "Icon", "assessment");
+					// Chart needs an event, so it is shown only over a real row.
+					authorized.AddComponentParameter(20, "Visible", hasRowData);
 					authorized.CloseComponent();
 				}), null);
 				}
