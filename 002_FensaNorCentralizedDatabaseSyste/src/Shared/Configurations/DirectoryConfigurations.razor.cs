@@ -117,6 +117,12 @@ public partial class DirectoryConfigurations : ComponentBase
                 isLoading = true;
                 var result = await Mediator.SendAsync(
                     new UpdateSourceFileDirectoryCommand { SourceFileDirectory = sourceFileDirectory });
+                if (!result.Success)
+                {
+                    isLoading = false;
+                    BrinotroNotificationService.NotifyError(result.Message);
+                    return;
+                }
 
                 sourceFileDirectory = result.Data;
                 // Refreshing the snapshot from the returned entry makes HasChanges false again and
