@@ -277,6 +277,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
         async Task InsertRow()
         {
             itemToInsert = new Recipient { Email = string.Empty };
+            itemBeforeString = null;
             await recipientsGrid.InsertRow(itemToInsert);
         }
 
