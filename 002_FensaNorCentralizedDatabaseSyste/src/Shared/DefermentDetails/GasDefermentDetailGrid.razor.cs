@@ -78,10 +78,17 @@ public class GasDefermentDetailGrid : ComponentBase
                 // Each service call runs in its own DI scope, so the unit of work behind the
                 // generic service is disposed right after the call, not held for the component's
                 // lifetime.
-                using (var serviceScope = ServiceProvider.CreateScope())
+                try
                 {
-                    await GetGenericService(serviceScope).DeleteAsync(data);
-                    BrinotroNotificationService.NotifyItemDeleted();
+                    using (var serviceScope = ServiceProvider.CreateScope())
+                    {
+                        await GetGenericService(serviceScope).DeleteAsync(data);
+                        BrinotroNotificationService.NotifyItemDeleted();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    BrinotroNotificationService.NotifyException(ex);
                 }
             }
         }
@@ -137,8 +144,10 @@ public class GasDefermentDetailGrid : ComponentBase
     private async Task LoadDataAsync(LoadDataArgs args)
     {
         // isLoading and the results are only applied to the grid by StateHasChanged at the end. If
-        // the query throws, isLoading stays true and no refresh happens.
+        // the query throws, the error is reported and isLoading is cleared before the refresh.
         isLoading = true;
+        try
+        {
         using (var serviceScope = ServiceProvider.CreateScope())
         {
             var source = GetGenericService(serviceScope).Get();
@@ -162,8 +171,15 @@ public class GasDefermentDetailGrid : ComponentBase
             Count = result.Count;
             items = result;
         }
-
-        isLoading = false;
+        }
+        catch (Exception ex)
+        {
+            BrinotroNotificationService.NotifyException(ex);
+        }
+        finally
+        {
+            isLoading = false;
+        }
 
         StateHasChanged();
     }
