@@ -97,7 +97,7 @@ public partial class MasterDefermentDetailGrid
         // filter is repeated for oil, so a change here must be made in both queries.
         var gasDefermentItems = await gasDefermentQuery.Where(x => x.DowntimeCategory == DefermentDetailDowntimeCategory.UNSCHEDULED
                                                            && x.PrimaryCause != DefermentDetailPrimaryCause.Production)
-                                                  .AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts)
+                                                  .AppendQuery(args.Filters, (int?)null, (int?)null, args.Sorts)
                                                   .ToCollectionAsync();
 
         items = gasDefermentItems.Select(x => new MasterDeferment
@@ -129,15 +129,14 @@ public partial class MasterDefermentDetailGrid
             TotalDays = x.TotalDays,
         }).ToList();
 
-        // Grid filters, paging and sorts are applied a second time, against the oil source. They
+        // Grid filters and sorts are applied a second time, against the oil source. They
         // must use property names that exist on OilDefermentDetail.
         var OildefermentItems =  await OilDefermentQuery
             .Where(x => x.DowntimeCategory == DefermentDetailDowntimeCategory.UNSCHEDULED
                      && x.PrimaryCause != DefermentDetailPrimaryCause.Production)
-                         .AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts)
+                         .AppendQuery(args.Filters, (int?)null, (int?)null, args.Sorts)
                          .ToCollectionAsync();
-        // Oil rows are appended after gas rows. Both queries received the same Skip and Top, so
-        // one grid page can hold up to twice PageSize rows.
+        // Oil rows are appended after gas rows. Paging is applied to the merged list below.
         this.items.AddRange(OildefermentItems.Select(x => new MasterDeferment
         {
             Reporting = x.Reporting,
@@ -167,13 +166,13 @@ public partial class MasterDefermentDetailGrid
             TotalDays = x.TotalDays,
         }).ToList());
 
-        // Sorting happens in memory and only over the rows fetched for this page, so it runs after
-        // the grid's own sort was applied to each source. The descending order by
-        // CumulativeVolume_kb replaces any sort the user chose across the merged list. Rows with a
-        // null volume sort last.
+        // Sorting happens in memory over all merged rows, so it runs after the grid's own sort was
+        // applied to each source. The descending order by CumulativeVolume_kb replaces any sort the
+        // user chose across the merged list. Rows with a null volume sort last.
         this.items = items.OrderByDescending(x => x.CumulativeVolume_kb).ToList();
-        // Count reflects only the gas result set, so the pager total excludes oil rows.
-        Count = gasDefermentItems.Count;
+        // Count reflects the merged gas and oil result set; the page is then cut from it.
+        Count = items.Count;
+        this.items = items.Skip(args.Skip ?? 0).Take(args.Top ?? Count).ToList();
         isLoading = false;
         StateHasChanged();
 
