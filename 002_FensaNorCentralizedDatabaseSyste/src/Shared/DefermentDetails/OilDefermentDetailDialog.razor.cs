@@ -139,7 +139,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
         {
             // The month, total days and year are all derived from the start date. For example, a
             // start of 2024/02/10 gives "Feb" in the current culture, 29 days and "2024".
-            // args.Date.Value throws if the picker reports no date.
+            // Nothing is derived if the picker reports no date.
+            if (!args.Date.HasValue)
+                return;
             Item.Month = args.Date.Value.ToString("MMM");
             Item.TotalDays = DateTime.DaysInMonth(args.Date.Value.Year, args.Date.Value.Month);
             Item.Year = args.Date.Value.Year.ToString();
@@ -174,8 +176,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
 
         private void UpdateDowntimeTypeDropdown(string keyword)
         {
-            // The list is cleared before refilling, but ddDowntimeType keeps its previous text.
-            // That text may no longer be a key when SubmitAsync looks it up.
+            // The list is cleared before refilling. A previous text that is no longer a key is
+            // cleared afterwards.
             downtimeTypedict.Clear();
             foreach (DefermentDetailDowntimeType downtimeType in Enum.GetValues(typeof(DefermentDetailDowntimeType)).Cast<DefermentDetailDowntimeType>())
             {
@@ -188,6 +190,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                     downtimeTypedict.Add(stringLocalizer[downtimeType.ToString()], downtimeType.ToString());
                 }
             }
+            if (!string.IsNullOrEmpty(ddDowntimeType) && !downtimeTypedict.ContainsKey(ddDowntimeType))
+                ddDowntimeType = string.Empty;
         }
 
         private void OnPrimaryCauseChanged()
@@ -234,6 +238,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                     secondaryCausedict.Add(stringLocalizer[secondaryCause.ToString()], secondaryCause.ToString());
                 }
             }
+            if (!string.IsNullOrEmpty(ddSecondaryCause) && !secondaryCausedict.ContainsKey(ddSecondaryCause))
+                ddSecondaryCause = string.Empty;
         }
 
         /// <summary>
