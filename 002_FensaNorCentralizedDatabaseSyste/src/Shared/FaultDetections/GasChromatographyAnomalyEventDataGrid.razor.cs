@@ -288,7 +288,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                 }
                 else if (menuAction == 3)
                 {
-                    await DialogService.OpenAsync<AuditTrailTable>(title, new Dictionary<string, object>() { { "Id", data.Id }, { "TableName", "StreamDensitometerEvent" } }, new DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true });
+                    await DialogService.OpenAsync<AuditTrailTable>(title, new Dictionary<string, object>() { { "Id", data.Id }, { "TableName", "GasChromatographyAnomalyEvent" } }, new DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true });
                     // Viewing history changes nothing, so the grid reload is skipped.
                     return;
                 }
@@ -324,7 +324,10 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         public void Dispose()
         {
             grid?.Dispose();
-            DateRangeFilter.OnDateRangeChanged -= OnDateFilterChangedAsync;
+            if (DateRangeFilter is not null)
+            {
+                DateRangeFilter.OnDateRangeChanged -= OnDateFilterChangedAsync;
+            }
         }
 
         private async Task OnDateFilterChangedAsync(DateRange dateRange)
