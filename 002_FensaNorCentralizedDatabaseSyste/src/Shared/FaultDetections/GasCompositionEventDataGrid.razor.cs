@@ -239,7 +239,7 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
                 await DialogService.OpenAsync<AuditTrailTable>($"{title}", new Dictionary<string, object>
                 {
                     ["Id"] = data.Id,
-                    ["TableName"] = "StreamDensitometerEvent",
+                    ["TableName"] = "GasCompositionEvent",
                 }, new DialogOptions() { Style = $"min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true });
                 // The history view is read-only, so the reload is skipped here too.
                 return;
@@ -276,7 +276,8 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
     public void Dispose()
     {
         grid?.Dispose();
-        DateRangeFilter.OnDateRangeChanged -= OnDateFilterChangedAsync;
+        if (DateRangeFilter != null)
+            DateRangeFilter.OnDateRangeChanged -= OnDateFilterChangedAsync;
     }
 
     private async Task OnDateFilterChangedAsync(DateRange dateRange)
