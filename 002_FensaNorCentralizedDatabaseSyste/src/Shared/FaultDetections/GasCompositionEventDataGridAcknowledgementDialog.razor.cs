@@ -89,8 +89,8 @@ public partial class GasCompositionEventDataGridAcknowledgementDialog
                 {
                     if (!totalValues.Any())
                     {
-                        // The first tag with data sets the timestamps and the length of the
-                        // totals. Every point starts at zero, so each tag only adds to it.
+                        // The first tag with data sets the starting timestamps of the totals.
+                        // Every point starts at zero, so each tag only adds to it.
                         totalValues = values.Select(d => new UniformanceData
                         {
                             Timestamp = d.Timestamp,
@@ -98,16 +98,25 @@ public partial class GasCompositionEventDataGridAcknowledgementDialog
                         }).ToList();
                     }
 
-                    for (int i = 0; i < values.Count; i++)
+                    foreach (var value in values)
                     {
-                        // Summing is by position, not by timestamp: the i-th sample of each tag is
-                        // added to the i-th total. This assumes every tag returns the same
-                        // timestamps in the same order. A tag with more samples than the first
-                        // non-empty one would index past the end of totalValues.
-                        totalValues[i].Value += values.ElementAt(i).Value;
+                        // Summing is by timestamp: each sample is added to the total with the same
+                        // timestamp, and a timestamp not yet present starts a new total.
+                        var total = totalValues.FirstOrDefault(t => Equals(t.Timestamp, value.Timestamp));
+                        if (total == null)
+                        {
+                            total = new UniformanceData
+                            {
+                                Timestamp = value.Timestamp,
+                                Value = 0,
+                            };
+                            totalValues.Add(total);
+                        }
+                        total.Value += value.Value;
                     }
                 }
             }
+            totalValues = totalValues.OrderBy(t => t.Timestamp).ToList();
 
 
             // Only the summed series is charted. The per-tag series are cleared, so the legend
