@@ -209,6 +209,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
             }
             catch (Exception ex)
             {
+                this.isLoading = false;
                 BrinotroNotificationService.NotifyException(ex);
             }
         }
