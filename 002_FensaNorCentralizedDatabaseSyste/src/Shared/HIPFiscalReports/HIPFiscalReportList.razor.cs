@@ -128,17 +128,19 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
                         : query.Where(report => report.Status != DailyHIPFiscalMeteringReportStatus.Approved);
                 }
 
-                // Only Start is checked, but End is dereferenced on the next lines, so a range
-                // with a start and no end throws here and surfaces through the catch.
+                // A range with a start and no end yet is filtered on its start only.
                 if (Filter?.DateRange?.Start is not null)
                 {
                     // The time of day is stripped and both bounds are rebuilt as Date values, so
                     // the range is inclusive on whole days at both ends.
                     var start = new DateTime(Filter.DateRange.Start.Value.Year, Filter.DateRange.Start.Value.Month, Filter.DateRange.Start.Value.Day);
-                    var end = new DateTime(Filter.DateRange.End.Value.Year, Filter.DateRange.End.Value.Month, Filter.DateRange.End.Value.Day);
-                
                     query = query.Where(report => report.Date >= new Date(start.Year,start.Month,start.Day));
-                    query = query.Where(report => report.Date <= new Date(end.Year,end.Month,end.Day));
+
+                    if (Filter.DateRange.End is not null)
+                    {
+                        var end = new DateTime(Filter.DateRange.End.Value.Year, Filter.DateRange.End.Value.Month, Filter.DateRange.End.Value.Day);
+                        query = query.Where(report => report.Date <= new Date(end.Year,end.Month,end.Day));
+                    }
                     
                 }
 
@@ -163,10 +165,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports
                             })
                             .ToCollectionAsync(true);
 
-                // This counts only the reports returned for this page, not all reports that match.
-                // With skip and take applied, totalChunks is at most request.Count, so the
-                // virtualizer's total shrinks to the window it asked for.
-                count = reports.Count;
+                // This counts all reports that match, not only the ones returned for this window,
+                // so the virtualizer's total covers every row.
+                count = (int)((BrinotroCore.Results.CountedCollection<DailyHIPFiscalMeteringReport>)reports).TotalCount.GetValueOrDefault();
 
                 // Calculate the total number of chunks
                 int totalChunks = (int)Math.Ceiling((double)count / chunkSize);
