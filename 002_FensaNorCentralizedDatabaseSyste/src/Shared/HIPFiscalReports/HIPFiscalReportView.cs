@@ -262,6 +262,7 @@ public partial class HIPFiscalReportView : ComponentBase
                     FiscalNumber = s.FiscalNumber,
                     Status = s.Status,
                     Approval = s.Approval,
+                    xmin = s.xmin,
 
                     //Params for GetDailyPressureStatisticsQuery
                     StationId = s.StationId,
