@@ -463,6 +463,7 @@ public partial class RecipientDataGrid : ComponentBase
         // Starts with an empty string rather than null, so the dropdown and the email column get a
         // non-null value.
         itemToInsert = new() { Email = string.Empty };
+        itemBeforeString = null;
 
         await recipientsGrid.InsertRow(itemToInsert);
     }
