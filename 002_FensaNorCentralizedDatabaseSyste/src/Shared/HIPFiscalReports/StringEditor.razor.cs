@@ -152,7 +152,7 @@ public class StringEditor<TItem> : ComponentBase where TItem : class
             }
             else
             {
-                await service.InsertAsync(Item);
+                Item = await service.InsertAsync(Item);
 
                 BrinotroNotificationService.NotifyItemCreated();
             }
