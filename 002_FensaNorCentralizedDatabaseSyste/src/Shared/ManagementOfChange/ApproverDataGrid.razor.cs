@@ -519,20 +519,22 @@ public partial class ApproverDataGrid
             approverOptionList = approverOptionList.Where(x => !x.Email.Equals(Item.CreatedBy)).ToList();
 
             // At Authorisation (step 3), Extension or CloseOut (step 4) the computed list is
-            // copied into the matching part of the record so that saving keeps the defaults. Each
-            // copy is a new collection, so later edits to ManagerApprovals are not reflected in
-            // it.
+            // copied into the matching part of the record so that saving keeps the defaults. The
+            // grid then works on that copy, so later edits to ManagerApprovals are saved with it.
             if (CurrentStep == 3 && Item.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.Authorisation)
             {
                 Item.AuthorisationAndApproval.ManagerApprovals = new Collection<ManagerApproval>(ManagerApprovals.ToList());
+                ManagerApprovals = Item.AuthorisationAndApproval.ManagerApprovals;
             }
             else if (CurrentStep == 4 && Item.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.Extension)
             {
                 Extension.ManagerApprovals = new Collection<ManagerApproval>(ManagerApprovals.ToList());
+                ManagerApprovals = Extension.ManagerApprovals;
             }
             else if (CurrentStep == 4 && Item.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.CloseOut)
             {
                 Item.CloseOut.ManagerApprovals = new Collection<ManagerApproval>(ManagerApprovals.ToList());
+                ManagerApprovals = Item.CloseOut.ManagerApprovals;
             }
         }
     }
@@ -713,7 +715,7 @@ public partial class ApproverDataGrid
         }
         else
         {
-            response = dialogResult;
+            response = dialogResult is bool confirmed && confirmed;
         }
 
         if (!response)
@@ -957,6 +959,11 @@ public partial class ApproverDataGrid
             "MOC Approval",
             new Dictionary<string, object> { { "Item", Item }, { "Extension", Extension } },
             Constants.Constant.DialogOptions)) as Approver;
+
+        if (approvalDetail == null)
+        {
+            return;
+        }
 
         if (approvalDetail != null)
         {
