@@ -68,9 +68,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange
                 // Null lists from the store become empty collections, so the Contains, Add and
                 // Remove calls below never meet null.
                 lineManager = defaultApprover.LineManagers ?? new Collection<string>();
-                lineManagerString = string.Join("\n", defaultApprover.LineManagers);
+                lineManagerString = string.Join("\n", lineManager);
                 approvingAuthority = defaultApprover.ApprovingAuthorities ?? new Collection<string>();
-                approvingAuthorityString = string.Join("\n", defaultApprover.ApprovingAuthorities);
+                approvingAuthorityString = string.Join("\n", approvingAuthority);
                 await LoadUsersAsync();
 
                 await base.OnInitializedAsync();
