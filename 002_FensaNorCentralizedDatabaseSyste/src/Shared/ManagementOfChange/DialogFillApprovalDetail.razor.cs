@@ -170,7 +170,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange
                     // of the block, so it does not outlive this one action.
                     using (var scope = ServiceProvider.CreateScope())
                     {
-                        GetGenericNotificationService(scope).InsertAsync(new Message
+                        await GetGenericNotificationService(scope).InsertAsync(new Message
                         {
                             Subject = recordNo,
                             Content = "Your management of change has been approved!",
@@ -241,7 +241,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange
                 {
                     using (var scope = ServiceProvider.CreateScope())
                     {
-                        GetGenericNotificationService(scope).InsertAsync(new Message
+                        await GetGenericNotificationService(scope).InsertAsync(new Message
                         {
                             Subject = recordNo,
                             Content = "Your management of change has been rejected!",
