@@ -13,9 +13,22 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Notifications
         /// Only valid after the first render. Before then the captured reference is null and this
         /// throws.
         /// </summary>
-        public Task ReloadAsync()
+        public async Task ReloadAsync()
         {
-            return allPersonalMessageList.ReloadAsync();
+            await allPersonalMessageList.ReloadAsync();
+            await InvokeAsync(StateHasChanged);
+        }
+
+        /// <summary>
+        /// The child loads its messages after this view's first render, so the list is reloaded
+        /// through this view once, and the badge then shows its count.
+        /// </summary>
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender)
+            {
+                await ReloadAsync();
+            }
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
