@@ -18,6 +18,7 @@ using System.Linq.Dynamic.Core;
 using System.Security.Claims;
 using System.Text.Json;
 using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Results;
 using ViewODataService.Brinotro.Service.View.Domain.Templates;
 using FensaNor.CentralizedDatabaseSystem.Domain.Users;
 
@@ -116,10 +117,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
                 // appended, so paging and sorting only ever apply within the chosen table's
                 // templates.
                 results = await this.GetGenericService<CustomColumn>(serviceScope).Get().Where(item => item.Table == TableName).AppendQuery(args.Filter, args.Skip, args.Top, args.OrderBy).ToCollectionAsync(true);
-                // Count is taken from the returned page, so the pager total equals the rows on
-                // this page, at most the page size of 10, rather than the number of templates for
-                // the table.
-                Count = results.Count();
+                // Count is the number of templates for the table, so the pager offers every page.
+                Count = (int)((CountedCollection<CustomColumn>)results).TotalCount.GetValueOrDefault();
                 this.items = results;  
                 isLoading = false;
             }
