@@ -310,6 +310,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                 // 'O''Neil'.
                 var escapedWellName = WellNameFilter.Replace("'", "''");
                 queryOptions.Add($"WellName eq '{escapedWellName}'");
+                cacheKey = $"{cacheKey}-{WellNameFilter}";
             }
 
             // All conditions are joined with "and". When there are no conditions, no $filter
@@ -325,7 +326,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
             dataServiceQuery = dataServiceQuery.AddQueryOption("$orderby", "Date asc");
 
             // The cache is checked only after the query is built, and the key holds the type plus
-            // any date range. A reload within the cache lifetime returns the earlier rows without
+            // any date range and well name. A reload within the cache lifetime returns the earlier rows without
             // a request.
             if (MemoryCache.TryGetValue(cacheKey, out List<IDaily> result))
             {
@@ -430,7 +431,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
                         if (total > 0)
                         {
-                            newSeries.SeriesItems.ToList().ForEach(x => x.Value = (x.Value / total) * 100);
+                            newSeries.SeriesItems.ToList().ForEach(x => { x.Value = (x.Value / total) * 100; x.ScaledValue = x.Value / (chartSeries.ScaleDivision ?? 1); });
                         }
                     }
 
@@ -468,7 +469,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
         private IEnumerable<SeriesItem> TransformWithExecutionType(IEnumerable<SeriesItem> seriesItems, ExecutionType executionType)
         {
             var executedValue = GetExecutedValue(seriesItems, executionType);
-            var executedScaledValue = GetExecutedValue(seriesItems, executionType);
+            var executedScaledValue = GetExecutedScaledValue(seriesItems.ToList(), executionType);
             foreach (var item in seriesItems)
             {
                 item.Value = executedValue;
@@ -484,7 +485,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
         private decimal? GetExecutedValue(IEnumerable<SeriesItem> seriesItems, ExecutionType executionType)
         {
-            decimal executedValue;
+            decimal? executedValue;
 
             // With no items, Count and CountAll give 0 and every other execution type gives null,
             // since there is nothing to average, sum or compare.
@@ -507,7 +508,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                     case ExecutionType.Average:
                         // Items with a null Value are skipped by Average, Sum, Max and Min. The
                         // result can still be null if all values are null.
-                        executedValue = seriesItems.Average(x => x.Value).Value;
+                        executedValue = seriesItems.Average(x => x.Value);
                         break;
 
                     case ExecutionType.Count:
@@ -521,11 +522,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                         break;
 
                     case ExecutionType.Max:
-                        executedValue = seriesItems.Max(x => x.Value).Value;
+                        executedValue = seriesItems.Max(x => x.Value);
                         break;
 
                     case ExecutionType.Min:
-                        executedValue = seriesItems.Min(x => x.Value).Value;
+                        executedValue = seriesItems.Min(x => x.Value);
                         break;
 
                     default:
@@ -537,14 +538,14 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
             return executedValue;
         }
 
-        private decimal GetExecutedScaledValue(List<SeriesItem> seriesItems, ExecutionType executionType)
+        private decimal? GetExecutedScaledValue(List<SeriesItem> seriesItems, ExecutionType executionType)
         {
-            decimal executedValue;
+            decimal? executedValue;
 
             switch (executionType)
             {
                 case ExecutionType.Average:
-                    executedValue = seriesItems.Average(x => x.ScaledValue).Value;
+                    executedValue = seriesItems.Average(x => x.ScaledValue);
                     break;
 
                 case ExecutionType.Count:
@@ -556,11 +557,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                     break;
 
                 case ExecutionType.Max:
-                    executedValue = seriesItems.Max(x => x.ScaledValue).Value;
+                    executedValue = seriesItems.Max(x => x.ScaledValue);
                     break;
 
                 case ExecutionType.Min:
-                    executedValue = seriesItems.Min(x => x.ScaledValue).Value;
+                    executedValue = seriesItems.Min(x => x.ScaledValue);
                     break;
 
                 default:
