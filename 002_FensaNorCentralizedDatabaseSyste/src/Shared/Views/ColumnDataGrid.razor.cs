@@ -64,22 +64,33 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
             isLoading = true;
 
-            // The parent's LoadData callback runs before the query, and it runs with no arguments,
-            // so the parent cannot see this grid's paging arguments.
-            await LoadData.InvokeAsync();
-            // Each load takes a fresh DI scope so the scoped view service is disposed when the
-            // method returns.
-            using var serviceScope = ServiceProvider.CreateScope();
-            items = await serviceScope.ServiceProvider.GetRequiredService<IViewService>().GetColumnsAsync(View);
-            // Rows are ordered by RowSequence and then by Sequence, so a column at row 1, sequence
-            // 3 comes before one at row 2, sequence 1. The grid itself has sorting turned off, so
-            // this order is the only one the user sees.
-            items = items.OrderBy(x => x.RowSequence).ThenBy(x => x.Sequence);
+            try
+            {
+                // The parent's LoadData callback runs before the query, and it runs with no arguments,
+                // so the parent cannot see this grid's paging arguments.
+                await LoadData.InvokeAsync();
+                // Each load takes a fresh DI scope so the scoped view service is disposed when the
+                // method returns.
+                using var serviceScope = ServiceProvider.CreateScope();
+                items = await serviceScope.ServiceProvider.GetRequiredService<IViewService>().GetColumnsAsync(View);
+                // Rows are ordered by RowSequence and then by Sequence, so a column at row 1, sequence
+                // 3 comes before one at row 2, sequence 1. The grid itself has sorting turned off, so
+                // this order is the only one the user sees.
+                items = items.OrderBy(x => x.RowSequence).ThenBy(x => x.Sequence);
 
-            // Count covers every returned column, not only one page; the pager uses it to work out
-            // the number of pages, so 23 columns at a page size of 10 give 3 pages.
-            Count = items.Count();
-            isLoading = false;
+                // Count covers every returned column, not only one page; the pager uses it to work out
+                // the number of pages, so 23 columns at a page size of 10 give 3 pages.
+                Count = items.Count();
+                items = items.Skip(args.Skip ?? 0).Take(args.Top ?? Count).ToList();
+            }
+            catch (Exception ex)
+            {
+                HandleException(ex);
+            }
+            finally
+            {
+                isLoading = false;
+            }
         }
         void HandleException(Exception ex)
         {
@@ -110,11 +121,18 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                 // closes with boolean true; cancelling or dismissing skips the delete.
                 if (result == true)
                 {
-                    using var serviceScope = ServiceProvider.CreateScope();
-                    // A failure here is not caught, unlike in the save branch below, so no deleted
-                    // notification is shown and the final reload does not run.
-                    await GetGenericService<Column>(serviceScope).DeleteAsync(data);
-                    BrinotroNotificationService.NotifyItemDeleted();
+                    try
+                    {
+                        using var serviceScope = ServiceProvider.CreateScope();
+                        // A failure here is reported like in the save branch below, and the final
+                        // reload still runs.
+                        await GetGenericService<Column>(serviceScope).DeleteAsync(data);
+                        BrinotroNotificationService.NotifyItemDeleted();
+                    }
+                    catch (Exception ex)
+                    {
+                        BrinotroNotificationService.NotifyException(ex);
+                    }
                 }
             }
             else
