@@ -75,7 +75,8 @@ public class RowDataGrid: ComponentBase
             .ToCollectionAsync(true);
 
         Count = data.Count;
-        items = data;
+        var query = data.AsQueryable().OrderBy(args.OrderBy).Skip(args.Skip ?? 0);
+        items = (args.Top.HasValue ? query.Take(args.Top.Value) : query).ToList();
 
         isLoading = false;
     }
