@@ -134,10 +134,11 @@ public class AcceptedWellTestValidationDataGrid : ComponentBase, IDisposable
                             await ExportToSummaryAsync();
                             break;
                         case 2:
-                            // This field keeps the row's well name after the export. Later exports
-                            // from the header button will also use it instead of WellName.
+                            // This field holds the row's well name only for this export, so later
+                            // exports from the header button use WellName.
                             this.wellNameForExportToDB = data.WellName;
                             await ExportToDatabaseAsync();
+                            this.wellNameForExportToDB = string.Empty;
                             break;
                     }
                 }
@@ -517,8 +518,7 @@ public class AcceptedWellTestValidationDataGrid : ComponentBase, IDisposable
 
     /// <summary>
     /// Header buttons render only for users with the WellAllocation.ReadWrite policy. They call the
-    /// same export methods as the menu, but with no row, so the well comes from WellName or a name
-    /// kept from an earlier row export.
+    /// same export methods as the menu, but with no row, so the well comes from WellName.
     /// </summary>
     private void AddExportButton(RenderTreeBuilder builder, int sequence, Func<Task> onClick, string iconType, string text)
     {
