@@ -284,7 +284,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
                     AddDescriptionItem(items, 4, "WellTestName", content => content.AddContent(0, WellTestName));
                     AddDescriptionItem(items, 5, StringLocalizer["TestStartDate"], content => content.AddContent(0, Date.Value.ToString("d")));
                     AddDescriptionItem(items, 6, StringLocalizer["TestStartTime"], content => content.AddContent(0, FormatTimeOfDay(data.OrderBy(x => x.TestStartTime).FirstOrDefault().TestStartTime)));
-                    AddDescriptionItem(items, 7, StringLocalizer["Duration"], content => content.AddContent(0, FormatTimeOfDay(data.OrderBy(x => x.TestStartTime).LastOrDefault().TestEndTime.Value - data.OrderBy(x => x.TestStartTime).FirstOrDefault().TestStartTime.Value)));
+                    AddDescriptionItem(items, 7, StringLocalizer["Duration"], content => content.AddContent(0, FormatTimeOfDay(data.OrderBy(x => x.TestStartTime).LastOrDefault().TestEndTime - data.OrderBy(x => x.TestStartTime).FirstOrDefault().TestStartTime)));
                 }));
                 builder.CloseComponent();
                 builder.AddMarkupContent(8, "<br>");
