@@ -71,9 +71,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
                     // on TestEndTimeUI having a value whenever the two checked fields do. Only
                     // times of day are subtracted and the dates are ignored: a start of 08:00 and
                     // end of 14:30 give 6.5 hours (234,000,000,000 ticks).
-                    arg.Duration = new TimeOfDay(arg.TestEndTimeUI.Value.Ticks - arg.TestStartTimeUI.Value.Ticks);
+                    arg.Duration = ToTimeOfDay(arg.TestEndTimeUI.Value.Ticks - arg.TestStartTimeUI.Value.Ticks);
                     // Period is given the same tick difference as Duration.
-                    arg.Period = new TimeOfDay(arg.TestEndTimeUI.Value.Ticks - arg.TestStartTimeUI.Value.Ticks);
+                    arg.Period = ToTimeOfDay(arg.TestEndTimeUI.Value.Ticks - arg.TestStartTimeUI.Value.Ticks);
                 }
             }
 
@@ -83,6 +83,19 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
             // This await only keeps the method asynchronous for the Submit callback; it does no
             // work.
             await Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// An end earlier than the start is taken to run past midnight; a full day is held at the
+        /// largest time of day TimeOfDay can represent.
+        /// </summary>
+        private static TimeOfDay ToTimeOfDay(long ticks)
+        {
+            if (ticks < 0)
+            {
+                ticks += TimeSpan.TicksPerDay;
+            }
+            return new TimeOfDay(Math.Clamp(ticks, 0, TimeOfDay.MaxTickValue));
         }
 
         void Cancel()
