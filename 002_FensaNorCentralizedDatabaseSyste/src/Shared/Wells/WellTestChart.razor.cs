@@ -573,13 +573,12 @@ public partial class WellTestChart : ComponentBase
     }
 
     /// <summary>
-    /// Accepted rows read Choke and GasTestRate through .Value without filtering, so every accepted
-    /// row must carry both or the call throws. The same rule applies to the open test in
-    /// wellTestData.
+    /// Accepted rows without a Choke or GasTestRate are skipped. The open test in wellTestData is
+    /// read through .Value without filtering, so it must carry both or the call throws.
     /// </summary>
     private async Task SetGasRateOverChokeAsync()
     {
-        acceptedGasRateOverChoke = data.Select(x => new Point()
+        acceptedGasRateOverChoke = data.Where(x => x.Choke != null && x.GasTestRate != null).Select(x => new Point()
         {
             X = (double)x.Choke.Value,
             Y = (double)x.GasTestRate!.Value,
@@ -597,7 +596,7 @@ public partial class WellTestChart : ComponentBase
 
     private async Task SetWHPOverGasRateAsync()
     {
-        acceptedWHPOverGasRate = data.Select(x => new Point()
+        acceptedWHPOverGasRate = data.Where(x => x.GasTestRate != null).Select(x => new Point()
         {
             X = (double)x.GasTestRate!.Value,
             Y = (double)x.WHP!.Value,
@@ -614,7 +613,7 @@ public partial class WellTestChart : ComponentBase
 
     private async Task SetWHPOverChokeAsync()
     {
-        acceptedWHPOverChoke = data.Select(x => new Point()
+        acceptedWHPOverChoke = data.Where(x => x.Choke != null).Select(x => new Point()
         {
             X = (double)x.Choke.Value,
             Y = (double)x.WHP!.Value,
@@ -632,7 +631,7 @@ public partial class WellTestChart : ComponentBase
 
     private async Task SetCondensateOverGasRateAsync()
     {
-        acceptedCondensateOverGasRate = data.Select(x => new Point()
+        acceptedCondensateOverGasRate = data.Where(x => x.GasTestRate != null).Select(x => new Point()
         {
             X = (double)x.GasTestRate!.Value,
             Y = (double)x.CondyTestRate!.Value,
@@ -649,7 +648,7 @@ public partial class WellTestChart : ComponentBase
 
     private async Task SetCondensateOverChokeAsync()
     {
-        acceptedCondensateOverChoke = data.Select(x => new Point()
+        acceptedCondensateOverChoke = data.Where(x => x.Choke != null).Select(x => new Point()
         {
             X = (double)x.Choke.Value,
             Y = (double)x.CondyTestRate!.Value,
@@ -670,7 +669,7 @@ public partial class WellTestChart : ComponentBase
     /// </summary>
     private async Task SetWaterOverGasRateAsync()
     {
-        acceptedWaterOverGasRate = data.Select(x => new Point()
+        acceptedWaterOverGasRate = data.Where(x => x.GasTestRate != null).Select(x => new Point()
         {
             X = (double)x.GasTestRate!.Value,
             Y = (double)x.ProdWater!.Value,
@@ -691,7 +690,7 @@ public partial class WellTestChart : ComponentBase
     /// </summary>
     private async Task SetWaterOverChokeAsync()
     {
-        acceptedWaterOverChoke = data.Select(x => new Point()
+        acceptedWaterOverChoke = data.Where(x => x.Choke != null).Select(x => new Point()
         {
             X = (double)x.Choke.Value,
             Y = (double)x.ProdWater!.Value,
