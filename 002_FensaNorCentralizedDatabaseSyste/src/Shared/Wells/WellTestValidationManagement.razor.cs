@@ -28,9 +28,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
             StateHasChanged();
 
             return Task.WhenAll(
-                dailyWellTestDataGrid.ReloadAsync(string.Empty),
-                wellTestValidationDataGrid.ReloadAsync(string.Empty),
-                acceptedWellTestValidationDataGrid.ReloadAsync(string.Empty));
+                dailyWellTestDataGrid.ReloadAsync(wellName),
+                wellTestValidationDataGrid.ReloadAsync(wellName),
+                acceptedWellTestValidationDataGrid.ReloadAsync(wellName));
         }
 
         protected override void OnAfterRender(bool firstRender)
