@@ -42,9 +42,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Extensions
 
             // Properties come from the runtime type, so members of a derived type are refreshed as
             // well.
-            foreach (var property in entity.GetType().GetProperties())
+            foreach (var property in entity.GetType().GetProperties().Where(p => p.CanWrite))
             {
-                // Every property is set, so a get-only property makes SetValue throw. If the fetch
+                // Only writable properties are set; get-only properties are skipped. If the fetch
                 // returns null, GetValue throws before anything is copied.
                 property.SetValue(entity, property.GetValue(item));
             }
