@@ -1,5 +1,6 @@
 using MediatR;
 using Microsoft.Extensions.DependencyInjection;
+using System.Runtime.CompilerServices;
 
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Mediators
 {
@@ -27,11 +28,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Mediators
         /// <param name="request">Stream request</param>
         /// <param name="cancellationToken">Optional cancellation token</param>
         /// <returns>Async stream of responses</returns>
-        public IAsyncEnumerable<TResponse> CreateStream<TResponse>(IStreamRequest<TResponse> request, CancellationToken cancellationToken = default)
+        public async IAsyncEnumerable<TResponse> CreateStream<TResponse>(IStreamRequest<TResponse> request, [EnumeratorCancellation] CancellationToken cancellationToken = default)
         {
             using var serviceScope = serviceProvider.CreateScope();
 
-            return serviceScope.ServiceProvider.GetService<IMediator>().CreateStream(request, cancellationToken);
+            await foreach (var item in serviceScope.ServiceProvider.GetService<IMediator>().CreateStream(request, cancellationToken))
+                yield return item;
         }
 
         /// <summary>
@@ -40,11 +42,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Mediators
         /// <param name="request">Stream request</param>
         /// <param name="cancellationToken">Optional cancellation token</param>
         /// <returns>Async stream of objects</returns>
-        public IAsyncEnumerable<object> CreateStream(object request, CancellationToken cancellationToken = default)
+        public async IAsyncEnumerable<object> CreateStream(object request, [EnumeratorCancellation] CancellationToken cancellationToken = default)
         {
             using var serviceScope = serviceProvider.CreateScope();
 
-            return serviceScope.ServiceProvider.GetService<IMediator>().CreateStream(request, cancellationToken);
+            await foreach (var item in serviceScope.ServiceProvider.GetService<IMediator>().CreateStream(request, cancellationToken))
+                yield return item;
         }
 
         /// <summary>
