@@ -1,5 +1,6 @@
 using AntDesign;
 using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Results;
 using Brinotro.Core.Domain.Services;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
@@ -162,7 +163,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
                     .Take(takeCount)
                     .ToCollectionAsync(true);
 
-                count = items.Count;
+                // All matching reports are counted, not only this window's, so the virtualizer
+                // can ask for the rows past it.
+                count = (int)((CountedCollection<DailyProductionOperationsReport>)items).TotalCount.GetValueOrDefault();
                 var totalRows = (int)Math.Ceiling((double)count / chunkSize);
 
                 var emails = items
