@@ -95,9 +95,16 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
                 // true is false. Nothing is deleted in that case.
                 if (result == true)
                 {
-                    using var serviceScope = ServiceProvider.CreateScope();
-                    await GetGenericService(serviceScope).DeleteAsync(data);
-                    BrinotroNotificationService.NotifyItemDeleted();
+                    try
+                    {
+                        using var serviceScope = ServiceProvider.CreateScope();
+                        await GetGenericService(serviceScope).DeleteAsync(data);
+                        BrinotroNotificationService.NotifyItemDeleted();
+                    }
+                    catch (Exception ex)
+                    {
+                        BrinotroNotificationService.NotifyException(ex);
+                    }
                 }
             }
             else

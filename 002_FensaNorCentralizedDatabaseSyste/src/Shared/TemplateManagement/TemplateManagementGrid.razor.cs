@@ -146,9 +146,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
         {
             ContextMenuService.Close();
 
-            // Delete asks for confirmation only; the record is removed as passed in. Unlike add
-            // and edit, failures here are not caught, so the final reload is skipped when the
-            // delete throws.
+            // Delete asks for confirmation only; the record is removed as passed in. As with add
+            // and edit, a failure is reported and the final reload still runs.
             if(menuAction == 2)
             {
                 var dialogResult = await DialogService.OpenAsync<GenericConfirmationDialog>(title, new Dictionary<string, object>(), new DialogOptions()
@@ -162,10 +161,15 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.TemplateManagement
                 // which gives null, counts as cancel.
                 if (dialogResult == true)
                 {
-                    using var serviceScope = ServiceProvider.CreateScope();
+                    try
                     {
+                        using var serviceScope = ServiceProvider.CreateScope();
                         await this.GetGenericService<CustomColumn>(serviceScope).DeleteAsync(data);
                         BrinotroNotificationService.NotifyItemDeleted();
+                    }
+                    catch (Exception ex)
+                    {
+                        BrinotroNotificationService.NotifyException(ex);
                     }
                 }
             }

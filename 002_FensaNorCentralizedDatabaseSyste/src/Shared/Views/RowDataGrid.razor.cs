@@ -116,9 +116,16 @@ public class RowDataGrid: ComponentBase
                      new Dictionary<string, object>(),
                      new DialogOptions { Style = "min-height:auto;max-width:100%; width:auto; min-width:40vw;", Resizable = true, Draggable = true }) == true)
             {
-                using var serviceScope = ServiceProvider.CreateScope();
-                await GetGenericService<Row>(serviceScope).DeleteAsync(data);
-                BrinotroNotificationService.NotifyItemDeleted();
+                try
+                {
+                    using var serviceScope = ServiceProvider.CreateScope();
+                    await GetGenericService<Row>(serviceScope).DeleteAsync(data);
+                    BrinotroNotificationService.NotifyItemDeleted();
+                }
+                catch (Exception ex)
+                {
+                    BrinotroNotificationService.NotifyException(ex);
+                }
             }
         }   
 
