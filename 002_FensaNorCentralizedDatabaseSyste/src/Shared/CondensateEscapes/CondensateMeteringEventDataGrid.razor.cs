@@ -255,6 +255,7 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 		}
 		catch (Exception ex)
 		{
+			isLoading = false;
 			BrinotroNotificationService.NotifyException(ex);
 		}
 	}

@@ -232,8 +232,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         {
             try
             {
-                // The flag is set here and cleared only on success. The grid shows its loading
-                // state while the query runs.
+                // The flag is set here and cleared on success and on failure. The grid shows its
+                // loading state while the query runs.
                 isLoading = true;
 
                 var request = new GasChromatographyAnomalyEventQuery
@@ -257,6 +257,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
             }
             catch (Exception ex)
             {
+                isLoading = false;
                 BrinotroNotificationService.NotifyException(ex);
             }
         }

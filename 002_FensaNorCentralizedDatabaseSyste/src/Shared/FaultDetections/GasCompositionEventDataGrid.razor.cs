@@ -201,6 +201,7 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
         }
         catch (Exception ex)
         {
+            isLoading = false;
             BrinotroNotificationService.NotifyException(ex);
         }
     }
