@@ -1,3 +1,4 @@
+using Brinotro.Core.Domain.Results;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.CondensateEscapes;
 using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.CondensateEscapes.Queries;
@@ -247,9 +248,9 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 				Skip = args.Skip,
 				Top = args.Top
 			});
-			// The count is taken before null entries are dropped, so Count can be larger than the
-			// number of rows actually shown.
-			count = result.Data.Count;
+			// The count is every event the query matches, not only this window's rows, so the
+			// grid's virtualization can reach the rest.
+			count = (int)((CountedCollection<CondensateMeteringEvent>)result.Data).TotalCount.GetValueOrDefault();
 			data = result.Data.Where(x => x != null).ToList();
 			isLoading = false;
 		}

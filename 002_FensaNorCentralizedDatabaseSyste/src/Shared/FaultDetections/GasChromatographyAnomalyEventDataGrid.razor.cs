@@ -1,3 +1,4 @@
+using Brinotro.Core.Domain.Results;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.FaultDetections;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
@@ -244,11 +245,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                     ToDate = dateRange?.End,
                     Skip = args.Skip,
                     Top = args.Top,
+                    IncludeCount = true,
                 };
                 var response = await Mediator.SendAsync(request);
-                // Count is taken before null entries are removed, so it can exceed the number of
-                // rows actually shown.
-                count = response.Data.Count;
+                // Count is every event the query matches, not only this window's rows, so the
+                // grid's virtualization can reach the rest.
+                count = (int)((CountedCollection<GasChromatographyAnomalyEvent>)response.Data).TotalCount.GetValueOrDefault();
                 // Materialized into a list so the grid enumerates a fixed snapshot and does not
                 // re-run the filter on each pass.
                 data = response.Data.Where(x => x is not null).ToList();

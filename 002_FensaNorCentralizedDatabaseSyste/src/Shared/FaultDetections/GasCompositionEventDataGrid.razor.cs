@@ -1,3 +1,4 @@
+using Brinotro.Core.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Queries;
@@ -192,10 +193,11 @@ public partial class GasCompositionEventDataGrid : ComponentBase, IDisposable
                 ToDate = dateRange?.End,
                 Skip = args.Skip,
                 Top = args.Top,
+                IncludeCount = true,
             });
 
-            // count comes from the full result, taken before null entries are removed from data.
-            count = result.Data.Count;
+            // count is every event the query matches, not only this window's rows.
+            count = (int)((CountedCollection<GasCompositionEvent>)result.Data).TotalCount.GetValueOrDefault();
             data = result.Data.Where(x => x != null).ToList();
             isLoading = false;
         }

@@ -1,3 +1,4 @@
+using Brinotro.Core.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Queries;
@@ -196,12 +197,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
                     FromDate = dateRange?.Start,
                     ToDate = dateRange?.End,
                     Skip = args.Skip,
-                    Top = args.Top
+                    Top = args.Top,
+                    IncludeCount = true
                 });
 
-                // The count is taken from the full result before null entries are removed. The
+                // The count is every event the query matches, not only this window's rows. The
                 // grid's virtualization uses it as the total item count.
-                this.count = apiResult.Data.Count;
+                this.count = (int)((CountedCollection<Core.Domain.FaultDetections.StreamDensitometerEvent>)apiResult.Data).TotalCount.GetValueOrDefault();
                 // Null entries are dropped so the column templates can dereference each row.
                 this.data = apiResult.Data.Where(x => x is not null).ToList();
 
