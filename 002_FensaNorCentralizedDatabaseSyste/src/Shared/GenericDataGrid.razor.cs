@@ -13,6 +13,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared
     using System.Reflection;
     using System.Collections.Generic;
     using Brinotro.Core.Domain.Extensions;
+    using Brinotro.Core.Domain.Results;
     using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
     using Microsoft.Extensions.DependencyInjection;
     using Brinotro.Core.Domain.Services;
@@ -64,8 +65,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared
             // Top 10. OrderBy can name several columns because multi-column sorting is on.
             var collection1 = await GetGenericService(serviceScope).Get().AppendQuery(args.Filter, args.Skip, args.Top, args.OrderBy).ToCollectionAsync(true);
 
-            // Count sets the pager's page total and summary.
-            Count = collection1.Count;
+            // Count sets the pager's page total and summary, from every row the query matches.
+            Count = (int)((CountedCollection<TItem>)collection1).TotalCount.GetValueOrDefault();
 
             ICollection<TItem> collection = collection1;
 

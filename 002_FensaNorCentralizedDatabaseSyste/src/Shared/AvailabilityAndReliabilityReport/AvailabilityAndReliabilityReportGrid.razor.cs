@@ -14,6 +14,7 @@ using FensaNor.CentralizedDatabaseSystem.Shared.ResourceFiles;
 using Radzen;
 using Radzen.Blazor;
 using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Results;
 using Brinotro.Core.Domain.Services;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Shared.Constants;
@@ -182,8 +183,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
                 // Ordering by Date first gives the query a base order before the grid's filters,
                 // skip, top and sorts are appended. Without it, paging over equal sort keys could
                 // shift rows between pages.
-                var ic = await items.OrderBy(x => x.Date).AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync();
-                Count = ic.Count;
+                var ic = await items.OrderBy(x => x.Date).AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
+                Count = (int)((CountedCollection<DailyAvailabilityAndReliability>)ic).TotalCount.GetValueOrDefault();
                 this.items = ic.Select(x => x).ToList();
             }
             catch (Exception ex)

@@ -8,6 +8,7 @@ using Radzen;
 using Radzen.Blazor;
 
 using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Notifications;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
@@ -165,10 +166,9 @@ public class GasDefermentDetailGrid : ComponentBase
                 // StartDate is the base order; AppendQuery then adds the grid's filters, sorts and
                 // paging (Skip/Top) on top of the OData query before it is sent.
                 var result = await source.OrderBy(x => x.StartDate)
-                                     .AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync();
-            // Count drives the pager. It is taken from the returned collection, so it is at most
-            // one page (60) long, not the server-side total.
-            Count = result.Count;
+                                     .AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
+            // Count drives the pager. It is the server-side total, not only this page's rows.
+            Count = (int)((CountedCollection<GasDefermentDetail>)result).TotalCount.GetValueOrDefault();
             items = result;
         }
         }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Brinotro.Core.Domain.Extensions;
+using Brinotro.Core.Domain.Results;
 using Brinotro.Core.Domain.Services;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Deferments;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
@@ -188,9 +189,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
             // are appended after it. The pager gets Skip and Top from PageSize 60, so page 3 asks
             // for rows 120 to 179.
             var collection = await queryable.OrderBy(x => x.StartDate).AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
-            // Count feeds the grid's pager, so it should reflect what the query returned for the
-            // current request.
-            Count = collection.Count;
+            // Count feeds the grid's pager, so it is every row the query matches, not only this
+            // page's.
+            Count = (int)((CountedCollection<OilDefermentDetail>)collection).TotalCount.GetValueOrDefault();
             items = collection;
 
             isLoading = false;
