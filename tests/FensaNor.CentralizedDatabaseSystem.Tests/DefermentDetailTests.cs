@@ -27,6 +27,24 @@ public class DefermentDetailTests : ProgramContext
     [Fact]
     public Task OilDefermentIsAddedEditedClosedFilteredByDateAndDeleted() => RunAsync<OilDefermentDetail>("OilDefermentDetail");
 
+    [Fact]
+    public void GasDefermentPagerCountsEveryRowNotOnlyThoseOfThePage()
+    {
+        // One more than the grid's page of 60.
+        var rows = Enumerable.Range(0, 61).Select(i => new GasDefermentDetail { No = "Pager", StartDate = new DateTimeOffset(2003, 1, 1, 0, 0, 0, TimeSpan.Zero).AddDays(i) }).ToList();
+        rows.ForEach(row => Gateway.Store.Add("CentralizedDatabaseSystem", row));
+        try
+        {
+            Services.GetRequiredService<NavigationManager>().NavigateTo("/Deferment/GasDefermentDetail");
+            var app = Render<App>();
+            app.WaitForAssertion(() => Assert.Equal(61, app.FindComponent<RadzenDataGrid<GasDefermentDetail>>().Instance.Count), TimeSpan.FromSeconds(30));
+        }
+        finally
+        {
+            rows.ForEach(row => Gateway.Store.List("CentralizedDatabaseSystem", typeof(GasDefermentDetail)).Remove(row.Id));
+        }
+    }
+
     // The oil grid's advanced column filters make each of its renders slow under bUnit.
     private static readonly TimeSpan settle = TimeSpan.FromSeconds(10);
 
