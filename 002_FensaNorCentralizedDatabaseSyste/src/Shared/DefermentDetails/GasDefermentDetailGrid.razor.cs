@@ -149,28 +149,28 @@ public class GasDefermentDetailGrid : ComponentBase
         isLoading = true;
         try
         {
-        using (var serviceScope = ServiceProvider.CreateScope())
-        {
-            var source = GetGenericService(serviceScope).Get();
+            using (var serviceScope = ServiceProvider.CreateScope())
+            {
+                var source = GetGenericService(serviceScope).Get();
 
-            // Any filter value other than "Open" or "Closed", including null, leaves the status
-            // unrestricted.
-            if (GasDefermentDetailFilter == "Open")
-            {
-                source = source.Where(x => x.Status == DefermentDetailStatus.Open);
+                // Any filter value other than "Open" or "Closed", including null, leaves the status
+                // unrestricted.
+                if (GasDefermentDetailFilter == "Open")
+                {
+                    source = source.Where(x => x.Status == DefermentDetailStatus.Open);
+                }
+                else if(GasDefermentDetailFilter == "Closed")
+                {
+                    source = source.Where(x => x.Status == DefermentDetailStatus.Closed);
+                }
+                    // StartDate is the base order; AppendQuery then adds the grid's filters, sorts and
+                    // paging (Skip/Top) on top of the OData query before it is sent.
+                    var result = await source.OrderBy(x => x.StartDate)
+                                         .AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
+                // Count drives the pager. It is the server-side total, not only this page's rows.
+                Count = (int)((CountedCollection<GasDefermentDetail>)result).TotalCount.GetValueOrDefault();
+                items = result;
             }
-            else if(GasDefermentDetailFilter == "Closed")
-            {
-                source = source.Where(x => x.Status == DefermentDetailStatus.Closed);
-            }
-                // StartDate is the base order; AppendQuery then adds the grid's filters, sorts and
-                // paging (Skip/Top) on top of the OData query before it is sent.
-                var result = await source.OrderBy(x => x.StartDate)
-                                     .AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
-            // Count drives the pager. It is the server-side total, not only this page's rows.
-            Count = (int)((CountedCollection<GasDefermentDetail>)result).TotalCount.GetValueOrDefault();
-            items = result;
-        }
         }
         catch (Exception ex)
         {
