@@ -106,7 +106,7 @@ public class MainLayout: LayoutComponentBase {
         }
 
         // Based on the chosen variant's value, not on the raw width.
-        screenInfo.IsMobile = (int)screenInfo.Variant < 448;
+        screenInfo.IsMobile = screenInfo.Variant < ScreenVariant.Md;
             
         // The resize event is not a Blazor UI event, and screenInfo is changed in place, so a
         // re-render must be requested.

@@ -17,7 +17,7 @@ public partial class AvailabilityAndReliabilityReportDialog : ComponentBase
     /// <summary>
     /// MenuAction 3 is the only view mode; it disables every input and hides the Save/Cancel row.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected Task SubmitAsync(DailyAvailabilityAndReliability arg)
     {

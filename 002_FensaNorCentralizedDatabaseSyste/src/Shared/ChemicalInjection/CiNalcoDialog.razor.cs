@@ -27,7 +27,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ChemicalInjection
         /// <summary>
         /// MenuAction 3 means view mode: every input is disabled and the save row is hidden.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected Task SubmitAsync(DailyCiNalco arg)
         {

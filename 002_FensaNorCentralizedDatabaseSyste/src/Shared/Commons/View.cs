@@ -50,5 +50,5 @@ public interface IDailyDialog<TItem> where TItem : class, IExtras
     /// <summary>
     /// IsViewing is true only when MenuAction equals 3; every other value counts as not viewing.
     /// </summary>
-    public bool IsViewing => MenuAction == 3;
+    public bool IsViewing => MenuAction == (int)Commons.MenuAction.View;
 }

@@ -20,7 +20,7 @@ public class CommunicationSystemDialog : ComponentBase, IDailyDialog<DailyCommun
     /// <summary>
     /// MenuAction 3 is treated as view mode, which disables every input below.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

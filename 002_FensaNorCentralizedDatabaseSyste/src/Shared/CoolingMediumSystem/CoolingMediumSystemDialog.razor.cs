@@ -22,7 +22,7 @@ public class CoolingMediumSystemDialog : ComponentBase, IDailyDialog<DailyCoolin
     /// <summary>
     /// Only MenuAction 3 counts as view mode; any other value leaves the fields editable.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

@@ -20,7 +20,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProduction
         /// <summary>
         /// Menu action 3 means view; every input reads this to become disabled.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

@@ -23,7 +23,7 @@ public class ProductionSK10Dialog : ComponentBase, IDailyDialog<DailySK10Product
     /// A MenuAction of 3 means view-only. Every input below takes its Disabled value from this
     /// flag, so a field added without it stays editable while viewing.
     /// </summary>
-    bool isViewing => MenuAction == 3;
+    bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     [Parameter] public IEnumerable<CustomColumn> CustomColumns { get; set; }
 

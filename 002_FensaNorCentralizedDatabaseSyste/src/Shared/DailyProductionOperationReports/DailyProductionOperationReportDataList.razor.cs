@@ -69,7 +69,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
                 if (ScreenInfo is null)
                     return 1;
 
-                return (int)ScreenInfo.Variant >= 448 ? 3 : 1;
+                return ScreenInfo.Variant >= ScreenVariant.Md ? 3 : 1;
             }
         }
         [Parameter]
@@ -151,13 +151,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
                     iQueryable = iQueryable.Where(x => x.Date >= start).Where(x=>x.Date <= end);
                 }
 
-                DateTime todayWith10HoursOffset = DateTime.Now.AddHours(-14).ToUniversalTime();
+                DateTime cutoff = DateTime.Now.AddHours(-14).ToUniversalTime();
 
                 var startIndex = request.StartIndex * chunkSize;
                 var takeCount = request.Count * chunkSize;
 
                 var items = await iQueryable
-                    .Where(x => x.Date < todayWith10HoursOffset)
+                    .Where(x => x.Date < cutoff)
                     .OrderByDescending(x => x.Date)
                     .Skip(startIndex)
                     .Take(takeCount)

@@ -47,7 +47,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DefermentDetails
         {
             get
             {
-                if (MenuAction == 3)
+                if (MenuAction == (int)Commons.MenuAction.View)
                     return true;
                 else
                     return false;

@@ -28,7 +28,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.GasAndCondensateExportSample
         /// <summary>
         /// Viewing mode is menu action 3; every input below is disabled in that mode.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

@@ -36,7 +36,7 @@ public class GlycolPumpDialog : ComponentBase, IDailyDialog<DailyGlycolPump>
     /// <summary>
     /// Only MenuAction 3 counts as viewing; every other value leaves the fields editable.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     [Inject]
     private IServiceProvider ServiceProvider { get; set; }

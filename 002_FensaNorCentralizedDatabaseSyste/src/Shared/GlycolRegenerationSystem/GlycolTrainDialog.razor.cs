@@ -32,7 +32,7 @@ public class GlycolTrainDialog : ComponentBase, IDailyDialog<DailyGlycolTrain>
     /// <summary>
     /// Menu action 3 means view mode. It disables every input and skips loading suggestions.
     /// </summary>
-    bool isViewing => MenuAction == 3;
+    bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override async Task OnInitializedAsync()
     {

@@ -30,7 +30,7 @@ public class HealthSafetyEnvironmentDialog : ComponentBase, IDailyDialog<DailyHe
     /// MenuAction 3 puts the whole dialog in read-only mode; every input below reads this flag, and
     /// the same value is passed to DailyDialog as IsViewing.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

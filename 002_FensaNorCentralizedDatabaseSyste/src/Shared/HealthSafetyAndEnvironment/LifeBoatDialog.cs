@@ -24,7 +24,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HealthSafetyAndEnvironment
         /// 0, leaves the inputs editable. Each input's Disabled flag reads this, so changing the
         /// number here changes it for the whole form.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
 
         [Parameter]

@@ -23,7 +23,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.HealthSafetyAndEnvironment
         /// <summary>
         /// MenuAction 3 is the view-only mode: every input built here is disabled when it holds.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

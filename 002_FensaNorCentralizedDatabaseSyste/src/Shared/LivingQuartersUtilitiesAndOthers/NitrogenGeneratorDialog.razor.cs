@@ -28,7 +28,7 @@ public class NitrogenGeneratorDialog : ComponentBase, IDailyDialog<DailyNitrogen
     /// <summary>
     /// MenuAction 3 means view mode. Every input below is disabled when this is true.
     /// </summary>
-    bool isViewing => MenuAction == 3;
+    bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     /// <summary>
     /// Sequence numbers in a hand-written render tree must stay fixed for each call site, so that

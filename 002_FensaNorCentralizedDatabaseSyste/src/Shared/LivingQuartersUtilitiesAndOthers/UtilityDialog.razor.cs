@@ -20,7 +20,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.LivingQuartersUtilitiesAndOt
         /// MenuAction 3 disables every field and is passed on as IsViewing; any other value leaves
         /// them editable.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         /// <summary>
         /// Sequence numbers are fixed per source position so the renderer can diff rebuilds; each

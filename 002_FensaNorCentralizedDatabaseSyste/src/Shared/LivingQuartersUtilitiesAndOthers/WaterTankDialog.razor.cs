@@ -19,7 +19,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.LivingQuartersUtilitiesAndOt
         /// MenuAction 3 is the only value treated as view mode. It disables every input and is also
         /// passed to DailyDialog as IsViewing, so both agree on read-only state.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {

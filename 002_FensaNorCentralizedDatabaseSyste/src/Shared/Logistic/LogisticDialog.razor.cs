@@ -33,7 +33,7 @@ public class LogisticDialog : ComponentBase, IDailyDialog<DailyLogistic>
     /// <summary>
     /// MenuAction 3 means view-only: every input is disabled and the name list is not loaded.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override async Task OnInitializedAsync()
     {

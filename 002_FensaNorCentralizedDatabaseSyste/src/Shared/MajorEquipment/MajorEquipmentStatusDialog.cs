@@ -26,7 +26,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.MajorEquipment
         /// Action code 3 means read-only viewing; every input below is disabled when it holds, and
         /// any other code leaves the fields editable.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {

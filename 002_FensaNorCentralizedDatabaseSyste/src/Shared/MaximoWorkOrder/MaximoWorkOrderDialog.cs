@@ -24,7 +24,7 @@ public class MaximoWorkOrderDialog : ComponentBase, IDailyDialog<DailyMaximoWork
     /// <summary>
     /// MenuAction 3 means view-only: every input is disabled.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

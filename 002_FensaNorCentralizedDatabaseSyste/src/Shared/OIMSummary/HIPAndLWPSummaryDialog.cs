@@ -31,7 +31,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.OIMSummary
         /// MenuAction 3 is treated as view-only mode. It disables both inputs and is also passed on
         /// as IsViewing.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

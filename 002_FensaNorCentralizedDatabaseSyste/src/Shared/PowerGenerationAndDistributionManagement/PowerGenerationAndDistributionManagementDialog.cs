@@ -44,7 +44,7 @@ public class PowerGenerationAndDistributionManagementDialog : ComponentBase, IDa
     /// A MenuAction of 3 means view-only mode; every other value lets the entry be edited. All
     /// inputs are disabled while viewing.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override async Task OnInitializedAsync()
     {

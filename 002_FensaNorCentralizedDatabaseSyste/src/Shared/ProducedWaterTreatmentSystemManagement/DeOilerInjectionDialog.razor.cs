@@ -26,7 +26,7 @@ public class DeOilerInjectionDialog : ComponentBase, IDailyDialog<DailyDeOilerIn
     /// <summary>
     /// View mode is menu action 3; it disables every input.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     /// <summary>
     /// The shared daily dialog supplies the frame and save behavior, and this component only

@@ -29,7 +29,7 @@ public class ProducedWaterTreatmentSystemDialog : ComponentBase, IDailyDialog<Da
     /// A MenuAction of 3 selects view mode. Every input below is disabled from this flag, and the
     /// name suggestions are not loaded in this mode.
     /// </summary>
-    private bool isViewing { get => MenuAction == 3; }
+    private bool isViewing { get => MenuAction == (int)Commons.MenuAction.View; }
 
     [Inject] private IServiceProvider ServiceProvider { set; get; }
 

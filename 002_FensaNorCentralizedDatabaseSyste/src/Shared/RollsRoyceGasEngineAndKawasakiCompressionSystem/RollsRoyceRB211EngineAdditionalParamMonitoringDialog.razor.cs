@@ -32,7 +32,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.RollsRoyceGasEngineAndKawasa
         /// MenuAction 3 is treated as view mode. Every input below reads this flag to disable
         /// itself, so changing the code here makes all fields editable or read-only together.
         /// </summary>
-        private bool isViewing { get => MenuAction == 3; }
+        private bool isViewing { get => MenuAction == (int)Commons.MenuAction.View; }
 
         /// <summary>
         /// Sequence numbers only need to be fixed per source position within one builder method.

@@ -25,7 +25,7 @@ public class RollsRoyceRB211EngineDialog : ComponentBase, IDailyDialog<DailyRoll
     /// <summary>
     /// A MenuAction of 3 means view mode. In that mode every input on both tabs renders disabled.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     [Parameter]
     public IEnumerable<CustomColumn> CustomColumns { get; set; }

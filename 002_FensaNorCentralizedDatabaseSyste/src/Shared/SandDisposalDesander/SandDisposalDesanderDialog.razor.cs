@@ -34,7 +34,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.SandDisposalDesander
         /// <summary>
         /// Menu action 3 is the read-only mode; every input below is disabled from this flag.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         /// <summary>
         /// The desander list is only fetched when the fields are editable, because in viewing mode

@@ -18,7 +18,7 @@ public partial class CustomColumnDialog
     /// <summary>
     /// Action 3 alone makes the fields read-only and hides Save and Cancel.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     private IEnumerable<string> types { get; } = new string[] { "string", "bool", "integer", "decimal", "date", "datetime" };
 

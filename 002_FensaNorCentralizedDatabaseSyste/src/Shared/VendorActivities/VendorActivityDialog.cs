@@ -46,7 +46,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.VendorActivities
         {
             get
             {
-                return MenuAction == 3;
+                return MenuAction == (int)Commons.MenuAction.View;
             }
         }
         #endregion

@@ -31,7 +31,7 @@ public class ChartDialog : ComponentBase
 
     private IEnumerable<string> types = [];
 
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void OnInitialized()
     {

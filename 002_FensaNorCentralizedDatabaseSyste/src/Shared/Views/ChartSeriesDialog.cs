@@ -22,7 +22,7 @@ public class ChartSeriesDialog : ComponentBase
 
     [Parameter] public IEnumerable<string> Types { get; set; }
 
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

@@ -33,7 +33,7 @@ public class GridColumnMultiSelectDialog : ComponentBase
     /// Menu action 3 is view mode, which disables the type dropdown and hides the Add and Cancel
     /// row.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override Task OnInitializedAsync()
     {

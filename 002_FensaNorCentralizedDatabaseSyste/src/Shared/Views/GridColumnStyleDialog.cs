@@ -17,7 +17,7 @@ public class GridColumnStyleDialog : ComponentBase
 
     [Parameter] public int MenuAction { get; set; }
 
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

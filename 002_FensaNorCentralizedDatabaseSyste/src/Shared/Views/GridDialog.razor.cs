@@ -37,7 +37,7 @@ public partial class GridDialog : ComponentBase
     /// <summary>
     /// MenuAction 3 is view-only: inputs and Save are disabled.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     private int current { get; set; } = 0;
 

@@ -44,7 +44,7 @@ public class LWPWellHeadParameterDialog : ComponentBase, IDailyDialog<DailyLWPWe
     /// <summary>
     /// MenuAction 3 is the view mode; every input below reads this to turn itself disabled.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override async Task OnInitializedAsync()
     {

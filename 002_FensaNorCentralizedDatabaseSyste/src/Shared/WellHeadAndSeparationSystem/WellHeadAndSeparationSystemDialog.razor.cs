@@ -29,7 +29,7 @@ public class WellHeadAndSeparationSystemDialog : ComponentBase, IDailyDialog<Dai
     /// MenuAction 3 is the view mode. It disables every input, and the shared dialog receives it as
     /// IsViewing.
     /// </summary>
-    private bool isViewing => MenuAction == 3;
+    private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

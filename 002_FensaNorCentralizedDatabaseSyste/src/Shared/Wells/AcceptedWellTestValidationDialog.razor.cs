@@ -34,7 +34,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         /// MenuAction 3 means view mode: every editor is disabled and the button row is hidden. Any
         /// other value leaves the form editable.
         /// </summary>
-        bool isViewing { get => MenuAction == 3; }
+        bool isViewing { get => MenuAction == (int)Commons.MenuAction.View; }
 
         /// <summary>
         /// Only runs once the RadzenTemplateForm has validated; it persists nothing itself, it just

@@ -29,7 +29,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         /// Action code 3 means view-only: every editor and both buttons are disabled and the button
         /// row is hidden.
         /// </summary>
-        bool isViewing => MenuAction == 3;
+        bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         [Inject]
         private Radzen.DialogService DialogService { get; set; }

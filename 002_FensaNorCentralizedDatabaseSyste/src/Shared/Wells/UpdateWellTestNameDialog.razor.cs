@@ -23,7 +23,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Wells
         /// Action 3 opens the dialog read-only: the name box, save and cancel are disabled and the
         /// button row is hidden.
         /// </summary>
-        private bool isViewing => MenuAction == 3;
+        private bool isViewing => MenuAction == (int)Commons.MenuAction.View;
 
         /// <summary>
         /// Closes with true only after the form's required validators pass; edits live in Item
