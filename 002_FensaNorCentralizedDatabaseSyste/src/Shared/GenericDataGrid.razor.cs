@@ -63,14 +63,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared
             using var serviceScope = ServiceProvider.CreateScope();            
             // Skip and Top come from the pager with PageSize 10, so the third page gives Skip 20,
             // Top 10. OrderBy can name several columns because multi-column sorting is on.
-            var collection1 = await GetGenericService(serviceScope).Get().AppendQuery(args.Filter, args.Skip, args.Top, args.OrderBy).ToCollectionAsync(true);
+            var page = await GetGenericService(serviceScope).Get().AppendQuery(args.Filter, args.Skip, args.Top, args.OrderBy).ToCollectionAsync(true);
 
             // Count sets the pager's page total and summary, from every row the query matches.
-            Count = (int)((CountedCollection<TItem>)collection1).TotalCount.GetValueOrDefault();
+            Count = (int)((CountedCollection<TItem>)page).TotalCount.GetValueOrDefault();
 
-            ICollection<TItem> collection = collection1;
-
-            items = collection; 
+            items = page;
             isLoading = false;
         }
 

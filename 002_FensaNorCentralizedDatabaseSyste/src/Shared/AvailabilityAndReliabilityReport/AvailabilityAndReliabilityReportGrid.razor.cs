@@ -183,9 +183,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.AvailabilityAndReliabilityRe
                 // Ordering by Date first gives the query a base order before the grid's filters,
                 // skip, top and sorts are appended. Without it, paging over equal sort keys could
                 // shift rows between pages.
-                var ic = await items.OrderBy(x => x.Date).AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
-                Count = (int)((CountedCollection<DailyAvailabilityAndReliability>)ic).TotalCount.GetValueOrDefault();
-                this.items = ic.Select(x => x).ToList();
+                var page = await items.OrderBy(x => x.Date).AppendQuery(args.Filters, args.Skip, args.Top, args.Sorts).ToCollectionAsync(true);
+                Count = (int)((CountedCollection<DailyAvailabilityAndReliability>)page).TotalCount.GetValueOrDefault();
+                this.items = page.ToList();
             }
             catch (Exception ex)
             {

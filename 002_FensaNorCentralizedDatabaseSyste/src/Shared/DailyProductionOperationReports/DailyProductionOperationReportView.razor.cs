@@ -301,7 +301,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 
             using IServiceScope serviceScope = ServiceProvider.CreateScope();
 			var generateReportService = serviceScope.ServiceProvider.GetRequiredService<IReportService>();
-            var generateReportService1 = serviceScope.ServiceProvider.GetRequiredService<IDailyProductionOperationReportService>();
 			
             var result = await generateReportService.GenerateDailyProductionOperationsReportAsync(fileName, dpor);
 

@@ -636,12 +636,12 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
         /// </summary>
         ICollection<Type> GetActualTypes()
         {
-            var horizons = new HashSet<Type>();
+            var actualTypes = new HashSet<Type>();
 
             // TType is always the first type. Each series type is added once, by
             // assembly-qualified name, which is also the key used in items.
             types = new HashSet<string>();
-            horizons.Add(this.TType);
+            actualTypes.Add(this.TType);
             types.Add(this.TType.AssemblyQualifiedName);
 
             foreach (var item in this.ChartSeries)
@@ -649,11 +649,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                 if (item.ActualType != null && !types.Contains(item.ActualType.AssemblyQualifiedName))
                 {
                     types.Add(item.ActualType.AssemblyQualifiedName);
-                    horizons.Add(item.ActualType);
+                    actualTypes.Add(item.ActualType);
                 }
             }
 
-            return horizons;
+            return actualTypes;
         }
 
         string GetChartClassName()
@@ -705,8 +705,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
         private object BuildChartConfig()
         {
-            // 各 ChartSeries を対応する Actual Type に紐づけて Series を構築
-            var serier = new List<(Series series, ChartSeries chartSeries)>();
+            // Each ChartSeries is turned into Series from the data loaded for its actual type.
+            var allSeries = new List<(Series series, ChartSeries chartSeries)>();
             foreach (var item in ChartSeries.OrderBy(x => x.Sequence))
             {
                 // A series without its own ActualType reads the data loaded for TType. The lookup
@@ -718,18 +718,19 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                 var addedSeries = GetSeries(item, itemData);
                 foreach (var s in addedSeries)
                 {
-                    serier.Add((s, item));
+                    allSeries.Add((s, item));
                 }
             }
 
-            // Label (カテゴリ) を一度だけ構築 (Series 名ではなく各 SeriesItem.Category から取得)
-            var distinctCategories = serier.SelectMany(s => s.series.SeriesItems).Select(si => si.Category).Distinct().OrderBy(c => (c is DateTime) ? (object)((DateTime)c) : c).ToList();
+            // The labels (categories) are built once, from each SeriesItem's Category rather than from
+            // the series names.
+            var distinctCategories = allSeries.SelectMany(s => s.series.SeriesItems).Select(si => si.Category).Distinct().OrderBy(c => c).ToList();
             var label = distinctCategories.Select(c => Format(c)).ToList();
 
             var colors = FensaNor.CentralizedDatabaseSystem.Shared.Constants.Constant.Colors;
             var i = -1;
-            var datas = new List<object>();
-            foreach (var (series, item) in serier)
+            var datasets = new List<object>();
+            foreach (var (series, item) in allSeries)
             {
                 ++i;
                 // A category a series lacks is plotted as 0, keeping every dataset the same length
@@ -748,7 +749,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                 if (chartType == "area") { chartType = "line"; }
                 if (chartType == "column") { chartType = "bar"; }
 
-                datas.Add(new
+                datasets.Add(new
                 {
                     label = series.Title,
                     data,
@@ -759,14 +760,14 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                 });
             }
 
-            // フォールバック: chartType は最初の ChartSeries を基準
+            // Fallback: the chart's own type follows the first ChartSeries.
             var config = new
             {
-                type = ChartSeries.First().ChartType.ToString().Replace("Chart", "").ToLower() is var t && t == "donut" ? "doughnut" : (t == "area" ? "line" : (t == "column" ? "bar" : t.ToString())),
+                type = ChartSeries.First().ChartType.ToString().Replace("Chart", "").ToLower() is var t && t == "donut" ? "doughnut" : (t == "area" ? "line" : (t == "column" ? "bar" : t)),
                 data = new
                 {
                     labels = label,
-                    datasets = datas,
+                    datasets,
                 },
                 options = new
                 {

@@ -27,7 +27,6 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users
             this.userUnitOfWork = userUnitOfWork;
             this.authenticationStateProvider = authenticationStateProvider;
             this.userServiceClient = userServiceClient;
-            this.globalDataSource = globalDataSource;
         }
 
         public Task<Person> GetPersonAsync(string email) => userServiceClient.Person_GetPersonAsync(email);
