@@ -37,56 +37,56 @@ public class CommonFilter
 
     public void AppendQuery(NavigationManager navigationManager)
     {
-        var _queryValue = new Dictionary<string, string>();
+        var queryValues = new Dictionary<string, string>();
 
 
         // Only null is skipped, so an empty string still goes into the address as an empty value.
         if (Search is not null)
         {
-            _queryValue.Add(nameof(Search), Search);
+            queryValues.Add(nameof(Search), Search);
         }
 
         if (Status is not null)
         {
-            _queryValue.Add(nameof(Status), Status);
+            queryValues.Add(nameof(Status), Status);
         }
 
         if (Role is not null)
         {
-            _queryValue.Add(nameof(Role), Role);
+            queryValues.Add(nameof(Role), Role);
         }
 
         if (Department is not null)
         {
-            _queryValue.Add(nameof(Department), Department);
+            queryValues.Add(nameof(Department), Department);
         }
 
         if (Date.HasValue)
         {
             // Dates go out as yyyy-MM-dd, so any time of day is lost and comes back as midnight.
-            _queryValue.Add(nameof(Date), Date.Value.ToString("yyyy-MM-dd"));
+            queryValues.Add(nameof(Date), Date.Value.ToString("yyyy-MM-dd"));
         }
 
         if (Mode is not null)
         {
-            _queryValue.Add(nameof(Mode), Mode);
+            queryValues.Add(nameof(Mode), Mode);
         }
 
         // The null check covers the setter being used to replace DateRange with null.
         if (DateRange?.Start.HasValue == true)
         {
-            _queryValue.Add(nameof(DateRange.Start), DateRange.Start.Value.ToString("yyyy-MM-dd"));
+            queryValues.Add(nameof(DateRange.Start), DateRange.Start.Value.ToString("yyyy-MM-dd"));
         }
 
         if (DateRange?.End.HasValue == true)
         {
-            _queryValue.Add(nameof(DateRange.End), DateRange.End.Value.ToString("yyyy-MM-dd"));
+            queryValues.Add(nameof(DateRange.End), DateRange.End.Value.ToString("yyyy-MM-dd"));
         }
 
         // Only the path is kept, so the old query string is dropped and the new address carries
         // just the keys added above. replace: false adds a history entry.
         var currentUri = new UriBuilder(navigationManager.Uri);
-        navigationManager.NavigateTo(QueryHelpers.AddQueryString(currentUri.Uri.AbsolutePath, _queryValue),
+        navigationManager.NavigateTo(QueryHelpers.AddQueryString(currentUri.Uri.AbsolutePath, queryValues),
             replace: false, forceLoad: false);
     }
 }

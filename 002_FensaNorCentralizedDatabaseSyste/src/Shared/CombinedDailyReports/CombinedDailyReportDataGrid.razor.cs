@@ -99,14 +99,14 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.CombinedDailyReports
                 // The cutoff is subtracted from local time first and the result is converted to
                 // UTC afterwards, so it compares on the same UTC basis as the month bounds on the
                 // query below.
-                var todayWith10HoursOffset = DateTime.Now.AddHours(-cutoffTime).ToUniversalTime();
+                var cutoff = DateTime.Now.AddHours(-cutoffTime).ToUniversalTime();
 
                 // Both filters are applied on the server. A report is listed only if it falls
                 // inside the selected month and is also older than the cutoff, so the current
                 // month can show fewer days than it has.
                 query = query
                     .Where(x => x.Date >= dateRange.Start!.ToUniversalTime() && x.Date <= dateRange.End!.ToUniversalTime())
-                    .Where(x => x.Date < todayWith10HoursOffset);
+                    .Where(x => x.Date < cutoff);
 
 
                 var skip = args.Skip ?? 0;

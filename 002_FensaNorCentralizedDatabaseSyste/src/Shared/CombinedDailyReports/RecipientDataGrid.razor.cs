@@ -118,13 +118,13 @@ public class RecipientDataGrid : ComponentBase
         // duration of that call.
         using var serviceScope = ServiceProvider.CreateScope();
         {
-            var dr = await GetRecipientGenericService(serviceScope).Get()
+            var stored = await GetRecipientGenericService(serviceScope).Get()
                 .Where(x => x.RecipientType == RecipientType.CDRReport)
                 .FirstOrDefaultAsync();
 
             // When no CDRReport record exists yet, a new one is kept with Id 0. The first save
             // then inserts it instead of updating it.
-            data = dr ?? new()
+            data = stored ?? new()
             {
                 RecipientType = RecipientType.CDRReport,
             };
@@ -178,7 +178,7 @@ public class RecipientDataGrid : ComponentBase
 
         using var serviceScope = ServiceProvider.CreateScope();
         {
-            var serivce = GetRecipientGenericService(serviceScope);
+            var service = GetRecipientGenericService(serviceScope);
 
             // An Id of zero or below means the record was never stored. After InsertAsync, later
             // saves take the update branch only if the service sets data.Id on this same object.
@@ -187,12 +187,12 @@ public class RecipientDataGrid : ComponentBase
                 // The null-forgiving operator hides rows whose Email is still null. A row with no
                 // selection is saved as a null or empty entry in the list.
                 data.RecipientEmails = new Collection<string>(recipientDatas.Select(x => x.Email!).ToList());
-                await serivce.InsertAsync(data);
+                await service.InsertAsync(data);
             }
             else
             {
                 data.RecipientEmails = new Collection<string>(recipientDatas.Select(x => x.Email!).ToList());
-                await serivce.UpdateAsync(data, data.Id);
+                await service.UpdateAsync(data, data.Id);
             }
             BrinotroNotificationService.NotifyInfo("Data updated.");
         }
@@ -213,10 +213,10 @@ public class RecipientDataGrid : ComponentBase
 
         if (itemBeforeString != null)
         {
-            var deserializeitem = JsonSerializer.Deserialize<RecipientData>(itemBeforeString);
-            if (deserializeitem != null)
+            var itemBefore = JsonSerializer.Deserialize<RecipientData>(itemBeforeString);
+            if (itemBefore != null)
             {
-                UpdateItem(item, deserializeitem);
+                UpdateItem(item, itemBefore);
             }
         }
 
@@ -256,17 +256,17 @@ public class RecipientDataGrid : ComponentBase
 
             using var serviceScope = ServiceProvider.CreateScope();
             {
-                var serivce = GetRecipientGenericService(serviceScope);
+                var service = GetRecipientGenericService(serviceScope);
 
                 if (data.Id <= 0)
                 {
                     data.RecipientEmails = new Collection<string>(recipientDatas.Select(x => x.Email!).ToList());
-                    await serivce.InsertAsync(data);
+                    await service.InsertAsync(data);
                 }
                 else
                 {
                     data.RecipientEmails = new Collection<string>(recipientDatas.Select(x => x.Email!).ToList());
-                    await serivce.UpdateAsync(data, data.Id);
+                    await service.UpdateAsync(data, data.Id);
                 }
                 BrinotroNotificationService.NotifyInfo("Data updated.");
             }

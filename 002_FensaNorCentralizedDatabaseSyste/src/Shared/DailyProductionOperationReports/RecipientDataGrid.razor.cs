@@ -87,8 +87,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
 
             // Only the first record is read, so the whole recipient list lives in one record's
             // RecipientEmails collection.
-            var tempData = await GetCDSGenericService(serviceScope).Get().FirstOrDefaultAsync();
-            data = tempData ?? new CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports.DailyProductionOperationsReportRecipient() ;
+            var stored = await GetCDSGenericService(serviceScope).Get().FirstOrDefaultAsync();
+            data = stored ?? new CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports.DailyProductionOperationsReportRecipient() ;
             // Each address is wrapped in a mutable Recipient so the grid can edit it in place; the
             // record's collection is rebuilt from this list on every save.
             Recipients = new(data.RecipientEmails.Select(x => new Recipient { Email = x}).ToList());

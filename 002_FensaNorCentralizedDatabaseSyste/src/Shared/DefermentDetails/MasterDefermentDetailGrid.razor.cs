@@ -77,12 +77,12 @@ public partial class MasterDefermentDetailGrid
         oilDefermentGenericService = GetOilDefermentGenericService(serviceScope);
 
         var gasDefermentQuery = gasDefermentGenericService.Get();
-        var OilDefermentQuery = oilDefermentGenericService.Get();
+        var oilDefermentQuery = oilDefermentGenericService.Get();
         if (Year != null)
         {
             // Year is stored as a string on the records, so the parameter is compared as text.
             gasDefermentQuery = gasDefermentQuery.Where(x => x.Year == Year.ToString());
-            OilDefermentQuery = OilDefermentQuery.Where(x => x.Year == Year.ToString());
+            oilDefermentQuery = oilDefermentQuery.Where(x => x.Year == Year.ToString());
         }
 
         if (Month != null)
@@ -90,7 +90,7 @@ public partial class MasterDefermentDetailGrid
             // Month is stored as an English month name, so the number is translated before
             // comparing.
             gasDefermentQuery = gasDefermentQuery.Where(x => x.Month == GetMonthString(Month));
-            OilDefermentQuery = OilDefermentQuery.Where(x => x.Month == GetMonthString(Month));        
+            oilDefermentQuery = oilDefermentQuery.Where(x => x.Month == GetMonthString(Month));        
         }
 
         // Only unscheduled events are kept, and production-caused events are left out. The same
@@ -131,13 +131,13 @@ public partial class MasterDefermentDetailGrid
 
         // Grid filters and sorts are applied a second time, against the oil source. They
         // must use property names that exist on OilDefermentDetail.
-        var OildefermentItems =  await OilDefermentQuery
+        var oilDefermentItems = await oilDefermentQuery
             .Where(x => x.DowntimeCategory == DefermentDetailDowntimeCategory.UNSCHEDULED
                      && x.PrimaryCause != DefermentDetailPrimaryCause.Production)
                          .AppendQuery(args.Filters, (int?)null, (int?)null, args.Sorts)
                          .ToCollectionAsync();
         // Oil rows are appended after gas rows. Paging is applied to the merged list below.
-        this.items.AddRange(OildefermentItems.Select(x => new MasterDeferment
+        this.items.AddRange(oilDefermentItems.Select(x => new MasterDeferment
         {
             Reporting = x.Reporting,
             Field = x.Field,

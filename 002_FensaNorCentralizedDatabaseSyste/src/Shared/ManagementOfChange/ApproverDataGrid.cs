@@ -15,7 +15,7 @@ public partial class ApproverDataGrid : ComponentBase
     /// The delegates named by e-mail as approvers, with name, department and position from their
     /// user records; e-mails with no active user are left out.
     /// </summary>
-    private async Task<ICollection<Approver>> GetFullNameAsync(ICollection<string> emails)
+    private async Task<ICollection<Approver>> GetApproversAsync(ICollection<string> emails)
     {
         var emailArray = emails.ToArray();
         using var serviceScope = ServiceProvider.CreateScope();

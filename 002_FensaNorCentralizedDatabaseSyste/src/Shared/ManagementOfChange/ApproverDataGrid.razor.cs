@@ -1292,7 +1292,7 @@ public partial class ApproverDataGrid
         try
         {
             var delegations = await GetDelegationsAsync(emails);
-            approvers = await GetFullNameAsync(delegations);
+            approvers = await GetApproversAsync(delegations);
         }
         catch (Exception ex)
         {

@@ -65,17 +65,17 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.DailyProductionOperationRepo
             // sent.
             var streamResult = await reportService.DownloadReportAsync(data.LastReportCompletion.ReportReferenceId, (int)ReportType.Excel);
             // Only the first recipient record is read.
-            var dpored = await dailyProductionOperationsReportRecipientService.Get().FirstOrDefaultAsync();
-            if (dpored is null || dpored?.RecipientEmails.Count <= 0)
+            var recipientRecord = await dailyProductionOperationsReportRecipientService.Get().FirstOrDefaultAsync();
+            if (recipientRecord is null || recipientRecord?.RecipientEmails.Count <= 0)
             {
                 return false;
             }
 
-            string[] managers = dpored.RecipientEmails.ToArray();
+            string[] recipientEmails = recipientRecord.RecipientEmails.ToArray();
             // Listed addresses with no active user account receive nothing. True is still returned
             // when none match.
             var targetUsers = await userService.Get()
-                .Where(x => managers.Contains(x.Email))
+                .Where(x => recipientEmails.Contains(x.Email))
                 .Where(x => x.Status == UserStatus.Active)
                 .ToCollectionAsync(false);
             await SendEmailAsync(data, targetUsers, streamResult);

@@ -81,13 +81,13 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.CombinedDailyReports.Handler
             combinedDailyReport.User = this.globalDataSource.User.Email;
             // Revision 0 gives no suffix, so the first approval is e.g. "COMBINED DAILY REPORT
             // 150324.xlsx" and revision 2 is "COMBINED DAILY REPORT 150324 Rev 2.xlsx".
-            var r = combinedDailyReport.Revision == 0 ? string.Empty : $" Rev {combinedDailyReport.Revision}";
+            var revisionSuffix = combinedDailyReport.Revision == 0 ? string.Empty : $" Rev {combinedDailyReport.Revision}";
             combinedDailyReport.LastApproval = new Approval()
             {
                 ApprovedDateTime = DateTimeOffset.UtcNow,
                 Revision = combinedDailyReport.Revision,
                 ApprovedBy = this.globalDataSource.User.Name,
-                FileName = $"COMBINED DAILY REPORT {combinedDailyReport.DateUI:ddMMyy}{r}.xlsx"
+                FileName = $"COMBINED DAILY REPORT {combinedDailyReport.DateUI:ddMMyy}{revisionSuffix}.xlsx"
             };
             // LastApproval and the new entry in Approvals are the same object, so setting
             // ReportReferenceId below updates both.
@@ -96,8 +96,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.CombinedDailyReports.Handler
             // Runs before generation so empty sections print "NTR" in the spreadsheet.
             this.SetNTRNotes(combinedDailyReport);
 
-            var masterDataFileReferencenId = await this.reportService.GenerateCombinedDailyReportAsync(combinedDailyReport);
-            combinedDailyReport.LastApproval.ReportReferenceId = masterDataFileReferencenId;
+            var reportReferenceId = await this.reportService.GenerateCombinedDailyReportAsync(combinedDailyReport);
+            combinedDailyReport.LastApproval.ReportReferenceId = reportReferenceId;
 
             // Saved only after the file is generated; if generation throws, the status and
             // approval set above stay in memory only.
