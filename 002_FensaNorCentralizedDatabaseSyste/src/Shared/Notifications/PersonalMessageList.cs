@@ -26,6 +26,11 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Notifications
         private IPersonalMessageNotificationService PersonalMessageNotificationService { get; set; } = default!;
 
         /// <summary>
+        /// Raised after each load of the messages, so a parent that shows Count renders it anew.
+        /// </summary>
+        [Parameter] public EventCallback Reloaded { get; set; }
+
+        /// <summary>
         /// The number of unread messages.
         /// </summary>
         public int Count => personalMessages.Count(x => x.Status == PersonalMessageStatus.Unread);
@@ -41,6 +46,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Notifications
         {
             personalMessages = await Mediator.SendAsync(new PersonalMessageQuery());
             StateHasChanged();
+            await Reloaded.InvokeAsync();
         }
 
         private async Task MarkAsReadAsync(PersonalMessage personalMessage)

@@ -13,22 +13,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Notifications
         /// Only valid after the first render. Before then the captured reference is null and this
         /// throws.
         /// </summary>
-        public async Task ReloadAsync()
+        public Task ReloadAsync()
         {
-            await allPersonalMessageList.ReloadAsync();
-            await InvokeAsync(StateHasChanged);
-        }
-
-        /// <summary>
-        /// The child loads its messages after this view's first render, so the list is reloaded
-        /// through this view once, and the badge then shows its count.
-        /// </summary>
-        protected override async Task OnAfterRenderAsync(bool firstRender)
-        {
-            if (firstRender)
-            {
-                await ReloadAsync();
-            }
+            return allPersonalMessageList.ReloadAsync();
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -50,7 +37,10 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Notifications
 
             builder.AddMarkupContent(8, "\n    ");
             builder.OpenComponent<PersonalMessageList>(9);
-            builder.AddComponentReferenceCapture(10, reference => allPersonalMessageList = (PersonalMessageList)reference);
+            // Each load of the list, its first one and those a pushed message starts, renders
+            // this view anew, so the badge shows the current count.
+            builder.AddComponentParameter(10, "Reloaded", EventCallback.Factory.Create(this, StateHasChanged));
+            builder.AddComponentReferenceCapture(11, reference => allPersonalMessageList = (PersonalMessageList)reference);
             builder.CloseComponent();
 
             builder.CloseElement();
