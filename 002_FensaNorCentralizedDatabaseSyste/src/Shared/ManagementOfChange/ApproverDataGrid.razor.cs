@@ -965,20 +965,17 @@ public partial class ApproverDataGrid
             return;
         }
 
-        if (approvalDetail != null)
+        // selectedItems is non-null here, because the button that opens this dialog only
+        // renders when rows are selected.
+        foreach (var selectedItem in selectedItems)
         {
-            // selectedItems is non-null here, because the button that opens this dialog only
-            // renders when rows are selected.
-            foreach (var selectedItem in selectedItems)
-            {
-                selectedItem.Approver.DateUI = approvalDetail.DateUI;
-                selectedItem.Approver.Comment = approvalDetail.Comment;
-                selectedItem.Approver.ApprovalStatus = approvalDetail.ApprovalStatus;
-                selectedItem.Approver.Signature = approvalDetail.ApprovalStatus == ApprovalStatus.Approved ? selectedItem.Approver.Name : string.Empty;
-            }
-
-            selectedItems = null;
+            selectedItem.Approver.DateUI = approvalDetail.DateUI;
+            selectedItem.Approver.Comment = approvalDetail.Comment;
+            selectedItem.Approver.ApprovalStatus = approvalDetail.ApprovalStatus;
+            selectedItem.Approver.Signature = approvalDetail.ApprovalStatus == ApprovalStatus.Approved ? selectedItem.Approver.Name : string.Empty;
         }
+
+        selectedItems = null;
 
         // Endorsement approval needs every listed approver approved before moving on; the other
         // approval steps advance as soon as any one approver has approved. An empty list counts as
