@@ -97,7 +97,7 @@ public partial class MasterDefermentDetailGrid
         // filter is repeated for oil, so a change here must be made in both queries.
         var gasDefermentItems = await gasDefermentQuery.Where(x => x.DowntimeCategory == DefermentDetailDowntimeCategory.UNSCHEDULED
                                                            && x.PrimaryCause != DefermentDetailPrimaryCause.Production)
-                                                  .AppendQuery(args.Filters, (int?)null, (int?)null, args.Sorts)
+                                                  .AppendQuery(args.Filters, null, null, args.Sorts)
                                                   .ToCollectionAsync();
 
         items = gasDefermentItems.Select(x => new MasterDeferment
@@ -134,7 +134,7 @@ public partial class MasterDefermentDetailGrid
         var oilDefermentItems = await oilDefermentQuery
             .Where(x => x.DowntimeCategory == DefermentDetailDowntimeCategory.UNSCHEDULED
                      && x.PrimaryCause != DefermentDetailPrimaryCause.Production)
-                         .AppendQuery(args.Filters, (int?)null, (int?)null, args.Sorts)
+                         .AppendQuery(args.Filters, null, null, args.Sorts)
                          .ToCollectionAsync();
         // Oil rows are appended after gas rows. Paging is applied to the merged list below.
         this.items.AddRange(oilDefermentItems.Select(x => new MasterDeferment
