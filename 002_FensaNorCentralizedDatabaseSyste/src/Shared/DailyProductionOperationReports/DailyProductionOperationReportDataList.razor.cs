@@ -633,21 +633,26 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
                 builder.CloseElement();
                 builder.CloseElement();
 
-                builder.OpenElement(34, "div");
-                builder.AddAttribute(35, "class", "flex gap-2 mb-3");
-                builder.OpenElement(36, "button");
-                builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ApproveAsync(context)));
-                builder.AddAttribute(38, "class", "btn btn-sm btn-success btn-soft flex-1 gap-1");
-                builder.AddAttribute(39, "disabled", context.Status == DailyProductionOperationsReportStatus.Approved);
-                builder.AddMarkupContent(40, "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M5 13l4 4L19 7\"></path></svg>\nApprove\n");
-                builder.CloseElement();
-                builder.OpenElement(41, "button");
-                builder.AddAttribute(42, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RejectAsync(context)));
-                builder.AddAttribute(43, "class", "btn btn-sm btn-error btn-soft flex-1 gap-1");
-                builder.AddAttribute(44, "disabled", context.Status == DailyProductionOperationsReportStatus.Rejected);
-                builder.AddMarkupContent(45, "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M6 18L18 6M6 6l12 12\"></path></svg>\nReject\n");
-                builder.CloseElement();
-                builder.CloseElement();
+                // Approving, rejecting, downloading and e-mailing need the report permission, as
+                // the buttons in the report's own view do.
+                if (isUserHavePermission)
+                {
+                    builder.OpenElement(34, "div");
+                    builder.AddAttribute(35, "class", "flex gap-2 mb-3");
+                    builder.OpenElement(36, "button");
+                    builder.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => ApproveAsync(context)));
+                    builder.AddAttribute(38, "class", "btn btn-sm btn-success btn-soft flex-1 gap-1");
+                    builder.AddAttribute(39, "disabled", context.Status == DailyProductionOperationsReportStatus.Approved);
+                    builder.AddMarkupContent(40, "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M5 13l4 4L19 7\"></path></svg>\nApprove\n");
+                    builder.CloseElement();
+                    builder.OpenElement(41, "button");
+                    builder.AddAttribute(42, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RejectAsync(context)));
+                    builder.AddAttribute(43, "class", "btn btn-sm btn-error btn-soft flex-1 gap-1");
+                    builder.AddAttribute(44, "disabled", context.Status == DailyProductionOperationsReportStatus.Rejected);
+                    builder.AddMarkupContent(45, "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M6 18L18 6M6 6l12 12\"></path></svg>\nReject\n");
+                    builder.CloseElement();
+                    builder.CloseElement();
+                }
                 builder.CloseElement();
 
                 builder.OpenElement(46, "div");
@@ -662,14 +667,17 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
                     EventCallback.Factory.Create<MouseEventArgs>(this, () => { _ = OpenInNewTabAsync(context); }),
                     "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content/80 mb-1\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M10 6H6a2 2 0 00-2 2v10a2 2 0 002 2h10a2 2 0 002-2v-4M14 4h6m0 0v6m0-6L10 14\"></path></svg>",
                     "New Tab"));
-                builder.AddContent(52, RenderActionButton(
-                    EventCallback.Factory.Create<MouseEventArgs>(this, () => DownloadWithLoadingAsync(context)),
-                    "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content/80 mb-1\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M4 16v1a3 3 0 003 3h10a3 3 0 003-3v-1m-4-4l-4 4m0 0l-4-4m4 4V4\"></path></svg>",
-                    "Download"));
-                builder.AddContent(53, RenderActionButton(
-                    EventCallback.Factory.Create<MouseEventArgs>(this, () => SendEmailWithLoadingAsync(context)),
-                    "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content/80 mb-1\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M3 8l7.89 5.26a2 2 0 002.22 0L21 8M5 19h14a2 2 0 002-2V7a2 2 0 00-2-2H5a2 2 0 00-2 2v10a2 2 0 002 2z\"></path></svg>",
-                    "Email"));
+                if (isUserHavePermission)
+                {
+                    builder.AddContent(52, RenderActionButton(
+                        EventCallback.Factory.Create<MouseEventArgs>(this, () => DownloadWithLoadingAsync(context)),
+                        "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content/80 mb-1\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M4 16v1a3 3 0 003 3h10a3 3 0 003-3v-1m-4-4l-4 4m0 0l-4-4m4 4V4\"></path></svg>",
+                        "Download"));
+                    builder.AddContent(53, RenderActionButton(
+                        EventCallback.Factory.Create<MouseEventArgs>(this, () => SendEmailWithLoadingAsync(context)),
+                        "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content/80 mb-1\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M3 8l7.89 5.26a2 2 0 002.22 0L21 8M5 19h14a2 2 0 002-2V7a2 2 0 00-2-2H5a2 2 0 00-2 2v10a2 2 0 002 2z\"></path></svg>",
+                        "Email"));
+                }
                 builder.AddContent(54, RenderActionButton(
                     EventCallback.Factory.Create<MouseEventArgs>(this, () => ShowAuditTrailAsync(context)),
                     "<svg xmlns=\"http://www.w3.org/2000/svg\" class=\"h-4 w-4 text-base-content/80 mb-1\" fill=\"none\" viewBox=\"0 0 24 24\" stroke=\"currentColor\"><path stroke-linecap=\"round\" stroke-linejoin=\"round\" stroke-width=\"2\" d=\"M12 8v4l3 3m6-3a9 9 0 11-18 0 9 9 0 0118 0z\"></path></svg>",
