@@ -127,9 +127,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.GasAndCondensateExportSample
             {
                 builder.AddAttribute(3, "SortOrder", sortOrder);
             }
-            // Every date column shares ShowDateColumn, so hiding dates hides all six date columns
-            // together, not just the Date column.
-            builder.AddAttribute(4, "Visible", ShowDateColumn);
+            // ShowDateColumn hides only the Date column; the pigging, change-out and sampling
+            // dates stay visible.
+            builder.AddAttribute(4, "Visible", property != "Date" || ShowDateColumn);
             // Date values render through the "d" short date pattern of the current culture, so the
             // same date reads as 3/4/2024 in en-US and 04/03/2024 in en-GB; a null value renders
             // as an empty cell.
