@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Brinotro.Core.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Shared.AuditTrails;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Wells.Commands;
@@ -188,8 +189,9 @@ public class AcceptedWellTestValidationDataGrid : ComponentBase, IDisposable
                 ToDate = this.DateRange?.End,
             });
 
-            // The count is taken from the rows returned by this query.
-            this.count = result.Data.Count;
+            // The count is every accepted test the query matches, not only this page's rows, so
+            // the pager offers the further pages.
+            this.count = (int)((CountedCollection<AcceptedWellTestValidation>)result.Data).TotalCount.GetValueOrDefault();
 
             this.data = result.Data.ToList();
 

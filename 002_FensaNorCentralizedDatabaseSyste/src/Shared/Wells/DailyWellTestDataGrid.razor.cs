@@ -1,4 +1,5 @@
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
+using Brinotro.Core.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.Extensions;
 using FensaNor.CentralizedDatabaseSystem.Domain.Filters;
@@ -197,10 +198,9 @@ public class DailyWellTestDataGrid : ComponentBase, IDisposable
                 Top = args.Top
             });
 
-            // Count is taken before nulls are filtered out, so the grid's total can exceed the
-            // rows shown; it is also the size of the returned page, not a server-side total, so
-            // paging relies on this page holding every row.
-            count = wellTests.Data.Count;
+            // Count is every daily well test the query matches, not only this page's rows, so the
+            // pager offers the further pages.
+            count = (int)((CountedCollection<DailyWellTest>)wellTests.Data).TotalCount.GetValueOrDefault();
             data = wellTests.Data.Where(x => x is not null).ToList();
             // isLoading is cleared only on success; if the query throws, the grid keeps its
             // loading indicator until a later load succeeds.

@@ -1,4 +1,5 @@
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.WellTestValidation;
+using Brinotro.Core.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.CommonHelpers;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemAPI;
 using Task = System.Threading.Tasks.Task;
@@ -212,9 +213,9 @@ public class WellTestValidationDataGrid : ComponentBase, IDisposable
                 Skip = args.Skip,
                 Top = args.Top
             });
-            // Count sets how many pages the grid offers, so it must come from the same result as
-            // the rows.
-            count = res.Data.Count;
+            // Count sets how many pages the grid offers, so it is every test the query matches,
+            // not only this page's rows.
+            count = (int)((CountedCollection<WellTestValidation>)res.Data).TotalCount.GetValueOrDefault();
             data = res.Data.ToList();
             isLoading = false;
         }

@@ -52,7 +52,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Wells.Handlers
             }
             if (request.RawWellTestType is not null)
                 query = query.Where(x => (Int32?)x.RawWellTestType == (Int32?)request.RawWellTestType);
-            var result = await query.AppendQuery(filterDescriptors: request.FilterDescriptors, skip: request.Skip, top: request.Top, sortDescriptors: request.SortDescriptors).ToCollectionAsync(cancellationToken: cancellationToken);
+            var result = await query.AppendQuery(filterDescriptors: request.FilterDescriptors, skip: request.Skip, top: request.Top, sortDescriptors: request.SortDescriptors).ToCollectionAsync(true, cancellationToken);
             Result<ICollection<DailyWellTest>> returnResult = new ResultSuccess<ICollection<DailyWellTest>>(result);
 
             // Entries expire five seconds after being set, so a save or delete can stay invisible
