@@ -15,7 +15,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Handlers
 {
     /// <summary>
     /// Returns the first fault detection user configuration, reading from the store at most once
-    /// per five minutes while a value exists.
+    /// per five minutes while a value exists, and again after each save.
     /// </summary>
     public class FaultDetectionUserConfigurationQueryHandler
     : IRequestHandler<Queries.FaultDetectionUserConfigurationQuery, Result<FaultDetectionUserConfiguration>>
@@ -24,7 +24,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Handlers
         /// One fixed key is used for every request, so all callers share the same cached
         /// configuration.
         /// </summary>
-        const string FaultDetectionUserConfigurationKey = "FaultDetectionUserConfiguration";
+        internal const string FaultDetectionUserConfigurationKey = "FaultDetectionUserConfiguration";
         private readonly IGenericService<FaultDetectionUserConfiguration> configurationService;
         private readonly IMemoryCache memoryCache;
         public FaultDetectionUserConfigurationQueryHandler(
@@ -39,8 +39,8 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Handlers
             Queries.FaultDetectionUserConfigurationQuery request,
             CancellationToken cancellationToken)
         {
-            // A cache hit returns without touching the store, so changes saved within five minutes
-            // of caching are not seen until the entry expires.
+            // A cache hit returns without touching the store. The upsert command removes the entry,
+            // so only changes saved elsewhere wait up to five minutes for it to expire.
             if (memoryCache.TryGetValue(FaultDetectionUserConfigurationKey, out FaultDetectionUserConfiguration? cachedConfiguration))
             {
                 return new ResultSuccess<FaultDetectionUserConfiguration>(cachedConfiguration);

@@ -4,6 +4,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemService
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
 using FensaNor.CentralizedDatabaseSystem.Domain.Results;
 using MediatR;
+using Microsoft.Extensions.Caching.Memory;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -18,11 +19,14 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Handlers
     : IRequestHandler<FaultDetectionUserConfigurationUpsertCommand, Result<FaultDetectionUserConfiguration>>
     {
         private readonly IGenericService<FaultDetectionUserConfiguration> configurationService;
+        private readonly IMemoryCache memoryCache;
 
         public FaultDetectionUserConfigurationUpsertCommandHandler(
-            IUnitGenericService<FaultDetectionUserConfiguration, ICentralizedDatabaseSystemUnitOfWork> genericService)
+            IUnitGenericService<FaultDetectionUserConfiguration, ICentralizedDatabaseSystemUnitOfWork> genericService,
+            IMemoryCache memoryCache)
         {
             configurationService = genericService;
+            this.memoryCache = memoryCache;
         }
 
         public async Task<Result<FaultDetectionUserConfiguration>> Handle(
@@ -51,6 +55,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Handlers
             {
                 await configurationService.UpdateAsync(request.Configuration, request.Configuration.Id);
             }
+
+            // The query caches the configuration, so the saved one is read again on the next query.
+            memoryCache.Remove(FaultDetectionUserConfigurationQueryHandler.FaultDetectionUserConfigurationKey);
 
             // The request's own configuration is returned, not the value from the service, so
             // fields set during insert may not be reflected.
