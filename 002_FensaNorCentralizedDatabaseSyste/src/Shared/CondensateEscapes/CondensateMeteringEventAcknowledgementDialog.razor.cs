@@ -222,9 +222,14 @@ public class CondensateMeteringEventAcknowledgementDialog : ComponentBase
     {
         try
         {
-            // If the command throws, the success notice is skipped and only the exception is
+            // If the command throws or fails, the success notice is skipped and only the error is
             // reported.
-            await Mediator.SendAsync(new AcknowledgeCondensateMeteringEventCommand { CondensateMeteringEvent = data });
+            var result = await Mediator.SendAsync(new AcknowledgeCondensateMeteringEventCommand { CondensateMeteringEvent = data });
+            if (result.Failure)
+            {
+                BrinotroNotificationService.NotifyError(result.Message, "Error");
+                return;
+            }
             BrinotroNotificationService.NotifySuccess("Event acknowledged successfully.");
         }
         catch (Exception ex)

@@ -353,10 +353,15 @@ public partial class CondensateMeteringEventDataGrid : ComponentBase, IDisposabl
 	{
 		try
 		{
-			await Mediator.SendAsync<Result<CondensateMeteringEvent>>(new AcknowledgeCondensateMeteringEventCommand()
+			var result = await Mediator.SendAsync<Result<CondensateMeteringEvent>>(new AcknowledgeCondensateMeteringEventCommand()
 			{
 				CondensateMeteringEvent = data
 			});
+			if (result.Failure)
+			{
+				BrinotroNotificationService.NotifyError(result.Message, "Error");
+				return;
+			}
 			BrinotroNotificationService.NotifySuccess("Event acknowledged successfully.");
 		}
 		catch (Exception ex)

@@ -76,10 +76,15 @@ public class GasChromatographyAnomalyEventAcknowledgementDialog : ComponentBase
     {
         try
         {
-            await Mediator.SendAsync(new AcknowledgeGasChromatographyAnomalyEventCommand
+            var result = await Mediator.SendAsync(new AcknowledgeGasChromatographyAnomalyEventCommand
             {
                 GasChromatographyAnomalyEvent = GasChromatographyAnomalyEvent
             });
+            if (result.Failure)
+            {
+                BrinotroNotificationService.NotifyError(result.Message, "Error");
+                return;
+            }
             BrinotroNotificationService.NotifySuccess("Event acknowledged successfully.", null);
         }
         catch (Exception ex)

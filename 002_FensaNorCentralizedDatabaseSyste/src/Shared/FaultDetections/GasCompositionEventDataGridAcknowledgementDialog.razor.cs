@@ -137,11 +137,16 @@ public partial class GasCompositionEventDataGridAcknowledgementDialog
     {
         try
         {
-            await Mediator.SendAsync(
+            var result = await Mediator.SendAsync(
                 new Domain.FaultDetections.Commands.AcknowledgeGasCompositionEventCommand
                 {
                     GasCompositionEvent = GasCompositionEvent
                 });
+            if (result.Failure)
+            {
+                BrinotroNotificationService.NotifyError(result.Message, "Error");
+                return;
+            }
 
             BrinotroNotificationService.NotifySuccess("Event acknowledged successfully.");
         }

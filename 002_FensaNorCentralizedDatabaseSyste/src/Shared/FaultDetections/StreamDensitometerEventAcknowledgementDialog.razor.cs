@@ -155,11 +155,16 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections
         {
             try
             {
-                await Mediator.SendAsync(new FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands.AcknowledgeStreamDensitometerEventCommand
+                var result = await Mediator.SendAsync(new FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands.AcknowledgeStreamDensitometerEventCommand
                 {
                     StreamDensitometerEvent = StreamDensitometerEvent
                 });
-                // Shown only when SendAsync completes without throwing. Any exception is routed to
+                if (result.Failure)
+                {
+                    this.BrinotroNotificationService.NotifyError(result.Message, "Error");
+                    return;
+                }
+                // Shown only when the command succeeds. Any exception is routed to
                 // NotifyException instead.
                 this.BrinotroNotificationService.NotifySuccess("Event acknowledged successfully.", null);
             }
