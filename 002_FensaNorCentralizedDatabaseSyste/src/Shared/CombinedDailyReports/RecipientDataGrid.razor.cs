@@ -1,4 +1,5 @@
 using System;
+using Brinotro.Core.Domain.Results;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
@@ -338,8 +339,8 @@ public class RecipientDataGrid : ComponentBase
     }
 
     /// <summary>
-    /// Handles the dropdown's LoadData for filtering and virtual paging. The total count is taken
-    /// from the size of the returned page; for example, Top 10 gives a Count of at most 10.
+    /// Handles the dropdown's LoadData for filtering and virtual paging. The total count is every
+    /// user the filter matches, so the dropdown can scroll past the returned page.
     /// </summary>
     private async Task LoadApproversAsync(LoadDataArgs args)
     {
@@ -350,7 +351,7 @@ public class RecipientDataGrid : ComponentBase
             var users = await GetUsersAsync(args.Filter!, args.Skip!.GetValueOrDefault(), args.Top!.GetValueOrDefault());
             // If GetUsersAsync fails it notifies and returns null. This line then throws
             // NullReferenceException, which the catch below reports a second time.
-            approversCount = users!.Count;
+            approversCount = (int)((CountedCollection<User>)users!).TotalCount.GetValueOrDefault();
             ApproverOptionList = users.Select(x => x.Email).ToList();
         }
         catch (Exception e)

@@ -1,3 +1,4 @@
+using Brinotro.Core.Domain.Results;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.DailyProductionOperationsReports;
 using FensaNor.CentralizedDatabaseSystem.Domain.CentralizedDatabaseSystemServices;
 using FensaNor.CentralizedDatabaseSystem.Domain.DataSources;
@@ -306,9 +307,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.DailyProductionOperationRepo
             try
             {
                 var approvers = await GetUsersAsync(args.Filter!, args.Skip.GetValueOrDefault(), args.Top.GetValueOrDefault());
-                // The count is the size of the returned page, not the full match count, so
-                // virtualization sees only this page as the total.
-                approversCount = approvers.Count;
+                // The count is the full match count, not the size of the returned page, so
+                // virtualization can reach the users past this page.
+                approversCount = (int)((CountedCollection<User>)approvers).TotalCount.GetValueOrDefault();
                 // A failed query leaves the previous options in place, because the catch only
                 // reports the error.
                 ApproverOptionList = approvers.Select(x => x.Email).ToList();

@@ -1,5 +1,6 @@
 namespace FensaNor.CentralizedDatabaseSystem.Shared.HIPFiscalReports;
 
+using Brinotro.Core.Domain.Results;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -492,9 +493,9 @@ public partial class RecipientDataGrid : ComponentBase
             // A missing Skip or Top is passed as 0. The dropdown's filter text is sent as the name
             // filter.
             var users = await GetUsersAsync(args.Filter, args.Skip ?? 0, args.Top ?? 0);
-            // The count comes from the number of users returned, so the virtualized dropdown only
-            // knows about the rows loaded so far.
-            approversCount = users.Count;
+            // The count is every user the filter matches, so the virtualized dropdown can load
+            // the users past this page.
+            approversCount = (int)((CountedCollection<User>)users).TotalCount.GetValueOrDefault();
             ApproverOptionList = users.Select(x => x.Email).ToList();
         }
         catch (Exception e)

@@ -7,7 +7,7 @@ using UserODataService.Brinotro.Service.User.Domain.Users;
 namespace FensaNor.CentralizedDatabaseSystem.Domain.Users.Handlers
 {
     /// <summary>
-    /// Reads the page of active users, by name, from the user service.
+    /// Reads the page of active users, by name, from the user service, counting every match.
     /// </summary>
     public class GetUsersQueryHandler : IRequestHandler<GetUsersQuery, Result<ICollection<User>>>
     {
@@ -33,7 +33,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Domain.Users.Handlers
                 query = query.Take(request.Top);
             }
 
-            return new ResultSuccess<ICollection<User>>(await query.ToCollectionAsync());
+            return new ResultSuccess<ICollection<User>>(await query.ToCollectionAsync(true));
         }
     }
 }
