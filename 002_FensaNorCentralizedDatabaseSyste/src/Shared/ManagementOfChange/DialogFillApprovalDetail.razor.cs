@@ -325,7 +325,9 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.ManagementOfChange
                     break;
                 case ManagementOfChangeCurrentStep.CloseOutApproval:
                     CurrentStage = "Close-Out";
-                    MocStatus = ManagementOfChangeStatus.Closed;
+                    // A refused close-out leaves the change approved, as it was when the close-out
+                    // was requested.
+                    MocStatus = ManagementOfChangeStatus.Approved;
                     NextStageForRejeted = ManagementOfChangeCurrentStep.CloseOutRequest;
                     break;
             }
