@@ -164,11 +164,19 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
                 GetActualTypes();
 
-                // The handler is detached again in DisposeAsync so a disposed component is not
+                // The handlers are detached again in DisposeAsync so a disposed component is not
                 // reloaded.
                 if (this.DateFilter != null)
                 {
                     this.DateFilter.OnDateRangeChanged += OnDateRangeChangedAsync;
+                }
+
+                if (this.HasSubscription)
+                {
+                    foreach (var type in GetActualTypes())
+                    {
+                        await ContentUpdateNotificationService.SubscribeAsync(type.Name, OnContentUpdateAsync);
+                    }
                 }
 
                 await ReloadAsync();
