@@ -143,6 +143,11 @@ public class DailyProductionOperationReportTests(GatewayFixture gateway) : Progr
         // The grid's rows (or its empty row) are there once the stored addresses are read.
         app.WaitForAssertion(() => Assert.NotEmpty(app.FindAll("tbody tr")), TimeSpan.FromSeconds(10));
         app.FindAll("button").Single(x => x.TextContent.Contains("Add Recipient")).Click();
+        // The address drop-down counts every user, not only the page it asked for, so it scrolls on to the rest.
+        Gateway.Store.Add("User", new User { Name = "Page Two", Email = "page.two@example.com", Status = UserStatus.Active });
+        var addresses = app.WaitForComponent<Radzen.Blazor.RadzenDropDown<string>>(TimeSpan.FromSeconds(10));
+        await app.InvokeAsync(() => addresses.Instance.LoadData.InvokeAsync(new Radzen.LoadDataArgs { Skip = 0, Top = 1 }));
+        Assert.True(addresses.Instance.Count > 1);
         await Save(app, "new.recipient@example.com");
         app.WaitForAssertion(() => Assert.Contains("new.recipient@example.com", Stored()), TimeSpan.FromSeconds(10));
 

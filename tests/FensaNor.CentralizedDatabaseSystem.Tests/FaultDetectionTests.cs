@@ -3,7 +3,9 @@ using Bunit;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.Acknowledgements;
 using CentralizedDatabaseSystemODataService.Brinotro.Service.CentralizedDatabaseSystem.Domain.FaultDetections;
 using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Commands;
+using FensaNor.CentralizedDatabaseSystem.Domain.FaultDetections.Queries;
 using FensaNor.CentralizedDatabaseSystem.Domain.Mediators;
+using FensaNor.CentralizedDatabaseSystem.Domain.Results;
 using FensaNor.CentralizedDatabaseSystem.Domain.Uniformances;
 using System.Net.Http.Json;
 using FensaNor.CentralizedDatabaseSystem.Shared.FaultDetections;
@@ -68,6 +70,24 @@ public class FaultDetectionTests(GatewayFixture gateway) : ProgramContext(gatewa
         app.InvokeAsync(() => app.Find(Threshold).Change(9));
         app.InvokeAsync(() => app.Find(".rz-dialog form").Submit());
         app.WaitForAssertion(() => Assert.Equal(9, Assert.Single(Gateway.Store.All<FaultDetectionUserConfiguration>(Service)).FaultDetectionSetting.ThresholdValueForRunningStreamCheck), Wait);
+    }
+
+    [Fact]
+    public async Task ConfigurationSavedAfterItWasReadIsReadBackAsSaved()
+    {
+        var mediator = Services.GetRequiredService<IScopedMediator>();
+        Task<Result<FaultDetectionUserConfiguration>> Read() => mediator.SendAsync(new FaultDetectionUserConfigurationQuery());
+        if ((await Read()).Data is null)
+        {
+            await mediator.SendAsync(new FaultDetectionUserConfigurationUpsertCommand { Configuration = new() { FaultDetectionSetting = new() } });
+        }
+        // Read (and so cached), then saved as another instance, as a second client would.
+        var read = (await Read()).Data;
+        var threshold = read.FaultDetectionSetting.ThresholdValueForRunningStreamCheck + 1;
+
+        await mediator.SendAsync(new FaultDetectionUserConfigurationUpsertCommand { Configuration = new() { Id = read.Id, FaultDetectionSetting = new() { ThresholdValueForRunningStreamCheck = threshold } } });
+
+        Assert.Equal(threshold, (await Read()).Data.FaultDetectionSetting.ThresholdValueForRunningStreamCheck);
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using FensaNor.CentralizedDatabaseSystem.Domain.ManagementOfChanges;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.ManagementOfChanges;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.OperationInstructions;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.DefaultApprovers;
+using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.CloseOuts;
 using ManagementOfChangeODataService.Brinotro.Service.ManagementOfChange.Domain.SCEElements;
 using Brinotro.Core.Domain.Extensions;
 using UserODataService.Brinotro.Service.User.Domain.Users;
@@ -114,6 +115,29 @@ public class ManagementOfChangeTests : ProgramContext
 
         Click(app, "Preview");
         app.WaitForAssertion(() => Assert.Contains("Temporary bypass of PSV-102", app.Find(".rz-dialog").InnerHtml), Wait);
+    }
+
+    [Fact]
+    public async Task RefusedCloseOutFallsBackToItsRequestAndTheRecordStaysApproved()
+    {
+        var record = await InsertAsync(new ManagementOfChangeRecord
+        {
+            CreatedBy = Originator,
+            ManagementOfChangeCurrentStep = ManagementOfChangeCurrentStep.CloseOutApproval,
+            ManagementOfChangeStatus = ManagementOfChangeStatus.Approved,
+            CloseOut = new CloseOut { ManagerApprovals = [new ManagerApproval { Approver = SignedIn }] },
+        });
+        var app = Open($"/operation/managementofchange/{record.Id}");
+
+        app.WaitForElement(".rz-data-row .rz-chkbox-box", Wait).Click();
+        Click(app, "Fill Approval Info");
+        var comment = app.WaitForComponent<AntDesign.TextArea>(Wait);
+        await app.InvokeAsync(() => comment.Instance.ValueChanged.InvokeAsync("Close-out evidence missing"));
+        Click(app, "Reject");
+        Click(app, "Yes");
+
+        var stored = await ReadWhenAsync(record.Id, x => x.ManagementOfChangeCurrentStep == ManagementOfChangeCurrentStep.CloseOutRequest);
+        Assert.Equal((ManagementOfChangeCurrentStep.CloseOutRequest, ManagementOfChangeStatus.Approved), (stored.ManagementOfChangeCurrentStep, stored.ManagementOfChangeStatus));
     }
 
     [Fact]

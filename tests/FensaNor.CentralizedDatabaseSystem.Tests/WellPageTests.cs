@@ -108,6 +108,19 @@ public class WellPageTests(GatewayFixture gateway) : ProgramContext(gateway)
     }
 
     [Fact]
+    public void TestValidationGridCountsEveryTestOfTheMonthNotOnlyItsFirstPage()
+    {
+        // One more than the 500 rows a page of the grid holds.
+        for (var i = 0; i < 501; i++)
+            Gateway.Store.Add("CentralizedDatabaseSystem", new WellTestValidation { WellName = "PG-1", WellTestName = $"Paged {i}", DateUI = new DateTime(DateTime.Today.Year, 2, 3), Status = StatusEnum.Opened });
+
+        var page = Open("/wellallocation/welltestvalidation");
+        page.WaitForAssertion(() => page.FindAll(".month-year-picker button").First(x => x.TextContent == "Feb").Click(), TimeSpan.FromSeconds(10));
+
+        page.WaitForAssertion(() => Assert.Equal(501, page.FindComponent<RadzenDataGrid<WellTestValidation>>().Instance.Count), TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
     public void ValidateOpensWithTheTestsReadings()
     {
         var day = DateTime.Today;
