@@ -162,7 +162,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
                     .Distinct()
                     .ToList();
 
-                GetActualTypes();
+                var actualTypes = GetActualTypes();
 
                 // The handlers are detached again in DisposeAsync so a disposed component is not
                 // reloaded.
@@ -173,7 +173,7 @@ namespace FensaNor.CentralizedDatabaseSystem.Shared.Views
 
                 if (this.HasSubscription)
                 {
-                    foreach (var type in GetActualTypes())
+                    foreach (var type in actualTypes)
                     {
                         await ContentUpdateNotificationService.SubscribeAsync(type.Name, OnContentUpdateAsync);
                     }
